@@ -41,6 +41,13 @@ namespace Magjector {
       this.Undeletable = false;
     }
 
+    /// <summary>プレゼンの先頭の状態を表すクラスのインスタンスを作る</summary>
+    /// <param name="content">作図物</param>
+    /// <param name="presentationMode">プレゼンモードかどうか</param>
+    public BoardHistory(Board content, bool presentationMode)
+        : this(content, presentationMode, 0) {
+    }
+
     /// <summary>プレゼンの状態を表すクラスのインスタンスを作る</summary>
     /// <param name="content">作図物</param>
     /// <param name="presentationMode">プレゼンモードかどうか</param>

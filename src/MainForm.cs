@@ -2153,7 +2153,7 @@ namespace Magjector
 			{
 				DefaultBounds = targetScreen.Bounds,
 				AreaRectangle = AreaRect,
-				JoinType = (isJointSccessfully ? (complete ? JoinGuideDialog.GuideType.Complete : JoinGuideDialog.GuideType.Part) : JoinGuideDialog.GuideType.Failed),
+				JoinType = (isJointSccessfully ? (complete ? JoinGuideDialog.GuideType.Complete : JoinGuideDialog.GuideType.Joined) : JoinGuideDialog.GuideType.Error),
 				AxisX = (isJointSccessfully && BmpJoiner.HJoinEnable),
 				AxisY = (isJointSccessfully && BmpJoiner.VJoinEnable),
 				Overlap = overlap,

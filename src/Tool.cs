@@ -427,6 +427,32 @@ namespace Magjector {
 		}
 		
 		/// <summary>
+		/// 作図物の2隅(左上・右下)を同じだけ動かす移動量のリストを作る
+		/// </summary>
+		/// <param name="x">X方向の移動量</param>
+		/// <param name="y">Y方向の移動量</param>
+		/// <returns>移動量のリスト</returns>
+		public static List<Point> Get2PointList(int x, int y) {
+			return new List<Point>() { new Point(x, y), new Point(x, y) };
+		}
+
+		/// <summary>
+		/// 貼り付ける作図物を作る
+		/// コピーしたときと同じ画面上の大きさになるよう座標を換算する
+		/// </summary>
+		/// <param name="source">コピーした作図物</param>
+		/// <param name="beforePowerX">コピーしたときの横倍率</param>
+		/// <param name="beforePowerY">コピーしたときの縦倍率</param>
+		/// <param name="afterPowerX">貼り付けるときの横倍率</param>
+		/// <param name="afterPowerY">貼り付けるときの縦倍率</param>
+		/// <returns>貼り付ける作図物</returns>
+		public static DrawItem PasteDrawItem(DrawItem source, double beforePowerX, double beforePowerY, double afterPowerX, double afterPowerY) {
+			return new DrawItem(source) {
+				Points = source.Points.Select(p => new Point((int)(p.X * beforePowerX / afterPowerX), (int)(p.Y * beforePowerY / afterPowerY))).ToList()
+			};
+		}
+
+		/// <summary>
 		/// 複数の点を包む矩形を返す
 		/// </summary>
 		/// <param name="pointList">複数の点</param>

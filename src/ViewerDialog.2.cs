@@ -64,8 +64,8 @@ namespace Magjector {
 
 		private void DrawLinkReverse(Point point) {
 			// Only items shown so far in the presentation (order groups up to PresentationIndex)
-			// with a positive PageNo count as links; the topmost hit wins.
-			var linkItem = CurrentBoard.OrderItems.Take(PresentationIndex + 1).SelectMany(i => i).Where(i => 0 < i.PageNo).Where(i => i.Rectangle.Contains(point)).LastOrDefault();
+			// with a link count as links; the topmost hit wins.
+			var linkItem = CurrentBoard.OrderItems.Take(PresentationIndex + 1).SelectMany(i => i).Where(i => !string.IsNullOrEmpty(i.LinkFile)).Where(i => CurrentBoard.GetItemOutlineRectInPresentation(i, ClientSize).Contains(point)).LastOrDefault();
 			bool backChange = (CurrentLinkItem != null) && !CurrentLinkItem.Equals(linkItem);
 			bool drawNewLink = (CurrentLinkItem == null) || !CurrentLinkItem.Equals(linkItem);
 			// The old highlight is erased before the new one is drawn. CurrentLinkItem is cleared

@@ -316,13 +316,13 @@ namespace Magjector
 
 			// 使用色一覧
 			var usedColorList = (from o in this.CurrentBoard.OrderItems.SelectMany(o => o)
-								 where o.DrawDensity == drawDensity &&
+								 where o.Density == drawDensity &&
 									o.LineWidth == lineWidth &&
 									o.LineStyle == dash &&
 									o.Fill == fillMode &&
 									o.Hatch == hatchName &&
 									o.Punch == punchMode &&
-									DrawItem.IsTextEnabled(o.Type) == isText
+									DrawItem.IsTextEnabled(o.Mode) == isText
 								 select o.ForeColor).Concat(
 									 from c in CurrentBoard.GetBackColors()
 									 select c).Select(c => c.ToArgb() & 0xffffff).Distinct().Select(i => Color.FromArgb(255, Color.FromArgb(i))).ToList();

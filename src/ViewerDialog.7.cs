@@ -349,7 +349,7 @@ namespace Magjector
             if (!(BlinkEnabled && !BlinkOn)) {
                 List<DrawItem> modifyTopItems = null;
                 // Items being edited, deleted or reordered are passed as top items to DrawItems.
-                if (Status == UIStatus.Paint) {
+                if (Status == UIStatus.Draw) {
                     if (DeleteItem != null) {
                         modifyTopItems = new List<DrawItem> { DeleteItem };
                     } else if (ModifyItemList.Any()) {

@@ -601,7 +601,7 @@ namespace Magjector
             }
 
             ModifyItemList.Clear();
-            if (Status == UIStatus.Normal)
+            if (Status == UIStatus.Draw)
             {
                 ResumeBlink();
             }

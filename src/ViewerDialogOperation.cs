@@ -327,14 +327,14 @@ namespace Magjector {
 				var	defaultPunch		= Properties.Settings.Default.Punch;
 				var	defaultFont			= Properties.Settings.Default.TextFont;
 				var	similars = CurrentBoard.OrderItems.Where( o => o.Any( i =>
-					( i.DrawSetting.DrawColor == defaultColor ) &&
-					( i.DrawSetting.DrawDensity == defaultDensity ) &&
-					( i.DrawSetting.LineWidth == defaultLineWidth ) &&
-					( i.DrawSetting.LineStyle == defaultLineStyle ) &&
-					( i.DrawSetting.Fill == defaultFill ) &&
-					( i.DrawSetting.Hatch == defaultHatch ) &&
-					( i.DrawSetting.Punch == defaultPunch ) &&
-					( i.DrawSetting.Font.Equals( defaultFont ) ) ) ).ToList();
+					( i.ForeColor == defaultColor ) &&
+					( i.Density == defaultDensity ) &&
+					( i.LineWidth == defaultLineWidth ) &&
+					( i.LineStyle == defaultLineStyle ) &&
+					( i.Fill == defaultFill ) &&
+					( i.Hatch == defaultHatch ) &&
+					( i.Punch == defaultPunch ) &&
+					( !i.IsFontEnabled() || i.TextFont == defaultFont ) ) ).ToList();
 				if( !similars.Any() ) {
 					return false;
 				}
