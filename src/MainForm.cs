@@ -200,16 +200,26 @@ namespace Magjector
 			// 後続起動の場合、ファイルを先行プロセスに渡して終了する
 
 			UntiMultiMutex = new System.Threading.Mutex(false, "Example Maker - Magjector");
+			// Mono does not share a named mutex between processes, so the IPC channel, which only
+			// one process can serve, also tells whether another instance runs.
+			IpcServerChannel serverChannel = null;
+			try
+			{
+				serverChannel = new IpcServerChannel("magjector_ipc");
+			}
+			catch (Exception)
+			{
+			}
 
 			// A zero timeout tests ownership without blocking. The first instance keeps the mutex
 			// until FormClosed releases it.
-			if (UntiMultiMutex.WaitOne(0, false))
+			if (UntiMultiMutex.WaitOne(0, false) && serverChannel != null)
 			{
 				// 最初に起動された場合
 
 				// エラーハンドリングはかかない。
 
-				ChannelServices.RegisterChannel(new IpcServerChannel("magjector_ipc"), true);
+				ChannelServices.RegisterChannel(serverChannel, false);
 				OpenFileMessage = new IpcMessage();
 				OpenFileMessage.OnReceive += OnReceiveIpcMessage;
 
@@ -234,7 +244,7 @@ namespace Magjector
 					{
 						// 親プロセスにファイルを渡す
 
-						ChannelServices.RegisterChannel(new IpcClientChannel(), true);
+						ChannelServices.RegisterChannel(new IpcClientChannel(), false);
 
 						// リモートの表示プロセス上に存在するIpcMessage型のインスタンスをActivatorのGetObjectメソッドを使って取得する
 
