@@ -526,9 +526,9 @@ namespace Magjector
 			bool invoked = false;
 			void selectControl(ToolStripMenuItem targetMenu, Action action)
 			{
-				// A link is matched against the Tag of each link menu item; more than one match
+				// A link is matched against the Text of each link menu item; more than one match
 				// runs every matching action.
-				if (((string)targetMenu.Tag).Equals(link))
+				if (targetMenu.Text.Equals(link))
 				{
 					action();
 					invoked = true;

@@ -8,6 +8,20 @@ using System.Linq;
 
 namespace Magjector {
     public partial class ViewerDialog : Form {
+        /// <summary>ルーレットが回り始めるときの切り替え間隔 (ms)</summary>
+        private const int ROULETTE_SPIN_INTERVAL = 50;
+        /// <summary>止まる前に減速する残りステップ数</summary>
+        private const int ROULETTE_SLOW_STEPS = 10;
+
+        private int RouletteIndex = -1;
+        private bool RouletteRunning;
+        private bool RouletteBlinkOn = true;
+        private Bitmap RouletteSourceBitmap;
+        private int RouletteStepsLeft;
+        private ColorOptions RouletteColorOptions;
+        private DensityOptions RouletteDensityOptions;
+        private LineWidthOptions RouletteLineWidthOptions;
+
         /// <summary>
         /// ルーレットの指定した DrawItem を切り替えます。
         /// </summary>
@@ -38,6 +52,99 @@ namespace Magjector {
             this.DisplayTitle();
             this.UpdateRouletteSourceBitmap();
             this.Refresh();
+        }
+
+        /// <summary>
+        /// ルーレットの現在の DrawItem を切り替えます。
+        /// </summary>
+        private void SwitchRouletteItem() {
+            if (0 <= this.RouletteIndex && this.RouletteIndex < this.RouletteEnabledIndexList.Count) {
+                this.SwitchRouletteItem(this.RouletteEnabledIndexList[this.RouletteIndex]);
+            }
+        }
+
+        private void RouletteDisableItemMenuItem_Click(object sender, EventArgs e) {
+            this.SwitchRouletteItem();
+        }
+
+        private void RouletteStartMenuItem_Click(object sender, EventArgs e) {
+            this.StartRoulette();
+        }
+
+        /// <summary>
+        /// ルーレットを回します。何周か回り、減速して、有効なアイテムのどれかに止まります。
+        /// </summary>
+        private void StartRoulette() {
+            if (this.RouletteRunning || !this.RouletteEnabledIndexList.Any()) {
+                return;
+            }
+            this.RouletteRunning = true;
+            this.RouletteBlinkTimer.Stop();
+            this.RouletteBlinkOn = true;
+            // Two rounds at least; the random remainder picks where it stops.
+            this.RouletteStepsLeft = this.RouletteEnabledIndexList.Count * 2 + ROULETTE_SLOW_STEPS
+                + this.RandomSource.Next(this.RouletteEnabledIndexList.Count);
+            this.RouletteTimer.Interval = ROULETTE_SPIN_INTERVAL;
+            this.RouletteTimer.Start();
+        }
+
+        private void RouletteTimer_Tick(object sender, EventArgs e) {
+            this.RouletteTimer.Stop();
+            this.RouletteIndex = (this.RouletteIndex + 1) % this.RouletteEnabledIndexList.Count;
+            this.RouletteStepsLeft--;
+            this.Refresh();
+
+            if (0 < this.RouletteStepsLeft) {
+                if (this.RouletteStepsLeft < ROULETTE_SLOW_STEPS) {
+                    this.RouletteTimer.Interval = this.RouletteTimer.Interval * 5 / 4;
+                }
+                this.RouletteTimer.Start();
+                return;
+            }
+
+            // Stopped: the chosen item blinks until the next spin.
+            this.RouletteRunning = false;
+            this.PlaySound();
+            this.RouletteBlinkTimer.Interval = Settings.Default.BlinkInterval;
+            this.RouletteBlinkTimer.Start();
+        }
+
+        private void RouletteBlinkTimer_Tick(object sender, EventArgs e) {
+            // Blinking ends with roulette mode.
+            if (this.Status != UIStatus.Roulette) {
+                this.RouletteBlinkTimer.Stop();
+                return;
+            }
+            this.RouletteBlinkOn = !this.RouletteBlinkOn;
+            this.Refresh();
+        }
+
+        private void SetupRouletteModeMenu() {
+            this.RouletteStartMenuItem.Enabled = this.RouletteEnabledIndexList.Any();
+            this.RouletteDisableItemMenuItem.Enabled = 0 <= this.RouletteIndex && this.RouletteIndex < this.RouletteEnabledIndexList.Count;
+            this.RouletteDisableAllMenuItem.Text = this.IsAllRouletteItemEnabled() ? "Disable All" : "Enable All";
+
+            this.RouletteColorOptions = new ColorOptions(this.RouletteColorMenuItem_Click);
+            this.RouletteColorOptions.UpdateChecks(c => Tool.EqualsColor(Settings.Default.RouletteCursorColor, c));
+            this.RouletteColorMenuItem.DropDownItems.Clear();
+            this.RouletteColorMenuItem.DropDownItems.AddRange(this.RouletteColorOptions.MenuItemList.ToArray());
+
+            var density = Settings.Default.RouletteCursorDensity;
+            this.RouletteDensityOptions = new DensityOptions(this.RouletteDensityMenuItem_Click, d => d == density);
+            this.RouletteDensityMenuItem.DropDownItems.Clear();
+            this.RouletteDensityMenuItem.DropDownItems.AddRange(this.RouletteDensityOptions.MenuItemList.ToArray());
+
+            var width = Settings.Default.RouletteCursorWidth;
+            this.RouletteLineWidthOptions = new LineWidthOptions(width, this.RouletteWidthMenuItem_Click, w => w == width);
+            this.RouletteWidthMenuItem.DropDownItems.Clear();
+            this.RouletteWidthMenuItem.DropDownItems.AddRange(this.RouletteLineWidthOptions.MenuItemList.ToArray());
+
+            this.RouletteFillMenuItem.Checked = Settings.Default.RouletteCursorFill;
+
+            // A roulette opened from the library is a child window that exists only to spin, so
+            // it offers Close but not Exit, and no manual.
+            this.RouletteExitMenuItem.Visible = !this.IsChildWindow();
+            this.RouletteOperaitionManualMenuItem.Visible = !this.IsChildWindow() && !this.OperationManualDisabled;
         }
 
         private void RouletteDisableAllMenuItem_Click(object sender, EventArgs e) {
