@@ -7,7 +7,7 @@ namespace Magjector
     {
         public enum UIStatus { Draw, AutoScroll, Fold, TextFold, ModifyMove, ModifyDuplicate, ModifyResize, ChangeOrder, Presentation, Roulette }
 
-        private static int AdjustToParent(int pxy, int cLT, int cWH, int rLT, int rWH, double zm)
+        private static int ResizeCoordinate(int pxy, int cLT, int cWH, int rLT, int rWH, double zm)
         {
             // adjust pos and size pxy of Child Client System.Drawing.Rectangle in Parent Client System.Drawing.Rectangle
             if (cWH <= 0) return pxy;

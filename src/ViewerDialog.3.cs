@@ -374,15 +374,11 @@ namespace Magjector
 					// 複製
 					this.PushHistory("Duplicate");
 					// 複製した図形を順序に追加
-					List<List<DrawItem>> orderItems = this.CurrentBoard.OrderItems
-						.Select(o => o.Where(i => !this.ModifyItemList.Any(m => m == i)).ToList())
-						.Where(o => o.Any())
-						.Concat(this.ModifyItemList
+					List<List<DrawItem>> orderItems = this.ModifyItemList
 						.Where(i => moveX != 0 && moveY != 0)
-						.Select(i => i.Clone(Tool.Get2PointList(moveX, moveY))))
+						.Select(i => i.Clone(Tool.Get2PointList(moveX, moveY)))
 						.ToList();
-					// AddRange appends the rebuilt groups to the groups already there, so the
-					// board keeps the original groups as well.
+					// The clones go after the board's groups, one group each.
 					this.CurrentBoard.OrderItems.AddRange(orderItems);
 				}
 			}

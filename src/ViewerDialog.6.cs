@@ -352,7 +352,7 @@ namespace Magjector
         return false;
       Settings.Default.PrevFileExtention = prevExt;
       Settings.Default.Save();
-      if (prevExt != "magjector")
+      if (prevExt != Constants.DEFAULT_EXTENSION)
         return true;
       UndoHistoryStack.Clear();
       RedoHistoryStack.Clear();

@@ -8,6 +8,25 @@ namespace Magjector
 {
     public partial class ViewerDialog
     {
+        /// <summary>
+        /// 指した位置の単語の範囲を返し、その単語を WordMarkerText に記憶する
+        /// </summary>
+        private Rectangle SearchWordRectangle(Point pannedPoint)
+        {
+            string text;
+            Rectangle rect;
+            CurrentBoard.GetPointedTextRect(this, pannedPoint, out rect, out text);
+            WordMarkerText = text;
+            return rect;
+        }
+        /// <summary>
+        /// 指した位置のコードブロックの範囲
+        /// </summary>
+        private Rectangle SearchCodeBlockRectangle(Point pannedPoint)
+        {
+            return CurrentBoard.GetPointedCodeBlockRect(this, pannedPoint);
+        }
+
         #region 文字情報項目の右クリック
 
         /// <summary>

@@ -28,6 +28,46 @@ namespace Magjector
 
 		private List<DrawItem> ModifyItemList = new List<DrawItem>();
 		private Rectangle ModifyCursorRectangle = new Rectangle(0, 0, 0, 0);
+
+		// 既定の位置が無いときの画面端からの余白
+		private const int WINDOW_MARGIN = 20;
+		// 時間計測タイマーの間隔(ms)
+		private const int TIMER_TIMER_INTERVAL = 100;
+		// 多角形の終点を始点に吸着させる距離
+		private const int POLYGON_TERMINAL_ADJUST = 10;
+		// 120% ズームの増分
+		private const int ZOOM_STEP_120 = 20;
+		// 線幅の2桁目を待つ時間(ms)
+		private const int EXPECT_2ND_NO_INTERVAL = 1000;
+		// 続けてのスクロールを一つの履歴にまとめる時間(ms)
+		private const int SCROLL_SKIP_INTERVAL = 1000;
+		// アイテムへスクロールするときの余白(画面サイズに対する比)
+		private const double ITEM_SCROLL_MARGIN_RATE_X = 0.1;
+		private const double ITEM_SCROLL_MARGIN_RATE_Y = 0.1;
+		// 折り畳みの継ぎ目の重なり幅
+		private const int FOLD_MARGIN = 30;
+		// マーキングする検索結果の上限
+		private const int FOUND_TEXT_MAX = 1000;
+		#endregion
+
+		#region -------- Properties --------
+
+		public Board CurrentBoard { get; private set; }
+		// Shown が済んだ
+		public bool Ready { get; private set; }
+		// 保存できない(操作説明)
+		public bool UpdateDisabled { get; set; }
+		public bool OperationManualDisabled { get; set; }
+		public bool ForOperationManual { get; set; }
+		public bool OpenFullScreen { get; set; }
+		public Rectangle DefaultRectangle { get; set; }
+		public Point DefaultPosition { get; set; }
+		public bool UnDeletable { get; set; }
+		// 開いた時点で履歴が無効だった
+		public bool HistoryDisabled { get; private set; } = Properties.Settings.Default.DisableHistory;
+		public ImageCache Images { get; set; }
+		public SoundCache Sounds { get; set; }
+		public RouletteCache Roulettes { get; set; }
 		#endregion
 
 		#region -------- Variables --------
@@ -58,6 +98,63 @@ namespace Magjector
 		private List<int> RouletteEnabledIndexList = new List<int>();
 
 		private Random RandomSource = new Random();
+
+		private UIStatus Status = UIStatus.Draw;
+		// Activated が来ない環境(ウィンドウマネージャの無い X など)でも操作できるよう、初めは有効とする
+		private bool IsActive = true;
+
+		// 操作中のマウスボタン・キー
+		private MouseButtons ClickedButton = MouseButtons.None;
+		private Keys DownedKey = Keys.None;
+		private bool DisableKeyUp = false;
+		private bool Expect2ndNo = false;
+
+		// 図形の描画中
+		private bool DragMode = false;
+		private bool LineDrawn = false;
+		private bool CenterZoom = false;
+		private bool KeepAspect = false;
+		private DrawItem DeleteItem = null;
+
+		private ItemType CurrentItem;
+		private ItemType PreviousItem;
+		private Bitmap ItemImageBitmap = null;
+		private List<Color> CustomColorList = new List<Color>();
+
+		// メニューの選択肢
+		private ItemOptions ItemModeOptions;
+		private ColorOptions ItemColorOptions;
+		private DensityOptions ItemDensityOptions;
+		private LineWidthOptions ItemLineWidthOptions;
+		private IntOptions GridSizeOptions;
+		private ColorOptions ModifyColorOptions;
+		private DensityOptions ModifyDensityOptions;
+		private LineWidthOptions ModifyLineWidthOptions;
+		private IntOptions AutoScrollIntervalOptions;
+		private IntOptions AutoScrollStrideOptions;
+		private IntOptions BlinkIntervalOptions;
+		private SysSoundOptions SoundOptions;
+
+		private bool DisabledModifyCancelTimer = false;
+		private List<List<DrawItem>> OpenedOrderItems = null;
+		private Bitmap StretchBitmap = null;
+
+		private bool ScrollPushSkip = false;
+		// 自動スクロール
+		private int AutoScrollX = 0;
+		private int AutoScrollY = 0;
+		private int AutoScrollSpeedX = 0;
+		private int AutoScrollSpeedY = 0;
+		private Bitmap AutoScrollBitmap = null;
+		private Bitmap AutoScrollBitmapBlink = null;
+
+		// 折り畳み(正:横、負:縦)
+		private int FoldTiers = 0;
+		private int LinePosInTextFold = 0;
+		private Power BeforeFoldTextPower;
+
+		private string WordMarkerText = string.Empty;
+		private bool BlinkEnabled = false;
 		#endregion
 
 		#region コンストラクタ
@@ -304,6 +401,89 @@ namespace Magjector
 			this.Activate();
 			// Set last, once the board and menus are ready.
 			this.Ready = true;
+		}
+
+		private void ViewerDialog_Activated(object sender, EventArgs e)
+		{
+			this.IsActive = true;
+		}
+
+		private void ViewerDialog_Deactivate(object sender, EventArgs e)
+		{
+			this.IsActive = false;
+		}
+
+		private void ViewerDialog_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			// プレゼンテーション・ルーレットは開始時に確認済み
+			if (this.Status != UIStatus.Presentation
+				&& this.Status != UIStatus.Roulette
+				&& !this.SaveBeforeEndEdit())
+			{
+				e.Cancel = true;
+				return;
+			}
+
+			foreach (var timer in this.components.Components.OfType<Timer>())
+			{
+				timer.Stop();
+			}
+
+			// 履歴には折り畳み・自動スクロール前の表示を残す
+			if (this.Status == UIStatus.Fold || this.Status == UIStatus.AutoScroll)
+			{
+				this.CurrentBoard.Position = this.BeforeFoldScrollPosition;
+			}
+			this.RejectTextFold();
+			if (this.Status == UIStatus.Roulette)
+			{
+				this.SaveRouletteInfo();
+			}
+		}
+
+		private void ViewerDialog_FormClosed(object sender, FormClosedEventArgs e)
+		{
+			// ボードを履歴へ戻す(ビューワから開いた子ウィンドウは除く)
+			(this.Owner as MainForm)?.CloseViewerDialog(this);
+		}
+
+		private void ViewerDialog_Move(object sender, EventArgs e)
+		{
+			// 別の画面へ移ると大きさが変わることがある
+			this.ViewerDialog_Resize(sender, e);
+		}
+
+		private void ViewerDialog_Resize(object sender, EventArgs e)
+		{
+			// 大きさの変更が落ち着いてから合わせる
+			this.AdjustWinSizeTimer.Stop();
+			this.AdjustWinSizeTimer.Start();
+		}
+
+		private void AdjustWinSizeTimer_Tick(object sender, EventArgs e)
+		{
+			this.AdjustWinSizeTimer.Stop();
+			// 最小化中は合わせない
+			if (this.ClientSize == this.PrevWindowSize || this.ClientRectangle.IsEmpty)
+			{
+				return;
+			}
+			this.PrevWindowSize = this.ClientSize;
+
+			switch (this.Status)
+			{
+				case UIStatus.Presentation:
+					this.SetAutoScrollMinSize(this.ClientSize);
+					break;
+				case UIStatus.Roulette:
+					this.SetAutoScrollMinSize(this.ClientSize);
+					this.UpdateRouletteSourceBitmap();
+					break;
+				case UIStatus.TextFold:
+					this.FoldText(this.TextTiers);
+					break;
+			}
+			this.Refresh();
 		}
 
 		#region アイテムの挿入
@@ -924,6 +1104,152 @@ namespace Magjector
 			}
 
 			return new Point(x, y);
+		}
+
+		/// <summary>
+		/// 2点で決まる図形の描画中の枠を、マウスに合わせて描き直す
+		/// </summary>
+		/// <param name="adjustedPoint">グリッドに合わせた位置</param>
+		/// <param name="drawReverse">枠の反転描画(2回で消える)</param>
+		/// <param name="adjust">図形ごとの位置の補正</param>
+		private void DrawItemMouseMove(Point adjustedPoint, Action drawReverse, Func<Point, Point> adjust)
+		{
+			// 前の枠を消す
+			if (this.LineDrawn && 1 < this.DrawPointList.Count)
+			{
+				drawReverse();
+			}
+
+			// 補正は始点を最後の点として測るので、終点を外してから求める
+			if (1 < this.DrawPointList.Count)
+			{
+				this.DrawPointList.RemoveRange(1, this.DrawPointList.Count - 1);
+			}
+			this.DrawPointList.Add(adjust(this.AdjustDrawPointWithAltCtrl(adjustedPoint)));
+
+			drawReverse();
+			this.LineDrawn = true;
+		}
+
+		/// <summary>
+		/// 線の描画中、最後の点をマウスに合わせて描き直す
+		/// 右クリックで中間点を確定すると(LineDrawn = false)、次の点を追加する
+		/// </summary>
+		/// <param name="polygon">多角形なら閉じる辺も描き、始点の近くでは始点に合わせる</param>
+		private void DrawLineMouseMove(bool polygon)
+		{
+			var clientPoint = this.PointToClient(Control.MousePosition);
+			var point = this.AdjustGridPoint(this.GetScrolledPoint(clientPoint.X, clientPoint.Y));
+
+			void drawReverse()
+			{
+				int c = this.DrawPointList.Count;
+				ControlPaint.DrawReversibleLine(
+					this.GetCursorPoint(this.DrawPointList[c - 2]), this.GetCursorPoint(this.DrawPointList[c - 1]), FRAME_BACK_COLOR);
+				if (polygon && 3 <= c)
+				{
+					// 右クリックで閉じる辺を描くときと同じ向きで描く
+					ControlPaint.DrawReversibleLine(
+						this.GetCursorPoint(this.DrawPointList.First()), this.GetCursorPoint(this.DrawPointList.Last()), FRAME_BACK_COLOR);
+				}
+			}
+
+			// 前の線を消して終点を外す
+			if (this.LineDrawn && 1 < this.DrawPointList.Count)
+			{
+				drawReverse();
+				this.DrawPointList.RemoveAt(this.DrawPointList.Count - 1);
+			}
+
+			var first = this.DrawPointList.First();
+			if (polygon && 2 <= this.DrawPointList.Count
+				&& Math.Abs(point.X - first.X) <= POLYGON_TERMINAL_ADJUST
+				&& Math.Abs(point.Y - first.Y) <= POLYGON_TERMINAL_ADJUST)
+			{
+				point = first;
+			}
+			this.DrawPointList.Add(point);
+
+			drawReverse();
+			this.LineDrawn = true;
+		}
+
+		private void DrawReverseFour()
+		{
+			// 文字の枠は中央基準にしない(DrawMouseUp と同じ)
+			ControlPaint.DrawReversibleFrame(
+				this.GetCursorRectangle(this.CurrentItem != ItemType.TEXT && this.CenterZoom), FRAME_BACK_COLOR, FrameStyle.Dashed);
+		}
+
+		/// <summary>
+		/// 横方向の範囲を、画面の上端から下端までの帯で表す
+		/// </summary>
+		private void DrawReverseFourFree()
+		{
+			var rect = this.GetPointedRectangle(this.CenterZoom);
+			ControlPaint.DrawReversibleFrame(this.GetCursorRectangle(
+				new Point(rect.Left, -this.AutoScrollPosition.Y),
+				new Point(rect.Right, this.ClientSize.Height - this.AutoScrollPosition.Y)), FRAME_BACK_COLOR, FrameStyle.Dashed);
+		}
+
+		/// <summary>
+		/// 縦方向の範囲を、画面の左端から右端までの帯で表す
+		/// </summary>
+		private void DrawReverseVert()
+		{
+			var rect = this.GetPointedRectangle(this.CenterZoom);
+			ControlPaint.DrawReversibleFrame(this.GetCursorRectangle(
+				new Point(-this.AutoScrollPosition.X, rect.Top),
+				new Point(this.ClientSize.Width - this.AutoScrollPosition.X, rect.Bottom)), FRAME_BACK_COLOR, FrameStyle.Dashed);
+		}
+
+		/// <summary>
+		/// 十字線(枠の対角線)
+		/// </summary>
+		private void DrawReverseCross()
+		{
+			var rect = this.GetCursorRectangle(this.CenterZoom);
+			ControlPaint.DrawReversibleLine(new Point(rect.Left, rect.Top), new Point(rect.Right, rect.Bottom), FRAME_BACK_COLOR);
+			ControlPaint.DrawReversibleLine(new Point(rect.Left, rect.Bottom), new Point(rect.Right, rect.Top), FRAME_BACK_COLOR);
+		}
+
+		/// <summary>
+		/// トリマー: ボードの端の近く(または外)ならボードの端に合わせる
+		/// </summary>
+		private Point AdjustNearTrimmerEnd(Point point)
+		{
+			int adjust(int p, int end)
+			{
+				if (p < POLYGON_TERMINAL_ADJUST)
+				{
+					return 0;
+				}
+				return (end - POLYGON_TERMINAL_ADJUST < p) ? end : p;
+			}
+			return new Point(
+				adjust(point.X, this.CurrentBoard.GetZoomedX(this.CurrentBoard.Width)),
+				adjust(point.Y, this.CurrentBoard.GetZoomedY(this.CurrentBoard.Height)));
+		}
+
+		/// <summary>
+		/// 十字線: 長い辺に合わせて正方形にする
+		/// </summary>
+		private Point AdjustCrossPoint(Point point)
+		{
+			var start = this.DrawPointList.Last();
+			int size = Math.Max(Math.Abs(point.X - start.X), Math.Abs(point.Y - start.Y));
+			return new Point(
+				start.X + (point.X < start.X ? -size : size),
+				start.Y + (point.Y < start.Y ? -size : size));
+		}
+
+		/// <summary>
+		/// 横方向のカッター: ボードの幅の中に収める
+		/// </summary>
+		private Point AdjustCutterPoint(Point point)
+		{
+			int right = this.CurrentBoard.GetZoomedX(this.CurrentBoard.Width);
+			return new Point(Math.Max(0, Math.Min(right, point.X)), point.Y);
 		}
 		#endregion
 	}
