@@ -1035,7 +1035,7 @@ namespace Magjector
 			var frameWidth = textItem.Points.Last().X - textItem.Points.First().X;
 			var frameHeight = textItem.Points.Last().Y - textItem.Points.First().Y;
 			using (var g = this.CreateGraphics())
-			using (var font = Tool.CreateFont(Properties.Settings.Default.TextFont, frameHeight))
+			using (var font = Tool.CreateFont(textItem.TextFont, frameHeight))
 			{
 				var strSize = g.MeasureString(textItem.Text, font);
 				var newX = textItem.Points[1].X;
