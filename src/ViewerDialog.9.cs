@@ -265,9 +265,9 @@ namespace Magjector {
             this.BlinkEnabled = false;
             this.BlinkTimer.Stop();
             this.ChangeCursor();
-            this.DisplayTitle();
 
             this.InitRoulette(false, false);
+            this.DisplayTitle();
             this.AutoScroll = false;
             this.SetAutoScrollMinSize(this.ClientSize);
             this.Refresh();

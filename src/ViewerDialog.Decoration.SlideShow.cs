@@ -174,6 +174,8 @@ namespace Magjector
             TimerBlinkTimer.Stop();
             TimerRunning = false;
             ScribbleItemList.Clear();
+            // The points of the last click or scribble would hold back the next key and drag.
+            DrawPointList.Clear();
             CurrentLinkItem = null;
 
             Status = UIStatus.Draw;

@@ -1,0 +1,450 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Magjector.Tests
+{
+    /// <summary>
+    /// The presentation side of the viewer (#31, #43-#48), on slide files made with the program's
+    /// own classes in a lower-case temp folder and opened the way MainForm opens them.
+    /// </summary>
+    public class PresentationTest : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "pres" + Guid.NewGuid().ToString("N"));
+        private readonly MainForm main = new MainForm();
+
+        public PresentationTest()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            foreach (var viewer in Application.OpenForms.OfType<ViewerDialog>().Reverse().ToList())
+            {
+                viewer.Close();
+            }
+            main.Dispose();
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>A board of the given texts, each in its own order group after group 0.</summary>
+        private string MakeBoard(string name, params string[] texts)
+        {
+            var board = new Board(string.Empty, Color.Navy, null, false, 100) { Width = 800, Height = 600 };
+            for (var i = 0; i < texts.Length; i++)
+            {
+                board.AddTextItem(texts[i], "DejaVu Sans", Color.White, 100, false, new Rectangle(50 + 180 * i, 250, 160, 50));
+            }
+            return Save(board, name);
+        }
+
+        private string Save(Board board, string name)
+        {
+            var path = Path.Combine(folder, name + ".magjector");
+            Assert.True(Tool.SaveBoardFile(board, path));
+            return path;
+        }
+
+        private ViewerDialog Open(bool presentation, params string[] paths)
+        {
+            main.OpenFiles(paths, presentation, false);
+            Ui.Pump(500);
+            return Ui.Viewer();
+        }
+
+        private static void Key(ViewerDialog viewer, Keys key, Keys modifiers)
+        {
+            using (Ui.Hold(modifiers))
+            {
+                Ui.Key(viewer, key);
+            }
+        }
+
+        /// <summary>The shown file and step, e.g. "02_b 1".</summary>
+        private static string Slide(ViewerDialog viewer)
+        {
+            return Path.GetFileNameWithoutExtension(viewer.CurrentBoard.Name) + " " + Ui.Get<int>(viewer, "PresentationIndex");
+        }
+
+        private static Point Center(ViewerDialog viewer, DrawItem item)
+        {
+            var rect = viewer.CurrentBoard.GetItemOutlineRectInPresentation(item, viewer.ClientSize);
+            return new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
+        }
+
+        /// <summary>A click in a presentation: the mouse comes over the point, then the button.</summary>
+        private static void Click(ViewerDialog viewer, Point point)
+        {
+            Ui.Call(viewer, "ViewerDialog_MouseMove", viewer, new MouseEventArgs(MouseButtons.None, 0, point.X, point.Y, 0));
+            Ui.Drag(viewer, MouseButtons.Left, point);
+        }
+
+        private static void PumpUntil(Func<bool> done, int milliseconds)
+        {
+            var end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!done() && DateTime.Now < end)
+            {
+                Ui.Pump(20);
+            }
+        }
+
+        /// <summary>The program's settings (an internal class).</summary>
+        private static readonly object Settings = typeof(MainForm).Assembly
+            .GetType("Magjector.Properties.Settings").GetProperty("Default").GetValue(null);
+
+        /// <summary>Puts the named settings back as they are now, when disposed.</summary>
+        private static IDisposable Keep(params string[] names)
+        {
+            var saved = names.ToDictionary(n => n, n => Ui.Get<object>(Settings, n));
+            return new Restore(() => saved.ToList().ForEach(s => Ui.Set(Settings, s.Key, s.Value)));
+        }
+
+        private class Restore : IDisposable
+        {
+            private readonly Action action;
+            public Restore(Action action) { this.action = action; }
+            public void Dispose() { this.action(); }
+        }
+
+        private static void ClickButton(Form form, string text)
+        {
+            form.Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
+        }
+
+        // #43 several files open as a presentation in number order; Space and a click reveal the
+        // next group, then the next file; Backspace goes back, to the previous file shown whole.
+        [Fact]
+        public void APresentationStepsThroughGroupsAndAcrossFiles()
+        {
+            var second = MakeBoard("02_b", "b1");
+            var first = MakeBoard("01_a", "a1", "a2");
+            var viewer = Open(false, second, first);
+            Assert.Equal("01_a ( 0 / 2 ) - Magjector", viewer.Text);
+
+            Ui.Key(viewer, Keys.Space);
+            Click(viewer, new Point(10, 10));
+            Assert.Equal("01_a 2", Slide(viewer));
+            Ui.Key(viewer, Keys.Space);
+            Assert.Equal("02_b ( 0 / 1 ) - Magjector", viewer.Text);
+            Ui.Key(viewer, Keys.Back);
+            Assert.Equal("01_a 2", Slide(viewer));
+
+            Ui.Key(viewer, Keys.F11);
+            Assert.Equal("Draw", Ui.Get<object>(viewer, "Status").ToString());
+            Ui.Key(viewer, Keys.Escape);
+            Assert.False(viewer.Visible);
+        }
+
+        // #43 the keys of a presentation on a folder of 01_a (2 groups), 02_b (1), 03_c (1),
+        // started at 01_a step 0; neither end of the file list is passed.
+        [Theory]
+        [InlineData("Return", "01_a 2")]                      // skip to the last step
+        [InlineData("Return Return", "02_b 1")]               // then to the next file, shown whole
+        [InlineData("Down Down Down Up", "01_a 1")]           // items stay within the file
+        [InlineData("Shift+Down Shift+Return", "01_a 0")]     // skip back to the first step
+        [InlineData("Right Shift+Return", "01_a 0")]          // at step 0: the previous file, at 0
+        [InlineData("Shift+Right", "03_c 0")]
+        [InlineData("Shift+Right Shift+Left", "01_a 0")]
+        [InlineData("Shift+Right Return Return Space Right", "03_c 1")]   // end of the list
+        [InlineData("Back Left Shift+Return", "01_a 0")]                  // start of the list
+        public void PresentationKeysMoveBetweenStepsAndFiles(string keys, string expected)
+        {
+            var first = MakeBoard("01_a", "a1", "a2");
+            MakeBoard("02_b", "b1");
+            MakeBoard("03_c", "c1");
+            MakeBoard("notes", "not numbered, so not a slide");
+            var viewer = Open(true, first);
+
+            foreach (var key in keys.Split(' '))
+            {
+                var shift = key.StartsWith("Shift+");
+                Key(viewer, (Keys)Enum.Parse(typeof(Keys), key.Replace("Shift+", "")), shift ? Keys.Shift : Keys.None);
+            }
+            Assert.Equal(expected, Slide(viewer));
+        }
+
+        // #43 with files named at the start only those files are slides; the presentation menu
+        // offers only the moves that exist.
+        [Fact]
+        public void TheMenuOffersOnlyMovesWithinTheNamedFiles()
+        {
+            var first = MakeBoard("01_a", "a1");
+            MakeBoard("02_b", "b1");
+            var third = MakeBoard("03_c", "c1");
+            var viewer = Open(true, first, third);
+            Ui.Key(viewer, Keys.Right);
+            Assert.Equal("03_c 0", Slide(viewer));
+
+            Ui.Drag(viewer, MouseButtons.Right, new Point(10, 10));
+            var menu = Ui.Get<ContextMenuStrip>(viewer, "PresentationMenuStrip");
+            Assert.True(menu.Visible);
+            Assert.False(Ui.Get<ToolStripMenuItem>(viewer, "PresentationNextFileMenuItem").Enabled);
+            Assert.False(Ui.Get<ToolStripMenuItem>(viewer, "PresentationBackFromLinkMenuItem").Enabled);
+            Assert.True(Ui.Get<ToolStripMenuItem>(viewer, "PresentationNextItemMenuItem").Enabled);
+            Ui.Get<ToolStripMenuItem>(viewer, "PresentationFirstFileMenuItem").PerformClick();
+            menu.Close();
+            Assert.Equal("01_a 0", Slide(viewer));
+        }
+
+        // #31 a link set from the modify menu is followed by a click in the presentation; Home
+        // comes back to the same step.
+        [Fact]
+        public void ALinkFromTheModifyMenuOpensItsFileAndHomeReturns()
+        {
+            var first = MakeBoard("01_a", "a1", "to c");
+            MakeBoard("03_c", "c1");
+            var viewer = Open(false, first);
+            var linkItem = viewer.CurrentBoard.OrderItems[2].Single();
+            var itemPoint = viewer.CurrentBoard.GetItemOutlineRect(linkItem);
+            Ui.Drag(viewer, MouseButtons.Right, new Point(itemPoint.Left + 5, itemPoint.Top + 5));
+            var files = Ui.Get<ToolStripMenuItem>(viewer, "ModifyLinkFilesMenuItem");
+            files.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "03_c.magjector").PerformClick();
+            Ui.Get<ContextMenuStrip>(viewer, "ModifyMenuStrip").Close();
+            Assert.Equal("03_c.magjector", linkItem.LinkFile);
+
+            Ui.WhenShown("MessageBoxForm", box => ClickButton(box, "Yes"));
+            Ui.Key(viewer, Keys.F11);
+            Ui.Key(viewer, Keys.Down);
+            Ui.Key(viewer, Keys.Down);
+            Click(viewer, Center(viewer, linkItem));
+            Assert.Equal("03_c 0", Slide(viewer));
+            Ui.Key(viewer, Keys.Home);
+            Assert.Equal("01_a 2", Slide(viewer));
+            Assert.Equal("03_c.magjector", Tool.ReadBoardFile(first).OrderItems[2].Single().LinkFile);
+        }
+
+        // #31 link commands run by a click; a click on a link never moves to the next step.
+        [Theory]
+        [InlineData("Next Item", "01_a 2")]
+        [InlineData("Last File", "02_b 0")]
+        [InlineData("03_c.magjector", "01_a 1")]    // not one of the named files: not followed
+        public void ALinkCommandRunsOnAClick(string link, string expected)
+        {
+            var board = new Board(string.Empty, Color.Navy, null, false, 100) { Width = 800, Height = 600 };
+            board.AddTextItem("a1", "DejaVu Sans", Color.White, 100, false, new Rectangle(50, 50, 160, 50)).LinkFile = link;
+            board.AddTextItem("a2", "DejaVu Sans", Color.White, 100, false, new Rectangle(50, 250, 160, 50));
+            var first = Save(board, "01_a");
+            var second = MakeBoard("02_b", "b1");
+            MakeBoard("03_c", "c1");
+            var viewer = Open(true, first, second);
+            Ui.Key(viewer, Keys.Space);
+
+            Click(viewer, Center(viewer, viewer.CurrentBoard.OrderItems[1].Single()));
+            Assert.Equal(expected, Slide(viewer));
+        }
+
+        // #44 a slideshow by item advances by itself into the next file and, not endless, stops
+        // at the end of the list.
+        [Fact]
+        public void ASlideshowAdvancesByItselfAndStopsAtTheEnd()
+        {
+            var first = MakeBoard("01_a", "a1", "a2");
+            MakeBoard("02_b", "b1");
+            var viewer = Open(true, first);
+            using (Keep("SlideshowItemInterval", "SlideshowFileInterval", "SlideshowEndless"))
+            {
+                Ui.Set(Settings, "SlideshowItemInterval", 300);
+                Ui.Set(Settings, "SlideshowFileInterval", 300);
+                Ui.Set(Settings, "SlideshowEndless", false);
+                var seen = new List<string>();
+                Key(viewer, Keys.Space, Keys.Control);
+                PumpUntil(() =>
+                {
+                    if (seen.LastOrDefault() != Slide(viewer)) seen.Add(Slide(viewer));
+                    return !Ui.Get<bool>(viewer, "SlideshowPlaying");
+                }, 3000);
+                Assert.Equal(new[] { "01_a 0", "01_a 1", "01_a 2", "02_b 0", "02_b 1" }, seen);
+                Assert.False(Ui.Get<bool>(viewer, "SlideshowPlaying"));
+            }
+        }
+
+        // #44 an endless slideshow by file wraps from the last file to the first; End stops it.
+        [Fact]
+        public void AnEndlessSlideshowByFileWrapsUntilEnd()
+        {
+            var first = MakeBoard("01_a", "a1", "a2");
+            var second = MakeBoard("02_b", "b1");
+            var viewer = Open(true, second);
+            using (Keep("SlideshowItemInterval", "SlideshowFileInterval", "SlideshowEndless"))
+            {
+                Ui.Set(Settings, "SlideshowItemInterval", 100);
+                Ui.Set(Settings, "SlideshowFileInterval", 100);
+                Ui.Set(Settings, "SlideshowEndless", true);
+                Key(viewer, Keys.Return, Keys.Control);
+                PumpUntil(() => Slide(viewer) == "01_a 2", 2000);
+                Assert.Equal("01_a 2", Slide(viewer));
+
+                Ui.Key(viewer, Keys.End);
+                var stopped = Slide(viewer);
+                Ui.Pump(400);
+                Assert.Equal(stopped, Slide(viewer));
+            }
+        }
+
+        // #45 a drag scribbles over the slide in the scribble pen, without moving on; Delete
+        // clears the scribbles.
+        [Fact]
+        public void ADragScribblesAndDeleteClearsIt()
+        {
+            var viewer = Open(true, MakeBoard("01_a", "a1"));
+            using (Keep("ScribbleColor"))
+            {
+                Ui.Key(viewer, Keys.B);
+                Ui.Drag(viewer, MouseButtons.Left, new Point(100, 100), new Point(160, 140), new Point(220, 100), new Point(280, 150));
+
+                var scribble = Ui.Get<List<ScribbleItem>>(viewer, "ScribbleItemList").Single();
+                Assert.Equal(Color.Blue.ToArgb(), scribble.ForeColor.ToArgb());
+                Assert.Equal("01_a 0", Slide(viewer));
+                Ui.Key(viewer, Keys.Delete);
+                Assert.Empty(Ui.Get<List<ScribbleItem>>(viewer, "ScribbleItemList"));
+            }
+        }
+
+        // #46 T starts a timer that counts seconds, P holds it and P again lets it go on, T
+        // stops it.
+        [Fact]
+        public void TheTimerCountsPausesAndStops()
+        {
+            var viewer = Open(true, MakeBoard("01_a", "a1"));
+            Ui.Key(viewer, Keys.T);
+            Ui.Pump(1100);
+            Assert.Equal(1, Ui.Get<int>(viewer, "TimerSeconds"));
+
+            Ui.Key(viewer, Keys.P);
+            Ui.Pump(1100);
+            Assert.Equal(1, Ui.Get<int>(viewer, "TimerSeconds"));
+            Ui.Key(viewer, Keys.P);
+            Ui.Pump(1000);
+            Assert.Equal(2, Ui.Get<int>(viewer, "TimerSeconds"));
+
+            Ui.Key(viewer, Keys.T);
+            Assert.False(Ui.Get<bool>(viewer, "TimerRunning"));
+        }
+
+        // #46 Shift+T sets the timer to count down from a number of seconds.
+        [Fact]
+        public void TheTimerSettingDialogSetsACountDown()
+        {
+            var viewer = Open(true, MakeBoard("01_a", "a1"));
+            using (Keep("TimerCountDown", "TimerSecond"))
+            {
+                Ui.WhenShown("TimerSettingDialog", dialog =>
+                {
+                    Ui.Get<CheckBox>(dialog, "CountDownCheckBox").Checked = true;
+                    Ui.Get<NumericUpDown>(dialog, "SecondUpDown").Value = 90;
+                    Ui.Get<Button>(dialog, "DoneButton").PerformClick();
+                });
+                Key(viewer, Keys.T, Keys.Shift);
+                Assert.True(Ui.Get<bool>(Settings, "TimerCountDown"));
+                Assert.Equal(90, Ui.Get<int>(Settings, "TimerSecond"));
+            }
+        }
+
+        // #47 Z opens the picture under the mouse, only once its step is shown.
+        [Theory]
+        [InlineData(true, true, true)]
+        [InlineData(false, true, false)]
+        [InlineData(true, false, false)]
+        public void ZoomOpensAShownPictureUnderTheMouse(bool shown, bool overPicture, bool opens)
+        {
+            var board = new Board(string.Empty, Color.Navy, null, false, 100) { Width = 800, Height = 600 };
+            board.AddTextItem("a1", "DejaVu Sans", Color.White, 100, false, new Rectangle(50, 50, 160, 50));
+            var picture = new Bitmap(60, 40);
+            Graphics.FromImage(picture).Clear(Color.Yellow);
+            board.AddImageItem(picture, "pic", 100, new Rectangle(400, 300, 240, 160));
+            var viewer = Open(true, Save(board, "01_a"));
+            if (shown)
+            {
+                Ui.Key(viewer, Keys.Return);
+            }
+            var item = viewer.CurrentBoard.OrderItems[2].Single();
+            Cursor.Position = viewer.PointToScreen(overPicture ? Center(viewer, item) : new Point(20, 20));
+
+            Bitmap zoomed = null;
+            if (opens)
+            {
+                Ui.WhenShown("ImageViewerDialog", dialog =>
+                {
+                    zoomed = Ui.Get<Bitmap>(dialog, "SourceBitmap");
+                    dialog.Close();
+                });
+            }
+            Ui.Key(viewer, Keys.Z);
+            Assert.Equal(opens ? item.Image : null, zoomed);
+            Assert.Empty(Application.OpenForms.OfType<ImageViewerDialog>());
+        }
+
+        // #48 Shift+R enters roulette mode; Backspace and a right click on an item disable items;
+        // a spin stops on an enabled item, and the choice of items is kept for the file.
+        [Fact]
+        public void ARouletteSpinStopsOnAnEnabledItem()
+        {
+            var viewer = Open(false, MakeBoard("roulette", "a", "b", "c", "d"));
+            using (Keep("RouletteDefaultEnables", "RouletteDefaultPath"))
+            {
+                Key(viewer, Keys.R, Keys.Shift);
+                Assert.Equal("roulette ( 4 / 4 ) - Magjector", viewer.Text);
+                var enabled = Ui.Get<List<int>>(viewer, "RouletteEnabledIndexList");
+                var current = enabled[Ui.Get<int>(viewer, "RouletteIndex")];
+                Ui.Key(viewer, Keys.Back);
+                var other = enabled.First();
+                Ui.Drag(viewer, MouseButtons.Right, Center(viewer, viewer.CurrentBoard.OrderItems[other].Single()));
+                Assert.Equal("roulette ( 2 / 4 ) - Magjector", viewer.Text);
+
+                Ui.Key(viewer, Keys.Return);
+                Assert.True(Ui.Get<bool>(viewer, "RouletteRunning"));
+                PumpUntil(() => !Ui.Get<bool>(viewer, "RouletteRunning"), 6000);
+                Assert.False(Ui.Get<bool>(viewer, "RouletteRunning"));
+                var stop = enabled[Ui.Get<int>(viewer, "RouletteIndex")];
+                Assert.DoesNotContain(stop, new[] { current, other });
+
+                Ui.Key(viewer, Keys.X);
+                Key(viewer, Keys.R, Keys.Shift);
+                Assert.Equal("roulette ( 2 / 4 ) - Magjector", viewer.Text);
+            }
+        }
+
+        // #48 Ctrl+R in a presentation opens the selected file of the roulette library in a
+        // roulette window of its own.
+        [Fact]
+        public void CtrlROpensTheRouletteOfTheLibrary()
+        {
+            var viewer = Open(true, MakeBoard("01_a", "a1"));
+            var library = Path.Combine(folder, "library");
+            Directory.CreateDirectory(library);
+            File.Copy(MakeBoard("names", "a", "b", "c"), Path.Combine(library, "names.magjector"));
+            var roulettes = viewer.Roulettes;
+            var folderPath = Ui.Get<string>(Settings, "RouletteFolderPath");
+            try
+            {
+                roulettes.Refresh(library);
+                Assert.True(roulettes.Select("names.magjector"));
+                string title = null;
+                var timer = new Timer() { Interval = 50 };
+                timer.Tick += (sender, e) =>
+                {
+                    var child = Application.OpenForms.OfType<ViewerDialog>().FirstOrDefault(f => f != viewer && f.Visible);
+                    if (child != null)
+                    {
+                        timer.Stop();
+                        title = child.Text;
+                        Ui.Key(child, Keys.Escape);
+                    }
+                };
+                timer.Start();
+                Key(viewer, Keys.R, Keys.Control);
+                timer.Dispose();
+                Assert.Equal("names ( 3 / 3 ) - Magjector", title);
+            }
+            finally
+            {
+                roulettes.Refresh(folderPath);
+            }
+        }
+    }
+}
