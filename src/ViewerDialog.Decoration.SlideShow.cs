@@ -318,7 +318,11 @@ namespace Magjector
                 return;
             }
             SetupPresentationRouletteMenu();
-            PresentationRouletteMenuItem.DropDown.Show(Control.MousePosition);
+            // A menu of its own: on Mono the drop-down of an item whose menu was never shown
+            // throws when the roulette window it opens closes.
+            var menu = new ContextMenuStrip() { RenderMode = PresentationMenuStrip.RenderMode };
+            menu.Items.AddRange(PresentationRouletteMenuItem.DropDownItems.Cast<ToolStripItem>().ToArray());
+            menu.Show(Control.MousePosition);
         }
         private void CloseViewerByLink()
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -409,12 +410,16 @@ namespace Magjector.Tests
             }
         }
 
-        // #48 Ctrl+R in a presentation opens the selected file of the roulette library in a
-        // roulette window of its own.
-        [Fact]
-        public void CtrlROpensTheRouletteOfTheLibrary()
+        // #48 Ctrl+R, and #31 a click on an "Open Roulette" link and the choice of a file, open
+        // the roulette library's file in a roulette window of its own; the presentation goes on.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheRouletteLibraryOpensFromAPresentation(bool byLink)
         {
-            var viewer = Open(true, MakeBoard("01_a", "a1"));
+            var board = new Board(string.Empty, Color.Navy, null, false, 100) { Width = 800, Height = 600 };
+            board.AddTextItem("spin", "DejaVu Sans", Color.White, 100, false, new Rectangle(50, 50, 160, 50)).LinkFile = "Open Roulette";
+            var viewer = Open(true, Save(board, "01_a"));
             var library = Path.Combine(folder, "library");
             Directory.CreateDirectory(library);
             File.Copy(MakeBoard("names", "a", "b", "c"), Path.Combine(library, "names.magjector"));
@@ -423,7 +428,6 @@ namespace Magjector.Tests
             try
             {
                 roulettes.Refresh(library);
-                Assert.True(roulettes.Select("names.magjector"));
                 string title = null;
                 var timer = new Timer() { Interval = 50 };
                 timer.Tick += (sender, e) =>
@@ -437,9 +441,23 @@ namespace Magjector.Tests
                     }
                 };
                 timer.Start();
-                Key(viewer, Keys.R, Keys.Control);
+                if (byLink)
+                {
+                    Ui.Key(viewer, Keys.Space);
+                    Click(viewer, Center(viewer, viewer.CurrentBoard.OrderItems[1].Single()));
+                    Ui.Call(viewer, "RouletteFileMenuItem_Click", new ToolStripMenuItem("names.magjector"), EventArgs.Empty);
+                }
+                else
+                {
+                    Key(viewer, Keys.R, Keys.Control);
+                }
                 timer.Dispose();
+                // What Mono does when a window manager gives the presentation the focus again.
+                typeof(ToolStripManager).GetMethod("FireAppFocusChanged", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(Form) }, null)
+                    .Invoke(null, new object[] { viewer });
+                Ui.Pump(300);
                 Assert.Equal("names ( 3 / 3 ) - Magjector", title);
+                Assert.Equal("01_a", Path.GetFileNameWithoutExtension(viewer.CurrentBoard.Name));
             }
             finally
             {
