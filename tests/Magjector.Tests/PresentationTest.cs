@@ -118,7 +118,8 @@ namespace Magjector.Tests
         }
 
         // #43 several files open as a presentation in number order; Space and a click reveal the
-        // next group, then the next file; Backspace goes back, to the previous file shown whole.
+        // next group, then the next file; Backspace goes back, to the previous file shown whole;
+        // F11 leaves the presentation and the very next key (Esc) already works.
         [Fact]
         public void APresentationStepsThroughGroupsAndAcrossFiles()
         {
