@@ -548,7 +548,9 @@ namespace Magjector
 		/// <param name="e"></param>
 		private void ZoomClipboardButton_Click(object sender, EventArgs e)
 		{
-			if (Clipboard.ContainsImage())
+			// Mono on X11 also reports an image when another program holds text, which then goes
+			// to the text branch.
+			if (Clipboard.ContainsImage() && !(Clipboard.ContainsText() && Clipboard.GetImage() == null))
 			{
 				// 画像の場合
 

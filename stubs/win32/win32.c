@@ -4,7 +4,9 @@
  * X display: CreateDC, BitBlt and DeleteDC capture the screen; EnumWindows, EnumChildWindows,
  * GetWindowRect, IsWindowVisible, GetWindowTextLength, GetWindowInfo and WindowFromPoint
  * walk the X window tree; DwmIsCompositionEnabled and DwmGetWindowAttribute answer from the
- * same data. A window handle is the X window id. The Mono config beside the program maps
+ * same data. A window handle is the X window id. Under a window manager a top-level window
+ * is the manager's frame, which stands for the framed (client) window as a whole, like a
+ * Windows top-level window with its title bar. The Mono config beside the program maps
  * gdi32.dll, user32.dll and dwmapi.dll to this library.
  */
 #include <stdint.h>
@@ -197,6 +199,38 @@ int IsWindowVisible(intptr_t hwnd)
 	return dpy && window_rects(dpy, (Window)hwnd, NULL, NULL, &viewable) && viewable;
 }
 
+/* The window that a window manager manages (it has WM_STATE): w itself or the first one
+   found below it, or 0. */
+static Window find_client(Display *dpy, Window w, Atom wm_state)
+{
+	Atom type = None;
+	int format;
+	unsigned long n, after;
+	unsigned char *data = NULL;
+	Window root, parent, *children = NULL, found = 0;
+	unsigned int count = 0;
+	if (XGetWindowProperty(dpy, w, wm_state, 0, 0, False, AnyPropertyType, &type, &format,
+			&n, &after, &data) == Success && data)
+		XFree(data);
+	if (type != None)
+		return w;
+	if (XQueryTree(dpy, w, &root, &parent, &children, &count))
+		for (unsigned int i = 0; !found && i < count; i++)
+			found = find_client(dpy, children[i], wm_state);
+	if (children)
+		XFree(children);
+	return found;
+}
+
+static Window client_of(Display *dpy, Window w)
+{
+	quiet();
+	Window client = find_client(dpy, w, XInternAtom(dpy, "WM_STATE", False));
+	loud();
+	return client;
+}
+
+/* A frame has no name of its own: it bears its client's. */
 int GetWindowTextLength(intptr_t hwnd)
 {
 	Display *dpy = display();
@@ -210,7 +244,8 @@ int GetWindowTextLength(intptr_t hwnd)
 		XFree(name);
 	}
 	loud();
-	return length;
+	Window client = length ? 0 : client_of(dpy, (Window)hwnd);
+	return client && client != (Window)hwnd ? GetWindowTextLength((intptr_t)client) : length;
 }
 
 /* Only the rectangles; the styles stay 0. */
@@ -244,7 +279,8 @@ static Window child_at(Display *dpy, Window w, POINT p, RECT *rect)
 
 /* The topmost viewable top-level window at the point, or the deepest child there that is
    smaller than its parent: a child that fills its parent (Mono's client window inside a
-   form's window) stands for the same window, as on Windows. */
+   form's window) stands for the same window, as on Windows. In a frame, the decorations are
+   the frame and so is its client window. */
 intptr_t WindowFromPoint(POINT p)
 {
 	Display *dpy = display();
@@ -252,6 +288,12 @@ intptr_t WindowFromPoint(POINT p)
 	if (!dpy)
 		return 0;
 	Window w = child_at(dpy, DefaultRootWindow(dpy), p, &r), c = w;
+	Window client = w ? client_of(dpy, w) : 0;
+	if (client && client != w) {
+		if (!window_rects(dpy, client, &r, NULL, NULL) || !contains(r, p))
+			return (intptr_t)w;
+		c = client;
+	}
 	while (w && (c = child_at(dpy, c, p, &cr)))
 		if (memcmp(&cr, &r, sizeof r) != 0) {
 			w = c;
