@@ -251,7 +251,8 @@ namespace Magjector
 						OpenFileMessage = (IpcMessage)Activator.GetObject(typeof(IpcMessage), string.Format("ipc://{0}/{1}", "magjector_ipc", "open_files"));
 						// This call crosses to the first instance. Any remoting failure lands in
 						// the catch below, and this process exits without opening anything.
-						OpenFileMessage.Send(CommandFileList.ToArray(), PresentationMode, OperationManual);
+						// Paths go as full paths, since the first instance has its own current folder.
+						OpenFileMessage.Send(CommandFileList.Select(f => Path.GetFullPath(f)).ToArray(), PresentationMode, OperationManual);
 					}
 					catch (Exception)
 					{
@@ -351,6 +352,18 @@ namespace Magjector
 		/// <param name="e">パラメタ</param>
 		private void MainForm_Shown(object sender, EventArgs e)
 		{
+			// A later instance has handed its files over and ends; it shows no toolbar or icon.
+			if (UntiMultiMutex == null)
+			{
+				return;
+			}
+
+			// Without a notification area the toolbar stays, so the program never goes out of reach.
+			if (!Tool.IsNotifyAreaAvailable())
+			{
+				Properties.Settings.Default.StayNotify = false;
+			}
+
 			bool stayNotify = Properties.Settings.Default.StayNotify;
 			MainNotifyIcon.Visible = stayNotify;
 			// In resident mode the form starts hidden and only the tray icon shows.
@@ -778,6 +791,12 @@ namespace Magjector
 		{
 			TaskBarTimer.Stop();
 
+			// Without a notification area there is no icon to come back from.
+			if (!Tool.IsNotifyAreaAvailable())
+			{
+				return;
+			}
+
 			// Resident mode is stored, so the next start also begins in the notification area, as
 			// handled in Shown.
 			Properties.Settings.Default.StayNotify = true;
@@ -968,6 +987,9 @@ namespace Magjector
 			Images.SaveFileOrder();
 			Sounds.SaveFileOrder();
 			Roulettes.SaveFileOrder();
+
+			// The tray icon goes with the program, not with the finalizer, which fails at exit under Mono.
+			MainNotifyIcon.Dispose();
 
 			// Only the first instance holds the mutex, so only it releases it.
 			if (UntiMultiMutex != null)

@@ -906,6 +906,14 @@ namespace Magjector {
 		}
 
 		/// <summary>
+		/// 通知領域(タスクバー)があるか否か
+		/// </summary>
+		/// <returns>結果</returns>
+		public static bool IsNotifyAreaAvailable() {
+			return Win32.FindWindow("Shell_TrayWnd", null) != IntPtr.Zero;
+		}
+
+		/// <summary>
 		/// RECTをRectangleに変換する
 		/// </summary>
 		/// <param name="winRect">RECT</param>
@@ -980,6 +988,15 @@ namespace Magjector {
 			/// <returns>スレッドのID</returns> 
 			[DllImport("user32.dll")]
 			internal static extern int GetWindowThreadProcessId(IntPtr hWnd, IntPtr ProcessId);
+
+			/// <summary>
+			/// クラス名とタイトルでトップレベルウィンドウを探す
+			/// </summary>
+			/// <param name="className">クラス名</param>
+			/// <param name="windowName">タイトル(null ならすべて)</param>
+			/// <returns>ハンドル(無ければ0)</returns>
+			[DllImport("user32.dll", CharSet = CharSet.Ansi)]
+			internal static extern IntPtr FindWindow(string className, string windowName);
 
 			/// <summary>
 			/// 最前面のウィンドウのハンドルを返す

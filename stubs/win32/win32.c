@@ -3,9 +3,10 @@
  * It has only the functions that Magjector calls (Tool.cs) and does their work on the
  * X display: CreateDC, BitBlt and DeleteDC capture the screen; EnumWindows, EnumChildWindows,
  * GetWindowRect, IsWindowVisible, GetWindowTextLength, GetWindowInfo and WindowFromPoint
- * walk the X window tree; DwmIsCompositionEnabled and DwmGetWindowAttribute answer from the
- * same data. A window handle is the X window id. The Mono config beside the program maps
- * gdi32.dll, user32.dll and dwmapi.dll to this library.
+ * walk the X window tree; FindWindow finds the system tray; DwmIsCompositionEnabled and
+ * DwmGetWindowAttribute answer from the same data. A window handle is the X window id.
+ * The Mono config beside the program maps gdi32.dll, user32.dll and dwmapi.dll to this
+ * library.
  */
 #include <stdint.h>
 #include <stdlib.h>
@@ -258,6 +259,17 @@ intptr_t WindowFromPoint(POINT p)
 			r = cr;
 		}
 	return (intptr_t)w;
+}
+
+/* Only the taskbar ("Shell_TrayWnd"): the system tray, when a tray manager holds the
+   _NET_SYSTEM_TRAY_S0 selection. */
+intptr_t FindWindowA(const char *className, const char *windowName)
+{
+	Display *dpy = display();
+	(void)windowName;
+	if (!dpy || !className || strcmp(className, "Shell_TrayWnd") != 0)
+		return 0;
+	return (intptr_t)XGetSelectionOwner(dpy, XInternAtom(dpy, "_NET_SYSTEM_TRAY_S0", False));
 }
 
 /* ---- dwmapi ---- */
