@@ -251,7 +251,8 @@ namespace Magjector
 						OpenFileMessage = (IpcMessage)Activator.GetObject(typeof(IpcMessage), string.Format("ipc://{0}/{1}", "magjector_ipc", "open_files"));
 						// This call crosses to the first instance. Any remoting failure lands in
 						// the catch below, and this process exits without opening anything.
-						OpenFileMessage.Send(CommandFileList.ToArray(), PresentationMode, OperationManual);
+						// Paths go as full paths, since the first instance has its own current folder.
+						OpenFileMessage.Send(CommandFileList.Select(f => Path.GetFullPath(f)).ToArray(), PresentationMode, OperationManual);
 					}
 					catch (Exception)
 					{
@@ -970,6 +971,9 @@ namespace Magjector
 			Images.SaveFileOrder();
 			Sounds.SaveFileOrder();
 			Roulettes.SaveFileOrder();
+
+			// The tray icon goes with the program, not with the finalizer, which fails at exit under Mono.
+			MainNotifyIcon.Dispose();
 
 			// Only the first instance holds the mutex, so only it releases it.
 			if (UntiMultiMutex != null)
