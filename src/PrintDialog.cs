@@ -12,7 +12,6 @@ namespace Magjector
 		private const int PORTRAIT_EXT = 80;
 		private const int MARGIN_MIN = 5;
 		private const int MARGIN_MAX = 99;
-		private const int MARGIN_DEFAULT = 10;
 		/// <summary>
 		/// Millimetres per hundredth of an inch, the unit of PaperSize and Margins.
 		/// </summary>
@@ -28,6 +27,7 @@ namespace Magjector
 		private int CurrentCopies;
 		private int NumberOfCopies;
 		private bool LandscapeMode = true;
+		private Bitmap PrintBitmap;
 
 		public PrintDialog()
 		{
@@ -313,7 +313,10 @@ namespace Magjector
 				var x = e.MarginBounds.Left + ( ( e.MarginBounds.Width - w ) * ( this.HAlign + 1 ) / 2 );
 				var y = e.MarginBounds.Top + ( ( e.MarginBounds.Height - h ) * ( this.VAlign + 1 ) / 2 );
 				var r = new RectangleF( x, y, w, h );
-				using ( var bmp = this.SourceBoard.GetBitmapAndItems( true ) )
+				// Mono's printing reads the picture only when the page is sent, after this handler,
+				// so each picture is kept until the next page is drawn.
+				this.PrintBitmap?.Dispose();
+				var bmp = this.PrintBitmap = this.SourceBoard.GetBitmapAndItems( true );
 				{
 					// Without a bitmap the whole job is cancelled.
 					if ( bmp == null )
@@ -383,13 +386,14 @@ namespace Magjector
 				ud.Maximum = max;
 				ud.Minimum = MARGIN_MIN;
 			};
-			// When the margins already use up the paper, every range falls back to the fixed
-			// limits.
+			// When the margins already use up the paper (or the paper has no size, as the
+			// "Custom" entry of a CUPS queue), every range falls back to the fixed limits, so the
+			// stored margins stay valid.
 			if ( os.Width <= l + r || os.Height <= t + b )
 			{
 				new List<NumericUpDown> {
 					this.LeftMarginUpDown, this.RightMarginUpDown, this.TopMarginUpDown, this.BottomMarginUpDown
-				}.ForEach( ud => setRange( ud, MARGIN_DEFAULT ) );
+				}.ForEach( ud => { ud.Maximum = MARGIN_MAX; ud.Minimum = MARGIN_MIN; } );
 				return;
 			}
 			setRange( this.LeftMarginUpDown, os.Width - r );

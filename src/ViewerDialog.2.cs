@@ -505,7 +505,7 @@ namespace Magjector {
 					int bottom = restrictY(rect.Bottom);
 					int hgt = Math.Max(0, bottom - top);
 					if (0 < hgt) {
-						PushHistory("CutH");
+						PushHistory("CutV");
 						Cut(top, hgt, false);
 					}
 				}

@@ -785,8 +785,8 @@ namespace Magjector
 		/// </summary>
 		private void GlueBackgroundImage()
 		{
-			// テキスト処理中
-			if (this.CurrentBoard.IsBackText()) {
+			// Gluing needs a picture background and, as the menu, a board without items.
+			if (!this.CurrentBoard.IsBackImage() || this.CurrentBoard.OrderItems.Any()) {
 				return;
 			}
 

@@ -232,6 +232,10 @@ namespace Magjector {
 			PushHistory( "Resize" );
 			CurrentBoard.Width = dialog.NewWidth;
 			CurrentBoard.Height = dialog.NewHeight;
+			// A picture background is stretched to the new size, as copies, prints and slides show it.
+			if( CurrentBoard.IsBackImage() ) {
+				CurrentBoard.SourceBitmap = new Bitmap( CurrentBoard.SourceBitmap, dialog.NewWidth, dialog.NewHeight );
+			}
 			SetAutoScrollMinSize( CurrentBoard.GetZoomedSize() );
 			AutoScrollPosition = Point.Empty;
 			Refresh();
@@ -460,6 +464,8 @@ namespace Magjector {
 				if( speedY == 0 || ClientSize.Height >= height ) {
 					AutoScroll = true;
 					SetAutoScrollMinSize( BeforeFoldScrollSize );
+					// Turning AutoScroll off scrolled to the top, so the view is put back.
+					AutoScrollPosition = BeforeFoldScrollPosition;
 					return;
 				}
 			}
@@ -577,6 +583,8 @@ namespace Magjector {
 				!horizontal && BeforeFoldScrollSize.Height < ( ClientSize.Height - 30 ) * ( tiers - 1 ) ) {
 				AutoScroll = true;
 				SetAutoScrollMinSize( BeforeFoldScrollSize );
+				// Turning AutoScroll off scrolled to the top, so the view is put back.
+				AutoScrollPosition = BeforeFoldScrollPosition;
 				return;
 			}
 			CurrentBoard.Position	= Point.Empty;

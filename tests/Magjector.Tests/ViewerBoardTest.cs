@@ -1,0 +1,404 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Magjector.Tests
+{
+    /// <summary>
+    /// Board viewer jobs: display order (#30) and zoom, pan and scroll (#32).
+    /// </summary>
+    public class ViewerBoardTest
+    {
+        // #30 Tab opens the order dialog; the order chosen there is what the board then holds.
+        [Fact]
+        public void TabOpensTheDisplayOrderAndTheBoardTakesTheNewOrder()
+        {
+            using (var b = BoardRun.Blackboard())
+            {
+                var squares = b.Squares(3);
+                Ui.WhenShown("OrderDialog", d =>
+                {
+                    Ui.Get<ListBox>(d, "OrderListBox").SetSelected(3, true);
+                    Ui.Call(d, "FirstButton_Click", d, EventArgs.Empty);
+                    Ui.Call(d, "DoneButton_Click", d, EventArgs.Empty);
+                });
+                Ui.Key(b.Viewer, Keys.Tab);
+
+                Assert.Equal(new[] { squares[2], squares[0], squares[1] }, b.Board.OrderItems.Skip(1).Select(o => o.Single()));
+                Assert.Equal(ViewerDialog.UIStatus.Draw, b.Status);
+            }
+        }
+
+        // #30 a cancelled order dialog leaves the board's order, its undo list and its highlight.
+        [Fact]
+        public void ACancelledDisplayOrderLeavesTheBoardAsItWas()
+        {
+            using (var b = BoardRun.Blackboard())
+            {
+                var squares = b.Squares(2);
+                var undo = b.UndoCount;
+                Ui.WhenShown("OrderDialog", d =>
+                {
+                    Ui.Get<ListBox>(d, "OrderListBox").SetSelected(2, true);
+                    Ui.Call(d, "FirstButton_Click", d, EventArgs.Empty);
+                    Ui.Call(d, "CloseButton_Click", d, EventArgs.Empty);
+                });
+                Ui.Key(b.Viewer, Keys.Tab);
+
+                Assert.Equal(squares, b.Board.OrderItems.Skip(1).Select(o => o.Single()));
+                Assert.Equal(undo, b.UndoCount);
+                Assert.Null(Ui.Get<object>(b.Viewer, "OpenedOrderItems"));
+            }
+        }
+
+        // #32 Up/Down zoom by 150 %, Ctrl+Up/Down by 120 %; Home goes back to 100 % at the top left.
+        [Fact]
+        public void ArrowKeysZoomAndHomeGoesBackToTheDefault()
+        {
+            using (var b = BoardRun.Picture(1600, 1200))
+            {
+                var zooms = new List<int>();
+                foreach (var key in new[] { Keys.Up, Keys.Up | Keys.Control, Keys.Down, Keys.Down | Keys.Control, Keys.Up })
+                {
+                    b.Key(key);
+                    zooms.Add(b.Board.GetZoom());
+                }
+                b.Key(Keys.PageDown);
+                Assert.Contains("150%", b.Viewer.Text);
+                b.Key(Keys.Home);
+
+                Assert.Equal(new[] { 150, 180, 120, 100, 150 }, zooms);
+                Assert.Equal(100, b.Board.GetZoom());
+                Assert.Equal(Point.Empty, b.Viewer.AutoScrollPosition);
+            }
+        }
+
+        // #32 zooming stops once past 3000 % or below 10 %.
+        [Theory]
+        [InlineData(Keys.Up, 3000, 4500)]
+        [InlineData(Keys.Down, 1, 9)]
+        public void ZoomKeysStopAtTheLimits(Keys key, int low, int high)
+        {
+            using (var b = BoardRun.Picture(400, 300))
+            {
+                for (int i = 0; i < 12; i++)
+                {
+                    b.Key(key);
+                }
+                var zoom = b.Board.GetZoom();
+                var undo = b.UndoCount;
+                b.Key(key);
+
+                Assert.InRange(zoom, low, high);
+                Assert.Equal(zoom, b.Board.GetZoom());
+                Assert.Equal(undo, b.UndoCount);
+            }
+        }
+
+        // #32 Right widens and Left narrows the board by 10 % steps, strictly between 50 % and 200 %.
+        [Theory]
+        [InlineData(Keys.Right, 7, "(+94%)")]
+        [InlineData(Keys.Left, -7, "(-49%)")]
+        public void WideAndNarrowStopInsideTheirRange(Keys key, int steps, string title)
+        {
+            using (var b = BoardRun.Picture(800, 600))
+            {
+                for (int i = 0; i < 10; i++)
+                {
+                    b.Key(key);
+                }
+
+                Assert.Equal(steps, b.Board.WideNarrow);
+                Assert.Contains(title, b.Viewer.Text);
+                Assert.Equal(b.Board.GetZoomedSize(), b.Viewer.AutoScrollMinSize);
+            }
+        }
+
+        // #32 Shift+Z: the zoom dialog sets an exact zoom; a width entry gives the exact ratio.
+        [Fact]
+        public void ShiftZSetsTheZoomTypedInTheZoomDialog()
+        {
+            using (var b = BoardRun.Picture(1600, 1200))
+            {
+                Ui.WhenShown("ZoomDialog", d =>
+                {
+                    Ui.Get<NumericUpDown>(d, "WidthUpDown").Value = 400;
+                    Ui.Call(d, "DoneButton_Click", d, EventArgs.Empty);
+                });
+                b.Key(Keys.Z | Keys.Shift);
+
+                Assert.Equal(25, b.Board.GetZoom());
+                Assert.Equal(new Size(400, 300), b.Board.GetZoomedSize());
+            }
+        }
+
+        // #32 the Loupe (Z) zooms the dragged frame to the window; the frame's corner becomes the view's.
+        [Fact]
+        public void TheLoupeZoomsTheDraggedFrameToTheWindow()
+        {
+            using (var b = BoardRun.Picture(1600, 1200))
+            {
+                var client = b.Viewer.ClientSize;
+                b.Key(Keys.Z);
+                b.Drag(new Point(40, 30), new Point(40 + client.Width / 8, 30 + client.Height / 8), new Point(40 + client.Width / 4, 30 + client.Height / 4));
+
+                Assert.InRange(b.Board.GetZoom(), 390, 410);
+                Assert.Equal(new Point(-40 * b.Board.GetZoom() / 100, -30 * b.Board.GetZoom() / 100), b.Viewer.AutoScrollPosition);
+            }
+        }
+
+        // #32 the Hand (D) pans the board with the drag.
+        [Fact]
+        public void TheHandPansTheBoardWithTheDrag()
+        {
+            using (var b = BoardRun.Picture(1600, 1200))
+            {
+                b.Key(Keys.D);
+                b.Drag(new Point(300, 300), new Point(250, 280), new Point(200, 250));
+
+                Assert.Equal(new Point(-100, -50), b.Viewer.AutoScrollPosition);
+            }
+        }
+
+        // #32 PgDn scrolls a page, Shift+PgUp half a page back.
+        [Fact]
+        public void PageKeysScrollByAPageOrHalfAPage()
+        {
+            using (var b = BoardRun.Picture(BoardRun.Screens(2, 3)))
+            {
+                var page = b.Viewer.ClientSize.Height;
+                b.Key(Keys.PageDown);
+                var down = -b.Viewer.AutoScrollPosition.Y;
+                b.Key(Keys.PageUp | Keys.Shift);
+
+                Assert.Equal(page, down);
+                Assert.Equal(page - page / 2, -b.Viewer.AutoScrollPosition.Y);
+            }
+        }
+
+        // #32 Ctrl+PgDn scrolls to the next item below the view, Ctrl+PgUp back to the previous one.
+        [Fact]
+        public void CtrlPageKeysScrollToTheNextAndPreviousItem()
+        {
+            using (var b = BoardRun.Picture(BoardRun.Screens(2, 3)))
+            {
+                b.Squares(1);
+                var top = BoardRun.Screens(1, 2).Height;
+                var far = b.Board.AddItem(ItemType.SQUARE, Color.Red, 100, 3, string.Empty, false, string.Empty, false, new Rectangle(100, top, 100, 100));
+                b.Key(Keys.PageDown | Keys.Control);
+                var view = new Rectangle(Point.Empty, b.Viewer.ClientSize);
+                view.Offset(-b.Viewer.AutoScrollPosition.X, -b.Viewer.AutoScrollPosition.Y);
+                Assert.True(view.Contains(b.Board.GetItemOutlineRect(far)), view + " misses the item");
+
+                b.Key(Keys.PageUp | Keys.Control);
+                Assert.Equal(Point.Empty, b.Viewer.AutoScrollPosition);
+            }
+        }
+
+        // #32 J turns the grid on (and makes it the default for new boards); shapes snap to it.
+        [Fact]
+        public void JTurnsOnTheGridAndShapesSnapToIt()
+        {
+            using (var b = BoardRun.Blackboard())
+            {
+                b.Key(Keys.J);
+                b.Key(Keys.S);
+                b.Drag(new Point(103, 97), new Point(180, 120), new Point(251, 149));
+                var rect = b.Board.GetItemOutlineRect(b.Board.OrderItems.Last().Single(), false);
+                var size = b.Board.GridSize;
+
+                Assert.True(b.Board.GridEnabled);
+                Assert.True((bool)BoardRun.Setting("GridEnabled"));
+                Assert.True(new[] { rect.Left, rect.Top, rect.Right, rect.Bottom }.All(v => v % size == 0), rect.ToString());
+            }
+        }
+    }
+
+    /// <summary>
+    /// A viewer opened as the program opens it (through a MainForm that is not shown), with the
+    /// settings of the process put back when it is disposed.
+    /// </summary>
+    internal class BoardRun : IDisposable
+    {
+        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "magjector-board-" + Guid.NewGuid().ToString("N"));
+
+        public MainForm Main { get; private set; }
+        public ViewerDialog Viewer { get; private set; }
+        public Board Board { get { return this.Viewer.CurrentBoard; } }
+        public ViewerDialog.UIStatus Status { get { return Ui.Get<ViewerDialog.UIStatus>(this.Viewer, "Status"); } }
+        public int UndoCount { get { return Ui.Get<System.Collections.ICollection>(this.Viewer, "UndoHistoryStack").Count; } }
+
+        private readonly Dictionary<string, object> savedSettings;
+
+        private BoardRun(Action<MainForm> open)
+        {
+            this.savedSettings = Settings.Properties.Cast<SettingsProperty>().ToDictionary(p => p.Name, p => Settings[p.Name]);
+            this.Main = new MainForm();
+            open(this.Main);
+            Ui.Pump(500);
+            this.Viewer = Ui.Viewer();
+        }
+
+        /// <summary>A blackboard from the toolbar's B button.</summary>
+        public static BoardRun Blackboard()
+        {
+            return new BoardRun(m => Ui.Call(m, "BlackboardButton_Click", m, EventArgs.Empty));
+        }
+
+        /// <summary>A picture board: an image file opened with Ctrl held, so it shows whole at 100 %.</summary>
+        public static BoardRun Picture(Size size)
+        {
+            return Picture(size.Width, size.Height);
+        }
+
+        public static BoardRun Picture(int width, int height)
+        {
+            var path = PictureFile("board.png", width, height, Color.Red, Color.Blue);
+            return new BoardRun(m =>
+            {
+                using (Ui.Hold(Keys.Control))
+                {
+                    Ui.Call(m, "OpenFiles", new[] { path }, false, false);
+                }
+            });
+        }
+
+        /// <summary>A size in screens, so that a board is larger or smaller than the window.</summary>
+        public static Size Screens(double width, double height)
+        {
+            var screen = Screen.PrimaryScreen.Bounds.Size;
+            return new Size((int)(screen.Width * width), (int)(screen.Height * height));
+        }
+
+        /// <summary>A text board: a text file of numbered lines.</summary>
+        public static BoardRun Text(int lines)
+        {
+            Directory.CreateDirectory(Folder);
+            var path = Path.Combine(Folder, "lines.txt");
+            File.WriteAllLines(path, Enumerable.Range(1, lines).Select(i => "line " + i + " of the text board"));
+            return new BoardRun(m => Ui.Call(m, "OpenFiles", new[] { path }, false, false));
+        }
+
+        /// <summary>A picture whose left half has one colour and right half another.</summary>
+        public static string PictureFile(string name, int width, int height, Color left, Color right)
+        {
+            Directory.CreateDirectory(Folder);
+            var path = Path.Combine(Folder, name);
+            using (var bitmap = new Bitmap(width, height))
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(left);
+                g.FillRectangle(new SolidBrush(right), width / 2, 0, width - width / 2, height);
+                bitmap.Save(path);
+            }
+            return path;
+        }
+
+        public static System.Configuration.ApplicationSettingsBase Settings
+        {
+            get
+            {
+                var type = typeof(MainForm).Assembly.GetType("Magjector.Properties.Settings");
+                return (ApplicationSettingsBase)type.GetProperty("Default").GetValue(null);
+            }
+        }
+
+        public static object Setting(string name)
+        {
+            return Settings[name];
+        }
+
+        /// <summary>A key with its modifiers (Shift, Control, Alt) held.</summary>
+        public void Key(Keys keyWithModifiers)
+        {
+            using (Ui.Hold(keyWithModifiers & Keys.Modifiers))
+            {
+                Ui.Key(this.Viewer, keyWithModifiers & Keys.KeyCode);
+            }
+        }
+
+        public void Drag(params Point[] points)
+        {
+            Ui.Drag(this.Viewer, MouseButtons.Left, points);
+        }
+
+        /// <summary>Squares drawn one below another with the Square tool, in drawing order.</summary>
+        public List<DrawItem> Squares(int count)
+        {
+            this.Key(Keys.S);
+            foreach (var i in Enumerable.Range(0, count))
+            {
+                this.Drag(new Point(40, 20 + i * 60), new Point(60, 40 + i * 60), new Point(80, 60 + i * 60));
+            }
+            return this.Board.OrderItems.SelectMany(o => o).ToList();
+        }
+
+        /// <summary>The viewer's client area as it paints it now.</summary>
+        public Bitmap Paint()
+        {
+            var bitmap = new Bitmap(this.Viewer.ClientSize.Width, this.Viewer.ClientSize.Height);
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                Ui.Call(this.Viewer, "ViewerDialog_Paint", this.Viewer, new PaintEventArgs(g, this.Viewer.ClientRectangle));
+            }
+            return bitmap;
+        }
+
+        /// <summary>Runs the call that opens a message box, closes the box and returns its text.</summary>
+        public static string MessageOf(Action call)
+        {
+            string text = null;
+            Ui.WhenShown("MessageBoxForm", box =>
+            {
+                text = Ui.Get<string>(box, "msgbox_text");
+                box.Close();
+            });
+            call();
+            return text;
+        }
+
+        /// <summary>
+        /// Answers the next file dialog (Open or Save) with the given path. Mono's file dialog
+        /// first tells in a message box when the folder it remembers is gone; that box is closed.
+        /// </summary>
+        public static void AnswerFileDialog(string path)
+        {
+            var timer = new Timer() { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+                var box = forms.LastOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                var form = forms.LastOrDefault(f => f.GetType().Name == "DialogForm");
+                if (box != null || form == null)
+                {
+                    box?.Close();
+                    return;
+                }
+                timer.Stop();
+                timer.Dispose();
+                var dialog = Ui.Get<FileDialog>(form, "owner");
+                Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+            };
+            timer.Start();
+        }
+
+        public void Dispose()
+        {
+            Application.OpenForms.OfType<ViewerDialog>().ToList().ForEach(v => v.Close());
+            this.Main.Dispose();
+            foreach (var pair in this.savedSettings)
+            {
+                Settings[pair.Key] = pair.Value;
+            }
+            Settings.Save();
+        }
+    }
+}
