@@ -738,6 +738,8 @@ namespace Magjector
 
                 return withoutTab;
             }).ToList();
+            // Searched rectangles refer to the old layout.
+            this.SearchedCache?.Clear();
 
             Graphics grph = parent.CreateGraphics();
             Font textFont = Tool.CreateFont(fontName, 20.0F, textBold);//rowMargin = 20 * 100 / 100 = 20を元に計算。
@@ -1250,12 +1252,13 @@ namespace Magjector
 
         /// <summary>
         /// Finds blocks of consecutive lines matching the target lines in order, ignoring blank and
-        /// comment lines in between and leading and trailing spaces. Each full match gives the
+        /// comment lines in between and leading and trailing blanks. The targets are source lines
+        /// with tabs, so they are compared with the source lines. Each full match gives the
         /// rectangle of that block, measured from its smallest indent.
         /// </summary>
         public List<Rectangle> SearchTextMultiLine(Control parent, List<string> targetTextList, bool caseSensitive, int rangeStart, int rangeLength)
         {
-            char[] blankChars = new char[] { ' ', '\u3000' };
+            char[] blankChars = new char[] { ' ', '\u3000', '\t' };
 
             var rectList = new List<Rectangle>();
             int current = rangeStart;
@@ -1267,7 +1270,7 @@ namespace Magjector
                 current++;
                 if (!line.Any() || TextTool.IsCommentLine(line, this.BackTextCommentOut)) { continue; }
 
-                int found = string.Compare(line.Trim(blankChars), targetTextList[readCount].Trim(blankChars), !caseSensitive);
+                int found = string.Compare(this.BackTextListWithTab[current - 1].Trim(blankChars), targetTextList[readCount].Trim(blankChars), !caseSensitive);
                 if (found == 0)
                 {
                     if (foundRow < 0) { foundRow = current - 1; }

@@ -71,7 +71,7 @@ namespace Magjector
 
 			List<TextRect> foundRectList = targetTextList.Count == 1
 				? this.CurrentBoard.SearchTextByRect(this, targetTextList.First(), forProgrammer, caseSensitive, false, rowMin, rowCnt)
-				: this.CurrentBoard.SearchTextMultiLine(this, targetTextList.Where(l => l.Any()).ToList(), caseSensitive, rowMin, rowCnt).Select(r => new TextRect(string.Empty, r)).ToList();
+				: this.CurrentBoard.SearchTextMultiLine(this, targetTextList.Where(l => l.Any()).ToList(), caseSensitive, rowMin, rowCnt).Select(r => new TextRect(string.Join("\r\n", targetTextList.Where(l => l.Any())), r)).ToList();
 			if (foundRectList == null || !foundRectList.Any())
 			{
 				return null;

@@ -1274,7 +1274,7 @@ namespace Magjector
 			dialog.ShowDialog(this);
 
 			// 選択状態により初期化
-			Properties.Settings.Default.EffectSound = (this.Sounds.Any()) ? this.Sounds.GetSelectedFilePath() : string.Empty;
+			Properties.Settings.Default.EffectSound = (this.Sounds.Any()) ? this.Sounds.GetSelectedFileName() : string.Empty;
 		}
 
 		#endregion

@@ -1,0 +1,166 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Magjector.Tests
+{
+    public class MediaTest
+    {
+        private static readonly string[] LibrarySettings =
+        {
+            "ItemImageFolderPath", "ItemImageFileOrder", "SoundFolderPath", "SoundFileOrder",
+            "RouletteFolderPath", "RouletteFileOrder", "EffectSound",
+        };
+
+        // #49: the Image Manager of a board adds a picture to the library folder and renames it
+        // with MediaRenameDialog; the board's image tool then uses it.
+        [Fact]
+        public void TheImageManagerAddsAndRenamesAPicture()
+        {
+            var library = Boards.Folder();
+            var picture = Path.Combine(Boards.Folder(), "pic.png");
+            using (var bitmap = new Bitmap(16, 12))
+            {
+                bitmap.Save(picture, ImageFormat.Png);
+            }
+            using (Boards.Keep(LibrarySettings))
+            using (var main = new MainForm())
+            {
+                Ui.Get<MediaCache>(main, "Images").Refresh(library);
+                var viewer = Boards.Blackboard(main);
+                Ui.WhenShown("MediaDialog", manager =>
+                {
+                    Ui.WhenShown("DialogForm", dialog => Boards.ChooseFile(dialog, picture));
+                    Ui.Get<Button>(manager, "AddButton").PerformClick();
+                    Ui.Get<DataGridView>(manager, "MediaGrid").Rows[0].Selected = true;
+                    Ui.WhenShown("MediaRenameDialog", rename =>
+                    {
+                        Ui.Get<TextBox>(rename, "NewNameTextBox").Text = "Circle";
+                        Ui.Get<Button>(rename, "DoneButton").PerformClick();
+                    });
+                    Ui.Get<Button>(manager, "RenameButton").PerformClick();
+                    Ui.Get<Button>(manager, "Done").PerformClick();
+                });
+                Ui.Call(viewer, "ImageManagerMenuItem_Click", viewer, EventArgs.Empty);
+
+                Assert.Equal(new[] { "circle.png" }, Directory.GetFiles(library).Select(Path.GetFileName));
+                Assert.Equal(Path.Combine(library, "circle.png"), Ui.Get<string>(viewer, "ItemImagePath"));
+                Boards.Close(viewer);
+            }
+        }
+
+        // Each library's manager lists the files of its folder and deletes the chosen one.
+        [Theory]
+        [InlineData("ImageManagerMenuItem_Click", "Images", "pic.png")]
+        [InlineData("SoundManagerMenuItem_Click", "Sounds", "beep.wav")]
+        [InlineData("RouletteManagerMenuItem_Click", "Roulettes", "game.magjector")]
+        public void EachManagerListsAndDeletesItsFiles(string handler, string cache, string file)
+        {
+            var library = Boards.Folder();
+            if (file.EndsWith(".png"))
+            {
+                using (var bitmap = new Bitmap(16, 12))
+                {
+                    bitmap.Save(Path.Combine(library, file), ImageFormat.Png);
+                }
+            }
+            else
+            {
+                File.WriteAllBytes(Path.Combine(library, file), file.EndsWith(".wav") ? Boards.Wave() : new byte[] { 1 });
+            }
+            using (Boards.Keep(LibrarySettings))
+            using (var main = new MainForm())
+            {
+                Ui.Get<MediaCache>(main, cache).Refresh(library);
+                var viewer = Boards.Blackboard(main);
+                string[] listed = null;
+                Ui.WhenShown("MediaDialog", manager =>
+                {
+                    var grid = Ui.Get<DataGridView>(manager, "MediaGrid");
+                    listed = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[2].Value).ToArray();
+                    grid.Rows[0].Selected = true;
+                    Ui.Get<Button>(manager, "DeleteButton").PerformClick();
+                    Ui.Get<Button>(manager, "Done").PerformClick();
+                });
+                Ui.Call(viewer, handler, viewer, EventArgs.Empty);
+
+                Assert.Equal(new[] { file }, listed);
+                Assert.Empty(Directory.GetFiles(library));
+                Assert.False(Ui.Get<MediaCache>(main, cache).Any());
+                Boards.Close(viewer);
+            }
+        }
+
+        // MediaRenameDialog accepts a new name only when it is not empty and not registered yet.
+        [Theory]
+        [InlineData(" ", false)]
+        [InlineData("other", false)]
+        [InlineData("new", true)]
+        public void RenameNeedsAFreeName(string name, bool accepted)
+        {
+            using (var dialog = new MediaRenameDialog
+            {
+                MediaType = "Image",
+                FileName = "pic.png",
+                RegisteredFileNameList = new[] { "pic.png", "other.png" }.ToList(),
+            })
+            {
+                dialog.Show();
+                Ui.Get<TextBox>(dialog, "NewNameTextBox").Text = name;
+
+                Assert.Equal(accepted, Ui.Get<Button>(dialog, "DoneButton").Enabled);
+                dialog.Close();
+            }
+        }
+
+        // #50: drawing plays the effect sound (none, a system sound or a library .wav); without a
+        // sound card every choice stays harmless, also for two items in a row.
+        [Theory]
+        [InlineData("")]
+        [InlineData("Beep")]
+        [InlineData("beep.wav")]
+        public void DrawingWithAnEffectSoundIsHarmless(string sound)
+        {
+            var library = Boards.Folder();
+            File.WriteAllBytes(Path.Combine(library, "beep.wav"), Boards.Wave());
+            using (Boards.Keep(LibrarySettings))
+            using (var main = new MainForm())
+            {
+                Ui.Get<MediaCache>(main, "Sounds").Refresh(library);
+                Boards.Settings["EffectSound"] = sound;
+                var viewer = Boards.Blackboard(main);
+                Boards.DrawSquare(viewer, 100, 100);
+                Boards.DrawSquare(viewer, 300, 100);
+                Ui.Pump(1000);
+
+                Assert.Equal(2, viewer.CurrentBoard.GetItemCount());
+                Boards.Close(viewer);
+            }
+        }
+
+        // The sound chosen in the Sound Manager becomes the effect sound that the Sound menu shows.
+        [Fact]
+        public void TheSoundManagerChoiceBecomesTheEffectSound()
+        {
+            var library = Boards.Folder();
+            File.WriteAllBytes(Path.Combine(library, "beep.wav"), Boards.Wave());
+            using (Boards.Keep(LibrarySettings))
+            using (var main = new MainForm())
+            {
+                Ui.Get<MediaCache>(main, "Sounds").Refresh(library);
+                Boards.Settings["EffectSound"] = string.Empty;
+                var viewer = Boards.Blackboard(main);
+                Ui.WhenShown("MediaDialog", manager => Ui.Get<Button>(manager, "Done").PerformClick());
+                Ui.Call(viewer, "SoundManagerMenuItem_Click", viewer, EventArgs.Empty);
+                Ui.Call(viewer, "SetupSoundMenu");
+
+                Assert.Equal("Sound(beep.wav)", Ui.Get<ToolStripMenuItem>(viewer, "SoundMenuItem").Text);
+                Boards.Close(viewer);
+            }
+        }
+    }
+}
