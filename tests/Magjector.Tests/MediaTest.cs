@@ -34,7 +34,7 @@ namespace Magjector.Tests
                 var viewer = Boards.Blackboard(main);
                 Ui.WhenShown("MediaDialog", manager =>
                 {
-                    Ui.WhenShown("DialogForm", dialog => Boards.ChooseFile(dialog, picture));
+                    Boards.ChooseFile(picture);
                     Ui.Get<Button>(manager, "AddButton").PerformClick();
                     Ui.Get<DataGridView>(manager, "MediaGrid").Rows[0].Selected = true;
                     Ui.WhenShown("MediaRenameDialog", rename =>

@@ -30,7 +30,7 @@ namespace Magjector.Tests
                 board.AddImageItem(new Bitmap(30, 20), "pic.png", 100, new Rectangle(150, 140, 30, 20));
                 var items = Describe(board);
 
-                Ui.WhenShown("DialogForm", dialog => Boards.ChooseFile(dialog, path));
+                Boards.ChooseFile(path);
                 using (Ui.Hold(Keys.Shift))
                 {
                     Ui.Key(viewer, Keys.F12);
@@ -63,7 +63,7 @@ namespace Magjector.Tests
             {
                 var viewer = Boards.Blackboard(main);
                 Boards.DrawSquare(viewer, 100, 100);
-                Ui.WhenShown("DialogForm", dialog => Boards.ChooseFile(dialog, path));
+                Boards.ChooseFile(path);
                 using (Ui.Hold(Keys.Shift))
                 {
                     Ui.Key(viewer, Keys.F12);

@@ -333,10 +333,12 @@ namespace Magjector.Tests
     /// <summary>Temp files, boards and answers to modal dialogs for the text, save and media tests.</summary>
     internal static class Boards
     {
+        private static readonly string Root = Path.Combine(Path.GetTempPath(), "magjector_" + Guid.NewGuid().ToString("N"));
+
         /// <summary>A new lower-case temp folder (the program lower-cases some paths).</summary>
         public static string Folder()
         {
-            var folder = Path.Combine(Path.GetTempPath(), "magjector_" + Guid.NewGuid().ToString("N"));
+            var folder = Path.Combine(Root, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             return folder;
         }
@@ -488,12 +490,22 @@ namespace Magjector.Tests
             Ui.Get<Button[]>(form, "buttons").First(b => b != null && b.Text == buttonText).PerformClick();
         }
 
-        /// <summary>Types a path into Mono's open or save file dialog and accepts it.</summary>
-        public static void ChooseFile(Form dialogForm, string path)
+        /// <summary>
+        /// Answers the next open or save file dialog (Mono's own) with the path. The dialog starts
+        /// in the path's folder, not in the last folder Mono remembers, which may be gone.
+        /// </summary>
+        public static void ChooseFile(string path)
         {
-            var dialog = Ui.Get<CommonDialog>(dialogForm, "owner");
-            Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
-            Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue")
+                .Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetDirectoryName(path) });
+            Ui.WhenShown("DialogForm", dialogForm =>
+            {
+                // lets the dialog finish showing (and listing its folder) first
+                Ui.Pump(500);
+                var dialog = Ui.Get<CommonDialog>(dialogForm, "owner");
+                Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
+            });
         }
 
         /// <summary>The program's settings (Properties.Settings.Default).</summary>
