@@ -205,7 +205,7 @@ namespace Magjector
 
         protected bool AddFile(string sourceFilePath, string destFilePath)
         {
-            var destFolderPath = Path.GetDirectoryName(destFilePath).ToLower();
+            var destFolderPath = Path.GetDirectoryName(destFilePath);
             var fileName = Path.GetFileName(destFilePath).ToLower();
 
             // When source and destination are the same string, nothing is copied, and only the

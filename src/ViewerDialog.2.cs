@@ -288,8 +288,10 @@ namespace Magjector {
 						}
 					} else {
 						Point pos;
-						var image = Tool.GetWholeScreenImage(out pos);
+						// Converted before the capture: under X this waits until the repaint
+						// that erased the drag frame has reached the screen.
 						var clippedRect = this.RectangleToScreen(rect);
+						var image = Tool.GetWholeScreenImage(out pos);
 						// Compensates for scrolling and the capture origin so the rectangle
 						// indexes into the whole-screen bitmap.
 						clippedRect.Offset(this.AutoScrollPosition);

@@ -375,8 +375,7 @@ namespace Magjector
 					this.PushHistory("Duplicate");
 					// 複製した図形を順序に追加
 					List<List<DrawItem>> orderItems = this.ModifyItemList
-						.Where(i => moveX != 0 && moveY != 0)
-						.Select(i => i.Clone(Tool.Get2PointList(moveX, moveY)))
+						.Select(i => i.Clone(zoom == i.Zoom ? Tool.Get2PointList(moveX, moveY) : Tool.Get2PointList(i.GetZoomed(moveX, zoom, xZoom), i.GetZoomed(moveY, zoom))))
 						.ToList();
 					// The clones go after the board's groups, one group each.
 					this.CurrentBoard.OrderItems.AddRange(orderItems);

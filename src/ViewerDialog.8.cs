@@ -237,7 +237,8 @@ namespace Magjector {
 
   private void ModifyExchange() {
    var newIss = ModifyExchangeItems();
-   if (!CurrentBoard.OrderItems.SelectMany(o => o).SequenceEqual(newIss.SelectMany(o => o))) {
+   // The key reaches here with any selection, not only with the two marks a swap needs.
+   if (newIss != null && !CurrentBoard.OrderItems.SelectMany(o => o).SequenceEqual(newIss.SelectMany(o => o))) {
     PushHistory("Exchange");
     CurrentBoard.OrderItems = newIss;
    }

@@ -556,6 +556,12 @@ namespace Magjector
 			// file name.
 			Bitmap img = image ?? Images.GetSelectedBitmap();
 			string name = fileName ?? Images.GetSelectedFileName();
+			// With no registered image the I key has no picture to put in.
+			if (img == null)
+			{
+				SettleModify();
+				return;
+			}
 			PushHistory("Modify Image");
 			foreach (DrawItem item in ModifyItemList.Where(i => i.IsImageEnabled()))
 			{

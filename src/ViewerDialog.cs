@@ -778,6 +778,8 @@ namespace Magjector
 				this.RightClickPrev = point;
 				this.ShowDashedRect(Tool.DraggedPointsToRectangle(
 					this.RightClickStart, this.RightClickPrev));
+				// 範囲選択の枠だけで、描画中の図形には点を足さない
+				return;
 			}
 			else if (this.CurrentItem == ItemType.HAND && button == MouseButtons.Left)
 			{
