@@ -93,7 +93,7 @@ namespace Magjector.Tests
                     var part = picture.Clone(new Rectangle(10, 10, 80, 50), picture.PixelFormat);
 
                     bool selected = false;
-                    using (Capture.WhenShown("AreaForm", area => { selected = true; area.Close(); }))
+                    using (Ui.Answer("AreaForm", area => { selected = true; area.Close(); }))
                     {
                         using (Ui.Hold(Keys.Shift))
                         {
@@ -165,8 +165,7 @@ namespace Magjector.Tests
         [InlineData("files")]
         public void MagnifyClipboardOpensTextAPathOrAFileList(string content)
         {
-            string folder = Path.Combine(Path.GetTempPath(), "magjector-clip-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            string folder = Ui.TempFolder();
             string file = Path.Combine(folder, "note.txt");
             File.WriteAllText(file, "from the file\nsecond\n");
             var main = new MainForm();
@@ -260,7 +259,7 @@ namespace Magjector.Tests
         /// </summary>
         public static void Resident(Action<MainForm> action)
         {
-            Ui.Set(Settings, "StayNotify", true);
+            var resident = Ui.Resident();
             var main = new MainForm();
             try
             {
@@ -268,19 +267,10 @@ namespace Magjector.Tests
             }
             finally
             {
-                foreach (var viewer in Application.OpenForms.OfType<ViewerDialog>().ToList())
-                {
-                    viewer.Close();
-                }
-                Ui.Set(Settings, "StayNotify", false);
+                Ui.CloseViewers();
+                resident.Dispose();
                 main.Dispose();
             }
-        }
-
-        /// <summary>The program's settings (Properties.Settings.Default).</summary>
-        public static object Settings
-        {
-            get { return typeof(MainForm).Assembly.GetType("Magjector.Properties.Settings").GetProperty("Default").GetValue(null); }
         }
 
         /// <summary>Presses S on the main form and drives the area selection with the action.</summary>
@@ -301,22 +291,6 @@ namespace Magjector.Tests
         public static void Mouse(Form area, string handler, MouseButtons button, Point at)
         {
             Ui.Call(area, handler, area, new MouseEventArgs(button, button == MouseButtons.None ? 0 : 1, at.X, at.Y, 0));
-        }
-
-        /// <summary>Like Ui.WhenShown, until disposed.</summary>
-        public static IDisposable WhenShown(string typeName, Action<Form> action)
-        {
-            var timer = new System.Windows.Forms.Timer() { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == typeName && f.Visible);
-                if (form != null)
-                {
-                    action(form);
-                }
-            };
-            timer.Start();
-            return timer;
         }
 
         /// <summary>Whether the image holds the picture, pixel for pixel, at the point.</summary>

@@ -11,12 +11,12 @@ namespace Magjector.Tests
     /// <summary>The board history (#12): closed viewers go in, HistoryDialog manages and reopens them.</summary>
     public class HistoryTest : IDisposable
     {
-        private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "historytest-" + Guid.NewGuid().ToString("N"))).FullName;
+        private readonly string dir = Ui.TempFolder();
         private readonly MainForm main = new MainForm();
 
         public void Dispose()
         {
-            Application.OpenForms.OfType<ViewerDialog>().ToList().ForEach(v => v.Close());
+            Ui.CloseViewers();
             main.Dispose();
             Directory.Delete(dir, true);
         }
@@ -42,7 +42,7 @@ namespace Magjector.Tests
                 Select(form, 0);
                 Ui.Call(form, "HistoryListView_MouseClick", form, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
             });
-            using (MainFormTest.Resident())
+            using (Ui.Resident())
             {
                 Ui.Call(main, "HistoryButton_Click", main, EventArgs.Empty);
             }
@@ -66,9 +66,9 @@ namespace Magjector.Tests
         [InlineData("same name twice", 1)]
         public void InsertBoardKeepsOnlyBoardsWorthKeeping(string kind, int kept)
         {
-            using (MainFormTest.Keep("DisableHistory"))
+            using (Ui.Keep("DisableHistory"))
             {
-                Ui.Set(MainFormTest.Settings, "DisableHistory", kind == "history disabled");
+                Ui.Settings["DisableHistory"] = kind == "history disabled";
                 Func<ViewerDialog> viewer = () => kind == "empty blackboard"
                     ? new ViewerDialog(Color.Green, null, false, 100)
                     : new ViewerDialog(new BoardHistory(Picture(kind == "same name twice" ? Path.Combine(dir, "same.magjector") : string.Empty)))
@@ -121,7 +121,7 @@ namespace Magjector.Tests
         [InlineData("unlimited", 11)]
         public void TheCapacityChosenInTheDialogDropsTheOldest(string capacity, int kept)
         {
-            using (MainFormTest.Keep("HistoryCapacity"))
+            using (Ui.Keep("HistoryCapacity"))
             {
                 using (var dialog = new HistoryDialog(main.BoardHistoryList))
                 {

@@ -15,16 +15,12 @@ namespace Magjector.Tests
     /// <summary>The toolbar's jobs (#1-#3, #7-#9, #11, #14, #15, #17, #18), through MainForm's own handlers.</summary>
     public class MainFormTest : IDisposable
     {
-        /// <summary>The program's settings (an internal class).</summary>
-        internal static readonly object Settings = typeof(MainForm).Assembly
-            .GetType("Magjector.Properties.Settings").GetProperty("Default").GetValue(null);
-
-        private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "mainformtest-" + Guid.NewGuid().ToString("N"))).FullName;
+        private readonly string dir = Ui.TempFolder();
         private readonly MainForm main = new MainForm();
 
         public void Dispose()
         {
-            Application.OpenForms.OfType<ViewerDialog>().ToList().ForEach(v => v.Close());
+            Ui.CloseViewers();
             main.Dispose();
             Directory.Delete(dir, true);
         }
@@ -118,9 +114,9 @@ namespace Magjector.Tests
             Assert.False(Ui.Get<ToolStripMenuItem>(main, "TargetScreenMenuItem").Available);
 
             Ui.Set(main, "TargetScreenIndexForNofity", 2);
-            using (Keep("StayNotify"))
+            using (Ui.Keep("StayNotify"))
             {
-                Ui.Set(Settings, "StayNotify", true);
+                Ui.Settings["StayNotify"] = true;
                     Assert.Equal(Screen.PrimaryScreen.DeviceName, ((Screen)Ui.Call(main, "GetTargetScreen")).DeviceName);
                 }
             }
@@ -193,7 +189,7 @@ namespace Magjector.Tests
             [InlineData(Keys.Alt, null, "transparent")]
             public void TheBlackboardButtonWithAModifierChoosesTheBackground(Keys modifier, string dialog, string background)
             {
-                using (Keep("BackColor", "BackTransparent", "GradationEnable"))
+                using (Ui.Keep("BackColor", "BackTransparent", "GradationEnable"))
                 {
                     if (dialog != null)
                     {
@@ -225,7 +221,7 @@ namespace Magjector.Tests
             [InlineData("ToMagjectorRadioButton", "shot1.magjector")]
             public void AltWhileMagnifyingSavesTheImageAsChosen(string mode, string file)
             {
-                using (Keep("AutoSave", "AutoSaveMode", "AutoSaveFileName", "AutoSaveNumbering", "AutoSaveNumber", "ShowViewerWindowAfterAutoSave"))
+                using (Ui.Keep("AutoSave", "AutoSaveMode", "AutoSaveFileName", "AutoSaveNumbering", "AutoSaveNumber", "ShowViewerWindowAfterAutoSave"))
                 {
                     Ui.WhenShown("AutoSaveDialog", form =>
                     {
@@ -252,14 +248,14 @@ namespace Magjector.Tests
             [Fact]
             public void TheToolbarDraggedOffTheScreenGoesResident()
             {
-                using (Keep("StayNotify"))
+                using (Ui.Keep("StayNotify"))
                 {
                     main.Location = new Point(-1000, -1000);
                     Ui.Call(main, "MainForm_Move", main, EventArgs.Empty);
                     Assert.True(Ui.Get<System.Windows.Forms.Timer>(main, "TaskBarTimer").Enabled);
 
                     Ui.Call(main, "TaskBarTimer_Tick", main, EventArgs.Empty);
-                    Assert.True(Ui.Get<bool>(Settings, "StayNotify"));
+                    Assert.True(Ui.Setting<bool>("StayNotify"));
                     Assert.True(Ui.Get<NotifyIcon>(main, "MainNotifyIcon").Visible);
                     Assert.False(main.Visible);
                     Ui.Get<NotifyIcon>(main, "MainNotifyIcon").Visible = false;
@@ -299,7 +295,7 @@ namespace Magjector.Tests
                 Ui.WhenShown("HelpDialog", form => Ui.Call(form, "ManualButton_Click", form, EventArgs.Empty));
                 Ui.WhenShown("MessageBoxForm", form =>
                 {
-                    told = Ui.Get<string>(form, "msgbox_text") == "An error occurred while open help file";
+                    told = Ui.MessageText(form) == "An error occurred while open help file";
                     form.Close();
                 });
 
@@ -313,7 +309,7 @@ namespace Magjector.Tests
             [Fact]
             public void QuittingKeepsTheZoomAndThePlace()
             {
-                using (Keep("Zoom", "MainFormLocation"))
+                using (Ui.Keep("Zoom", "MainFormLocation"))
                 {
                     Ui.Set(main, "ZoomPower", 250);
                     main.Location = new Point(123, 45);
@@ -323,8 +319,8 @@ namespace Magjector.Tests
                     Ui.Call(main, "MainForm_FormClosed", main, new FormClosedEventArgs(CloseReason.UserClosing));
 
                     Assert.False(closing.Cancel);
-                    Assert.Equal(250, Ui.Get<int>(Settings, "Zoom"));
-                    Assert.Equal(new Point(123, 45), Ui.Get<Point>(Settings, "MainFormLocation"));
+                    Assert.Equal(250, Ui.Setting<int>("Zoom"));
+                    Assert.Equal(new Point(123, 45), Ui.Setting<Point>("MainFormLocation"));
                 }
             }
 
@@ -349,7 +345,7 @@ namespace Magjector.Tests
             });
             var closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
 
-            using (Resident())
+            using (Ui.Resident())
             {
                 Ui.Call(main, "MainForm_FormClosing", main, closing);
             }
@@ -386,31 +382,6 @@ namespace Magjector.Tests
                 File.WriteAllText(path, "int main() {\n  return 0;\n}\n");
             }
             return path;
-        }
-
-        /// <summary>
-        /// Resident mode until disposed: the history dialog then hides and shows the tray icon
-        /// around itself rather than the toolbar, which a test never shows (showing it would load it).
-        /// </summary>
-        internal static IDisposable Resident()
-        {
-            var keep = Keep("StayNotify");
-            Ui.Set(Settings, "StayNotify", true);
-            return keep;
-        }
-
-        /// <summary>Puts the named settings back as they are now, when disposed.</summary>
-        internal static IDisposable Keep(params string[] names)
-        {
-            var saved = names.ToDictionary(n => n, n => Ui.Get<object>(Settings, n));
-            return new Restore(() => saved.ToList().ForEach(s => Ui.Set(Settings, s.Key, s.Value)));
-        }
-
-        private class Restore : IDisposable
-        {
-            private readonly Action action;
-            public Restore(Action action) { this.action = action; }
-            public void Dispose() { this.action(); }
         }
 
         /// <summary>

@@ -21,20 +21,20 @@ namespace Magjector.Tests
         [Fact]
         public void TheImageManagerAddsAndRenamesAPicture()
         {
-            var library = Boards.Folder();
-            var picture = Path.Combine(Boards.Folder(), "pic.png");
+            var library = Ui.TempFolder();
+            var picture = Path.Combine(Ui.TempFolder(), "pic.png");
             using (var bitmap = new Bitmap(16, 12))
             {
                 bitmap.Save(picture, ImageFormat.Png);
             }
-            using (Boards.Keep(LibrarySettings))
+            using (Ui.Keep(LibrarySettings))
             using (var main = new MainForm())
             {
                 Ui.Get<MediaCache>(main, "Images").Refresh(library);
-                var viewer = Boards.Blackboard(main);
+                var viewer = Ui.Blackboard(main);
                 Ui.WhenShown("MediaDialog", manager =>
                 {
-                    Boards.ChooseFile(picture);
+                    Ui.ChooseFile(picture);
                     Ui.Get<Button>(manager, "AddButton").PerformClick();
                     Ui.Get<DataGridView>(manager, "MediaGrid").Rows[0].Selected = true;
                     Ui.WhenShown("MediaRenameDialog", rename =>
@@ -60,7 +60,7 @@ namespace Magjector.Tests
         [InlineData("RouletteManagerMenuItem_Click", "Roulettes", "game.magjector")]
         public void EachManagerListsAndDeletesItsFiles(string handler, string cache, string file)
         {
-            var library = Boards.Folder();
+            var library = Ui.TempFolder();
             if (file.EndsWith(".png"))
             {
                 using (var bitmap = new Bitmap(16, 12))
@@ -72,11 +72,11 @@ namespace Magjector.Tests
             {
                 File.WriteAllBytes(Path.Combine(library, file), file.EndsWith(".wav") ? Boards.Wave() : new byte[] { 1 });
             }
-            using (Boards.Keep(LibrarySettings))
+            using (Ui.Keep(LibrarySettings))
             using (var main = new MainForm())
             {
                 Ui.Get<MediaCache>(main, cache).Refresh(library);
-                var viewer = Boards.Blackboard(main);
+                var viewer = Ui.Blackboard(main);
                 string[] listed = null;
                 Ui.WhenShown("MediaDialog", manager =>
                 {
@@ -125,14 +125,14 @@ namespace Magjector.Tests
         [InlineData("beep.wav")]
         public void DrawingWithAnEffectSoundIsHarmless(string sound)
         {
-            var library = Boards.Folder();
+            var library = Ui.TempFolder();
             File.WriteAllBytes(Path.Combine(library, "beep.wav"), Boards.Wave());
-            using (Boards.Keep(LibrarySettings))
+            using (Ui.Keep(LibrarySettings))
             using (var main = new MainForm())
             {
                 Ui.Get<MediaCache>(main, "Sounds").Refresh(library);
-                Boards.Settings["EffectSound"] = sound;
-                var viewer = Boards.Blackboard(main);
+                Ui.Settings["EffectSound"] = sound;
+                var viewer = Ui.Blackboard(main);
                 Boards.DrawSquare(viewer, 100, 100);
                 Boards.DrawSquare(viewer, 300, 100);
                 Ui.Pump(1000);
@@ -146,14 +146,14 @@ namespace Magjector.Tests
         [Fact]
         public void TheSoundManagerChoiceBecomesTheEffectSound()
         {
-            var library = Boards.Folder();
+            var library = Ui.TempFolder();
             File.WriteAllBytes(Path.Combine(library, "beep.wav"), Boards.Wave());
-            using (Boards.Keep(LibrarySettings))
+            using (Ui.Keep(LibrarySettings))
             using (var main = new MainForm())
             {
                 Ui.Get<MediaCache>(main, "Sounds").Refresh(library);
-                Boards.Settings["EffectSound"] = string.Empty;
-                var viewer = Boards.Blackboard(main);
+                Ui.Settings["EffectSound"] = string.Empty;
+                var viewer = Ui.Blackboard(main);
                 Ui.WhenShown("MediaDialog", manager => Ui.Get<Button>(manager, "Done").PerformClick());
                 Ui.Call(viewer, "SoundManagerMenuItem_Click", viewer, EventArgs.Empty);
                 Ui.Call(viewer, "SetupSoundMenu");

@@ -10,7 +10,7 @@ namespace Magjector.Tests
     public class MultiSearchTest : IDisposable
     {
         // The code lower-cases folder paths, so the folder's path is lower-case.
-        private readonly string Folder = Path.Combine(Path.GetTempPath(), "magjector-search-" + Guid.NewGuid().ToString("N"));
+        private readonly string Folder = Ui.TempFolder();
 
         public MultiSearchTest()
         {
@@ -116,7 +116,7 @@ namespace Magjector.Tests
             {
                 Ui.WhenShown("MessageBoxForm", box =>
                 {
-                    shown = Ui.Get<string>(box, "msgbox_text");
+                    shown = Ui.MessageText(box);
                     box.Close();
                 });
                 Ui.Get<TextBox>(dialog, "FolderTextBox").Text = folder;
@@ -162,12 +162,9 @@ namespace Magjector.Tests
         /// <summary>Closes the viewers, answering No to saving the marked ones.</summary>
         private static void CloseAll(MainForm main)
         {
-            using (Capture.WhenShown("MessageBoxForm", box => box.Controls.OfType<Button>().Single(b => b.Text == "No").PerformClick()))
+            using (Ui.Answer("MessageBoxForm", box => Ui.ClickButton(box, "No")))
             {
-                foreach (var viewer in Application.OpenForms.OfType<ViewerDialog>().ToList())
-                {
-                    viewer.Close();
-                }
+                Ui.CloseViewers();
             }
             main.Dispose();
         }

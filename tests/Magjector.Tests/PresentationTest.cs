@@ -15,13 +15,8 @@ namespace Magjector.Tests
     /// </summary>
     public class PresentationTest : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "pres" + Guid.NewGuid().ToString("N"));
+        private readonly string folder = Ui.TempFolder();
         private readonly MainForm main = new MainForm();
-
-        public PresentationTest()
-        {
-            Directory.CreateDirectory(folder);
-        }
 
         public void Dispose()
         {
@@ -51,21 +46,6 @@ namespace Magjector.Tests
             return path;
         }
 
-        private ViewerDialog Open(bool presentation, params string[] paths)
-        {
-            main.OpenFiles(paths, presentation, false);
-            Ui.Pump(500);
-            return Ui.Viewer();
-        }
-
-        private static void Key(ViewerDialog viewer, Keys key, Keys modifiers)
-        {
-            using (Ui.Hold(modifiers))
-            {
-                Ui.Key(viewer, key);
-            }
-        }
-
         /// <summary>The shown file and step, e.g. "02_b 1".</summary>
         private static string Slide(ViewerDialog viewer)
         {
@@ -81,7 +61,7 @@ namespace Magjector.Tests
         /// <summary>A click in a presentation: the mouse comes over the point, then the button.</summary>
         private static void Click(ViewerDialog viewer, Point point)
         {
-            Ui.Call(viewer, "ViewerDialog_MouseMove", viewer, new MouseEventArgs(MouseButtons.None, 0, point.X, point.Y, 0));
+            Ui.Hover(viewer, point);
             Ui.Drag(viewer, MouseButtons.Left, point);
         }
 
@@ -94,29 +74,6 @@ namespace Magjector.Tests
             }
         }
 
-        /// <summary>The program's settings (an internal class).</summary>
-        private static readonly object Settings = typeof(MainForm).Assembly
-            .GetType("Magjector.Properties.Settings").GetProperty("Default").GetValue(null);
-
-        /// <summary>Puts the named settings back as they are now, when disposed.</summary>
-        private static IDisposable Keep(params string[] names)
-        {
-            var saved = names.ToDictionary(n => n, n => Ui.Get<object>(Settings, n));
-            return new Restore(() => saved.ToList().ForEach(s => Ui.Set(Settings, s.Key, s.Value)));
-        }
-
-        private class Restore : IDisposable
-        {
-            private readonly Action action;
-            public Restore(Action action) { this.action = action; }
-            public void Dispose() { this.action(); }
-        }
-
-        private static void ClickButton(Form form, string text)
-        {
-            form.Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
-        }
-
         // #43 several files open as a presentation in number order; Space and a click reveal the
         // next group, then the next file; Backspace goes back, to the previous file shown whole;
         // F11 leaves the presentation and the very next key (Esc) already works.
@@ -125,7 +82,7 @@ namespace Magjector.Tests
         {
             var second = MakeBoard("02_b", "b1");
             var first = MakeBoard("01_a", "a1", "a2");
-            var viewer = Open(false, second, first);
+            var viewer = Ui.Open(main, false, second, first);
             Assert.Equal("01_a ( 0 / 2 ) - Magjector", viewer.Text);
 
             Ui.Key(viewer, Keys.Space);
@@ -160,12 +117,12 @@ namespace Magjector.Tests
             MakeBoard("02_b", "b1");
             MakeBoard("03_c", "c1");
             MakeBoard("notes", "not numbered, so not a slide");
-            var viewer = Open(true, first);
+            var viewer = Ui.Open(main, true, first);
 
             foreach (var key in keys.Split(' '))
             {
                 var shift = key.StartsWith("Shift+");
-                Key(viewer, (Keys)Enum.Parse(typeof(Keys), key.Replace("Shift+", "")), shift ? Keys.Shift : Keys.None);
+                Ui.Key(viewer, (Keys)Enum.Parse(typeof(Keys), key.Replace("Shift+", "")) | (shift ? Keys.Shift : Keys.None));
             }
             Assert.Equal(expected, Slide(viewer));
         }
@@ -178,7 +135,7 @@ namespace Magjector.Tests
             var first = MakeBoard("01_a", "a1");
             MakeBoard("02_b", "b1");
             var third = MakeBoard("03_c", "c1");
-            var viewer = Open(true, first, third);
+            var viewer = Ui.Open(main, true, first, third);
             Ui.Key(viewer, Keys.Right);
             Assert.Equal("03_c 0", Slide(viewer));
 
@@ -200,7 +157,7 @@ namespace Magjector.Tests
         {
             var first = MakeBoard("01_a", "a1", "to c");
             MakeBoard("03_c", "c1");
-            var viewer = Open(false, first);
+            var viewer = Ui.Open(main, false, first);
             var linkItem = viewer.CurrentBoard.OrderItems[2].Single();
             var itemPoint = viewer.CurrentBoard.GetItemOutlineRect(linkItem);
             Ui.Drag(viewer, MouseButtons.Right, new Point(itemPoint.Left + 5, itemPoint.Top + 5));
@@ -209,7 +166,7 @@ namespace Magjector.Tests
             Ui.Get<ContextMenuStrip>(viewer, "ModifyMenuStrip").Close();
             Assert.Equal("03_c.magjector", linkItem.LinkFile);
 
-            Ui.WhenShown("MessageBoxForm", box => ClickButton(box, "Yes"));
+            Ui.WhenShown("MessageBoxForm", box => Ui.ClickButton(box, "Yes"));
             Ui.Key(viewer, Keys.F11);
             Ui.Key(viewer, Keys.Down);
             Ui.Key(viewer, Keys.Down);
@@ -233,7 +190,7 @@ namespace Magjector.Tests
             var first = Save(board, "01_a");
             var second = MakeBoard("02_b", "b1");
             MakeBoard("03_c", "c1");
-            var viewer = Open(true, first, second);
+            var viewer = Ui.Open(main, true, first, second);
             Ui.Key(viewer, Keys.Space);
 
             Click(viewer, Center(viewer, viewer.CurrentBoard.OrderItems[1].Single()));
@@ -247,14 +204,14 @@ namespace Magjector.Tests
         {
             var first = MakeBoard("01_a", "a1", "a2");
             MakeBoard("02_b", "b1");
-            var viewer = Open(true, first);
-            using (Keep("SlideshowItemInterval", "SlideshowFileInterval", "SlideshowEndless"))
+            var viewer = Ui.Open(main, true, first);
+            using (Ui.Keep("SlideshowItemInterval", "SlideshowFileInterval", "SlideshowEndless"))
             {
-                Ui.Set(Settings, "SlideshowItemInterval", 300);
-                Ui.Set(Settings, "SlideshowFileInterval", 300);
-                Ui.Set(Settings, "SlideshowEndless", false);
+                Ui.Settings["SlideshowItemInterval"] = 300;
+                Ui.Settings["SlideshowFileInterval"] = 300;
+                Ui.Settings["SlideshowEndless"] = false;
                 var seen = new List<string>();
-                Key(viewer, Keys.Space, Keys.Control);
+                Ui.Key(viewer, Keys.Space | Keys.Control);
                 PumpUntil(() =>
                 {
                     if (seen.LastOrDefault() != Slide(viewer)) seen.Add(Slide(viewer));
@@ -271,13 +228,13 @@ namespace Magjector.Tests
         {
             var first = MakeBoard("01_a", "a1", "a2");
             var second = MakeBoard("02_b", "b1");
-            var viewer = Open(true, second);
-            using (Keep("SlideshowItemInterval", "SlideshowFileInterval", "SlideshowEndless"))
+            var viewer = Ui.Open(main, true, second);
+            using (Ui.Keep("SlideshowItemInterval", "SlideshowFileInterval", "SlideshowEndless"))
             {
-                Ui.Set(Settings, "SlideshowItemInterval", 100);
-                Ui.Set(Settings, "SlideshowFileInterval", 100);
-                Ui.Set(Settings, "SlideshowEndless", true);
-                Key(viewer, Keys.Return, Keys.Control);
+                Ui.Settings["SlideshowItemInterval"] = 100;
+                Ui.Settings["SlideshowFileInterval"] = 100;
+                Ui.Settings["SlideshowEndless"] = true;
+                Ui.Key(viewer, Keys.Return | Keys.Control);
                 PumpUntil(() => Slide(viewer) == "01_a 2", 2000);
                 Assert.Equal("01_a 2", Slide(viewer));
 
@@ -293,8 +250,8 @@ namespace Magjector.Tests
         [Fact]
         public void ADragScribblesAndDeleteClearsIt()
         {
-            var viewer = Open(true, MakeBoard("01_a", "a1"));
-            using (Keep("ScribbleColor"))
+            var viewer = Ui.Open(main, true, MakeBoard("01_a", "a1"));
+            using (Ui.Keep("ScribbleColor"))
             {
                 Ui.Key(viewer, Keys.B);
                 Ui.Drag(viewer, MouseButtons.Left, new Point(100, 100), new Point(160, 140), new Point(220, 100), new Point(280, 150));
@@ -312,7 +269,7 @@ namespace Magjector.Tests
         [Fact]
         public void TheTimerCountsPausesAndStops()
         {
-            var viewer = Open(true, MakeBoard("01_a", "a1"));
+            var viewer = Ui.Open(main, true, MakeBoard("01_a", "a1"));
             Ui.Key(viewer, Keys.T);
             Ui.Pump(1100);
             Assert.Equal(1, Ui.Get<int>(viewer, "TimerSeconds"));
@@ -332,8 +289,8 @@ namespace Magjector.Tests
         [Fact]
         public void TheTimerSettingDialogSetsACountDown()
         {
-            var viewer = Open(true, MakeBoard("01_a", "a1"));
-            using (Keep("TimerCountDown", "TimerSecond"))
+            var viewer = Ui.Open(main, true, MakeBoard("01_a", "a1"));
+            using (Ui.Keep("TimerCountDown", "TimerSecond"))
             {
                 Ui.WhenShown("TimerSettingDialog", dialog =>
                 {
@@ -341,9 +298,9 @@ namespace Magjector.Tests
                     Ui.Get<NumericUpDown>(dialog, "SecondUpDown").Value = 90;
                     Ui.Get<Button>(dialog, "DoneButton").PerformClick();
                 });
-                Key(viewer, Keys.T, Keys.Shift);
-                Assert.True(Ui.Get<bool>(Settings, "TimerCountDown"));
-                Assert.Equal(90, Ui.Get<int>(Settings, "TimerSecond"));
+                Ui.Key(viewer, Keys.T | Keys.Shift);
+                Assert.True(Ui.Setting<bool>("TimerCountDown"));
+                Assert.Equal(90, Ui.Setting<int>("TimerSecond"));
             }
         }
 
@@ -359,7 +316,7 @@ namespace Magjector.Tests
             var picture = new Bitmap(60, 40);
             Graphics.FromImage(picture).Clear(Color.Yellow);
             board.AddImageItem(picture, "pic", 100, new Rectangle(400, 300, 240, 160));
-            var viewer = Open(true, Save(board, "01_a"));
+            var viewer = Ui.Open(main, true, Save(board, "01_a"));
             if (shown)
             {
                 Ui.Key(viewer, Keys.Return);
@@ -386,10 +343,10 @@ namespace Magjector.Tests
         [Fact]
         public void ARouletteSpinStopsOnAnEnabledItem()
         {
-            var viewer = Open(false, MakeBoard("roulette", "a", "b", "c", "d"));
-            using (Keep("RouletteDefaultEnables", "RouletteDefaultPath"))
+            var viewer = Ui.Open(main, false, MakeBoard("roulette", "a", "b", "c", "d"));
+            using (Ui.Keep("RouletteDefaultEnables", "RouletteDefaultPath"))
             {
-                Key(viewer, Keys.R, Keys.Shift);
+                Ui.Key(viewer, Keys.R | Keys.Shift);
                 Assert.Equal("roulette ( 4 / 4 ) - Magjector", viewer.Text);
                 var enabled = Ui.Get<List<int>>(viewer, "RouletteEnabledIndexList");
                 var current = enabled[Ui.Get<int>(viewer, "RouletteIndex")];
@@ -406,7 +363,7 @@ namespace Magjector.Tests
                 Assert.DoesNotContain(stop, new[] { current, other });
 
                 Ui.Key(viewer, Keys.X);
-                Key(viewer, Keys.R, Keys.Shift);
+                Ui.Key(viewer, Keys.R | Keys.Shift);
                 Assert.Equal("roulette ( 2 / 4 ) - Magjector", viewer.Text);
             }
         }
@@ -420,12 +377,12 @@ namespace Magjector.Tests
         {
             var board = new Board(string.Empty, Color.Navy, null, false, 100) { Width = 800, Height = 600 };
             board.AddTextItem("spin", "DejaVu Sans", Color.White, 100, false, new Rectangle(50, 50, 160, 50)).LinkFile = "Open Roulette";
-            var viewer = Open(true, Save(board, "01_a"));
+            var viewer = Ui.Open(main, true, Save(board, "01_a"));
             var library = Path.Combine(folder, "library");
             Directory.CreateDirectory(library);
             File.Copy(MakeBoard("names", "a", "b", "c"), Path.Combine(library, "names.magjector"));
             var roulettes = viewer.Roulettes;
-            var folderPath = Ui.Get<string>(Settings, "RouletteFolderPath");
+            var folderPath = Ui.Setting<string>("RouletteFolderPath");
             try
             {
                 roulettes.Refresh(library);
@@ -450,7 +407,7 @@ namespace Magjector.Tests
                 }
                 else
                 {
-                    Key(viewer, Keys.R, Keys.Control);
+                    Ui.Key(viewer, Keys.R | Keys.Control);
                 }
                 timer.Dispose();
                 // What Mono does when a window manager gives the presentation the focus again.

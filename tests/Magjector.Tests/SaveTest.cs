@@ -17,8 +17,8 @@ namespace Magjector.Tests
         [Fact]
         public void ABoardWithItemsOfEveryKindIsSavedAndReadBack()
         {
-            var path = Path.Combine(Boards.Folder(), "board.magjector");
-            using (Boards.Keep("PrevFileExtention"))
+            var path = Path.Combine(Ui.TempFolder(), "board.magjector");
+            using (Ui.Keep("PrevFileExtention"))
             using (var main = new MainForm())
             {
                 var viewer = Boards.OpenCode(main);
@@ -30,16 +30,13 @@ namespace Magjector.Tests
                 board.AddImageItem(new Bitmap(30, 20), "pic.png", 100, new Rectangle(150, 140, 30, 20));
                 var items = Describe(board);
 
-                Boards.ChooseFile(path);
-                using (Ui.Hold(Keys.Shift))
-                {
-                    Ui.Key(viewer, Keys.F12);
-                }
+                Ui.ChooseFile(path);
+                Ui.Key(viewer, Keys.F12 | Keys.Shift);
 
                 Assert.Empty(Ui.Get<Stack<UndoHistory>>(viewer, "UndoHistoryStack"));
                 Assert.StartsWith("board, ", viewer.Text);
                 Boards.Close(viewer);
-                var reopened = Boards.Open(main, path);
+                var reopened = Ui.Open(main, false, path);
                 Assert.Equal(items, Describe(reopened.CurrentBoard));
                 Assert.Equal(board.BackTextListWithTab, reopened.CurrentBoard.BackTextListWithTab);
                 Boards.Close(reopened);
@@ -57,17 +54,14 @@ namespace Magjector.Tests
         [Fact]
         public void APictureExportLeavesTheBoardUnsaved()
         {
-            var path = Path.Combine(Boards.Folder(), "picture.png");
-            using (Boards.Keep("PrevFileExtention"))
+            var path = Path.Combine(Ui.TempFolder(), "picture.png");
+            using (Ui.Keep("PrevFileExtention"))
             using (var main = new MainForm())
             {
-                var viewer = Boards.Blackboard(main);
+                var viewer = Ui.Blackboard(main);
                 Boards.DrawSquare(viewer, 100, 100);
-                Boards.ChooseFile(path);
-                using (Ui.Hold(Keys.Shift))
-                {
-                    Ui.Key(viewer, Keys.F12);
-                }
+                Ui.ChooseFile(path);
+                Ui.Key(viewer, Keys.F12 | Keys.Shift);
 
                 using (var picture = new Bitmap(path))
                 {
@@ -75,7 +69,7 @@ namespace Magjector.Tests
                 }
                 Assert.Single(Ui.Get<Stack<UndoHistory>>(viewer, "UndoHistoryStack"));
                 Assert.Equal(string.Empty, viewer.CurrentBoard.Name);
-                Assert.Equal(".png", Boards.Settings["PrevFileExtention"]);
+                Assert.Equal(".png", Ui.Setting<string>("PrevFileExtention"));
                 Boards.Close(viewer);
             }
         }
@@ -92,9 +86,9 @@ namespace Magjector.Tests
             var questions = new List<string>();
             using (var main = new MainForm())
             {
-                var viewer = Boards.Open(main, source);
+                var viewer = Ui.Open(main, false, source);
                 Boards.DrawSquare(viewer, 10, 5);
-                using (Boards.Answer("MessageBoxForm", box => { questions.Add(Boards.MessageText(box)); Boards.Click(box, answer); }))
+                using (Ui.Answer("MessageBoxForm", box => { questions.Add(Ui.MessageText(box)); Ui.ClickButton(box, answer); }))
                 {
                     Ui.Key(viewer, Keys.Escape);
                 }
@@ -113,9 +107,9 @@ namespace Magjector.Tests
             var path = Boards.Write("broken.magjector", Encoding.ASCII.GetBytes("not a board"));
             var shown = new List<string>();
             using (var main = new MainForm())
-            using (Boards.Answer("MessageBoxForm", box => { shown.Add(Boards.MessageText(box)); Boards.Click(box, "OK"); }))
+            using (Ui.Answer("MessageBoxForm", box => { shown.Add(Ui.MessageText(box)); Ui.ClickButton(box, "OK"); }))
             {
-                Assert.Null(Boards.Open(main, path));
+                Assert.Null(Ui.Open(main, false, path));
                 Assert.Equal(new[] { "An error occurred while loading file\n" + path }, shown);
             }
         }
@@ -126,12 +120,9 @@ namespace Magjector.Tests
         {
             using (var main = new MainForm())
             {
-                var viewer = Boards.Blackboard(main);
+                var viewer = Ui.Blackboard(main);
                 Boards.DrawSquare(viewer, 100, 100);
-                using (Ui.Hold(Keys.Control))
-                {
-                    Ui.Key(viewer, Keys.F12);
-                }
+                Ui.Key(viewer, Keys.F12 | Keys.Control);
                 Boards.DrawSquare(viewer, 300, 100);
 
                 Assert.Equal(1, main.BoardHistoryList.Single().Content.GetItemCount());
@@ -146,7 +137,7 @@ namespace Magjector.Tests
         {
             using (var main = new MainForm())
             {
-                var viewer = Boards.Blackboard(main);
+                var viewer = Ui.Blackboard(main);
                 Boards.DrawSquare(viewer, 100, 100);
                 Ui.Key(viewer, Keys.Escape);
 
@@ -164,10 +155,10 @@ namespace Magjector.Tests
         [InlineData("manual")]
         public void SomeClosedBoardsAreNotKept(string kind)
         {
-            using (Boards.Keep("DisableHistory"))
+            using (Ui.Keep("DisableHistory"))
             using (var main = new MainForm())
             {
-                Boards.Settings["DisableHistory"] = kind == "history disabled";
+                Ui.Settings["DisableHistory"] = kind == "history disabled";
                 ViewerDialog viewer;
                 if (kind == "manual")
                 {
@@ -177,7 +168,7 @@ namespace Magjector.Tests
                 }
                 else
                 {
-                    viewer = Boards.Blackboard(main);
+                    viewer = Ui.Blackboard(main);
                     if (kind != "empty")
                     {
                         Boards.DrawSquare(viewer, 100, 100);

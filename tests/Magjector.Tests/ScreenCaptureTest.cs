@@ -29,7 +29,7 @@ namespace Magjector.Tests
                 form.Show();
 
                 Bitmap shot = null;
-                for (int i = 0; i < 50 && !Shows(shot, picture, form.Location); i++)
+                for (int i = 0; i < 50 && !Capture.Same(picture, shot, form.Location); i++)
                 {
                     Application.DoEvents();
                     Thread.Sleep(100);
@@ -37,28 +37,9 @@ namespace Magjector.Tests
                     shot = Tool.GetScreenImage(Screen.PrimaryScreen);
                 }
                 Assert.Equal(Screen.PrimaryScreen.Bounds.Size, shot.Size);
-                Assert.True(Shows(shot, picture, form.Location));
+                Assert.True(Capture.Same(picture, shot, form.Location));
                 shot.Dispose();
             }
-        }
-
-        private static bool Shows(Bitmap shot, Bitmap picture, Point at)
-        {
-            if (shot == null)
-            {
-                return false;
-            }
-            for (int y = 0; y < picture.Height; y++)
-            {
-                for (int x = 0; x < picture.Width; x++)
-                {
-                    if (shot.GetPixel(at.X + x, at.Y + y).ToArgb() != picture.GetPixel(x, y).ToArgb())
-                    {
-                        return false;
-                    }
-                }
-            }
-            return true;
         }
     }
 }

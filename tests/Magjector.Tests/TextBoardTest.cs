@@ -43,7 +43,7 @@ namespace Magjector.Tests
             var path = Boards.Write("text.txt", Encoding.GetEncoding(codePage).GetBytes(string.Join("\r\n", lines)));
             using (var main = new MainForm())
             {
-                var viewer = Boards.Open(main, path);
+                var viewer = Ui.Open(main, false, path);
 
                 Assert.Equal(lines, viewer.CurrentBoard.BackTextListWithTab);
                 Assert.Equal(path + ".magjector", viewer.CurrentBoard.Name);
@@ -65,9 +65,9 @@ namespace Magjector.Tests
             var path = Boards.Write("content.txt", bytes);
             var shown = new List<string>();
             using (var main = new MainForm())
-            using (Boards.Answer("MessageBoxForm", box => { shown.Add(Boards.MessageText(box)); Boards.Click(box, "OK"); }))
+            using (Ui.Answer("MessageBoxForm", box => { shown.Add(Ui.MessageText(box)); Ui.ClickButton(box, "OK"); }))
             {
-                var viewer = Boards.Open(main, path);
+                var viewer = Ui.Open(main, false, path);
 
                 Assert.Equal(message == null, viewer != null);
                 Assert.Equal(string.IsNullOrEmpty(message) ? new string[0] : new[] { message }, shown);
@@ -83,10 +83,10 @@ namespace Magjector.Tests
         public void ShiftAtOpenAsksForTheTextSettingsFirst(bool done)
         {
             var path = Boards.Write("shift.cs", Encoding.UTF8.GetBytes("a\r\n\tb"));
-            using (Boards.Keep(TextSettings))
+            using (Ui.Keep(TextSettings))
             using (var main = new MainForm())
             {
-                var tabWidth = (int)Boards.Settings["BackTextTabWidth"];
+                var tabWidth = Ui.Setting<int>("BackTextTabWidth");
                 Ui.WhenShown("BackTextDialog", dialog =>
                 {
                     Ui.Get<NumericUpDown>(dialog, "TabWidthUpDown").Value = 8;
@@ -95,11 +95,11 @@ namespace Magjector.Tests
                 ViewerDialog viewer;
                 using (Ui.Hold(Keys.Shift))
                 {
-                    viewer = Boards.Open(main, path);
+                    viewer = Ui.Open(main, false, path);
                 }
 
                 Assert.Equal(done, viewer != null);
-                Assert.Equal(done ? 8 : tabWidth, Boards.Settings["BackTextTabWidth"]);
+                Assert.Equal(done ? 8 : tabWidth, Ui.Setting<int>("BackTextTabWidth"));
                 // two columns for the line number, then the tab
                 Assert.Equal(done ? new string(' ', 2 + 8) + "b" : null, viewer?.CurrentBoard.BackTextList[1]);
                 Boards.Close(viewer);
@@ -112,19 +112,16 @@ namespace Magjector.Tests
         public void ShiftTLaysTheTextOutAgain()
         {
             var path = Boards.Write("layout.cs", Encoding.UTF8.GetBytes("a\r\n\tb"));
-            using (Boards.Keep(TextSettings))
+            using (Ui.Keep(TextSettings))
             using (var main = new MainForm())
             {
-                var viewer = Boards.Open(main, path);
+                var viewer = Ui.Open(main, false, path);
                 Ui.WhenShown("BackTextDialog", dialog =>
                 {
                     Ui.Get<NumericUpDown>(dialog, "TabWidthUpDown").Value = 2;
                     Ui.Get<Button>(dialog, "DoneButton").PerformClick();
                 });
-                using (Ui.Hold(Keys.Shift))
-                {
-                    Ui.Key(viewer, Keys.T);
-                }
+                Ui.Key(viewer, Keys.T | Keys.Shift);
 
                 Assert.Equal(new string(' ', 2 + 2) + "b", viewer.CurrentBoard.BackTextList[1]);
                 Assert.Single(Ui.Get<Stack<UndoHistory>>(viewer, "UndoHistoryStack"));
@@ -140,7 +137,7 @@ namespace Magjector.Tests
             {
                 var first = Boards.SaveTextBoard(main, "01_first.magjector", "first");
                 var second = Boards.SaveTextBoard(main, "02_second.magjector", "second");
-                var viewer = Boards.Open(main, first);
+                var viewer = Ui.Open(main, false, first);
 
                 using (Ui.Hold(Keys.Shift))
                 {
@@ -163,10 +160,7 @@ namespace Magjector.Tests
             {
                 var viewer = Boards.OpenCode(main);
                 Clipboard.Clear();
-                using (Ui.Hold(Keys.Shift | Keys.Control))
-                {
-                    Ui.Key(viewer, Keys.C);
-                }
+                Ui.Key(viewer, Keys.C | Keys.Shift | Keys.Control);
 
                 Assert.Equal(Code.Select(l => l.Trim()), Clipboard.GetText().Split('\n').Select(l => l.Trim()));
                 Boards.Close(viewer);
@@ -234,7 +228,7 @@ namespace Magjector.Tests
             {
                 var viewer = Boards.OpenCode(main);
                 Boards.UseWordMarker(viewer);
-                Boards.Hover(viewer, Boards.WordPoint(viewer, "count", 0));
+                Ui.Hover(viewer, Boards.WordPoint(viewer, "count", 0));
                 Func<int> markers = () => viewer.CurrentBoard.OrderItems.SelectMany(o => o).Count(i => i.Marker != null);
 
                 Ui.Key(viewer, Keys.W);
@@ -265,7 +259,7 @@ namespace Magjector.Tests
             var path = Boards.Write("phrase.cs", Encoding.UTF8.GetBytes(string.Join("\r\n", lines)));
             using (var main = new MainForm())
             {
-                var viewer = Boards.Open(main, path);
+                var viewer = Ui.Open(main, false, path);
                 Boards.UseWordMarker(viewer);
                 Ui.Drag(viewer, MouseButtons.Left, Boards.RowPoint(viewer, 1, 2), Boards.RowPoint(viewer, 2, 300));
 
@@ -297,10 +291,7 @@ namespace Magjector.Tests
                     Ui.Get<Button>(dialog, "RemoveButton").PerformClick();
                     dialog.Close();
                 });
-                using (Ui.Hold(Keys.Shift))
-                {
-                    Ui.Key(viewer, Keys.S);
-                }
+                Ui.Key(viewer, Keys.S | Keys.Shift);
 
                 Assert.Equal(3, marked);
                 Assert.Equal("\"count\" x3", result);
@@ -316,10 +307,7 @@ namespace Magjector.Tests
             using (var main = new MainForm())
             {
                 var viewer = Boards.OpenCode(main);
-                using (Ui.Hold(Keys.Shift))
-                {
-                    Ui.Key(viewer, Keys.L);
-                }
+                Ui.Key(viewer, Keys.L | Keys.Shift);
                 Boards.ClickWord(viewer, "count", 1);
 
                 var rect = Tool.ItemPointsToRectangle(viewer.CurrentBoard.OrderItems.SelectMany(o => o).Single().Points);
@@ -330,46 +318,19 @@ namespace Magjector.Tests
         }
     }
 
-    /// <summary>Temp files, boards and answers to modal dialogs for the text, save and media tests.</summary>
+    /// <summary>Temp files and text boards for the text, save and media tests.</summary>
     internal static class Boards
     {
-        private static readonly string Root = Path.Combine(Path.GetTempPath(), "magjector_" + Guid.NewGuid().ToString("N"));
-
-        /// <summary>A new lower-case temp folder (the program lower-cases some paths).</summary>
-        public static string Folder()
-        {
-            var folder = Path.Combine(Root, Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
         public static string Write(string name, byte[] bytes)
         {
-            var path = Path.Combine(Folder(), name);
+            var path = Path.Combine(Ui.TempFolder(), name);
             File.WriteAllBytes(path, bytes);
             return path;
         }
 
-        /// <summary>Opens files as MainForm opens them; the viewer that opened, or null.</summary>
-        public static ViewerDialog Open(MainForm main, params string[] paths)
-        {
-            var before = Application.OpenForms.OfType<ViewerDialog>().ToList();
-            main.OpenFiles(paths, false, false);
-            Ui.Pump(500);
-            return Application.OpenForms.OfType<ViewerDialog>().Except(before).SingleOrDefault();
-        }
-
         public static ViewerDialog OpenCode(MainForm main)
         {
-            return Open(main, Write("code.cs", Encoding.UTF8.GetBytes(string.Join("\r\n", TextBoardTest.Code))));
-        }
-
-        /// <summary>A blackboard opened from the toolbar.</summary>
-        public static ViewerDialog Blackboard(MainForm main)
-        {
-            Ui.Call(main, "BlackboardButton_Click", main, EventArgs.Empty);
-            Ui.Pump(500);
-            return Ui.Viewer();
+            return Ui.Open(main, false, Write("code.cs", Encoding.UTF8.GetBytes(string.Join("\r\n", TextBoardTest.Code))));
         }
 
         /// <summary>A square drawn with the square tool (S) from a point, 100 pixels wide.</summary>
@@ -404,14 +365,14 @@ namespace Magjector.Tests
         /// <summary>A numbered text board saved in a folder of its own kind.</summary>
         public static string SaveTextBoard(MainForm main, string name, string text)
         {
-            var viewer = Open(main, Write(Path.GetFileNameWithoutExtension(name) + ".txt", Encoding.UTF8.GetBytes(text)));
+            var viewer = Ui.Open(main, false, Write(Path.GetFileNameWithoutExtension(name) + ".txt", Encoding.UTF8.GetBytes(text)));
             var path = Path.Combine(SharedFolder, name);
             Tool.SaveBoardFile(viewer.CurrentBoard, path);
             Close(viewer);
             return path;
         }
 
-        private static readonly string SharedFolder = Folder();
+        private static readonly string SharedFolder = Ui.TempFolder();
 
         /// <summary>Closes a viewer without the question to save.</summary>
         public static void Close(ViewerDialog viewer)
@@ -427,23 +388,14 @@ namespace Magjector.Tests
 
         public static void UseWordMarker(ViewerDialog viewer)
         {
-            using (Ui.Hold(Keys.Shift))
-            {
-                Ui.Key(viewer, Keys.W);
-            }
-        }
-
-        /// <summary>The pointer resting on a client point, with no button down.</summary>
-        public static void Hover(ViewerDialog viewer, Point point)
-        {
-            Ui.Call(viewer, "ViewerDialog_MouseMove", viewer, new MouseEventArgs(MouseButtons.None, 0, point.X, point.Y, 0));
+            Ui.Key(viewer, Keys.W | Keys.Shift);
         }
 
         /// <summary>A click on the index-th hit of a word, after resting on it.</summary>
         public static void ClickWord(ViewerDialog viewer, string word, int index)
         {
             var point = WordPoint(viewer, word, index);
-            Hover(viewer, point);
+            Ui.Hover(viewer, point);
             Ui.Drag(viewer, MouseButtons.Left, point, point);
         }
 
@@ -461,77 +413,6 @@ namespace Magjector.Tests
             var rowHeight = viewer.CurrentBoard.GetRowHeight();
             var y = row * rowHeight + (x < 10 ? 2 : rowHeight - 2);
             return new Point(x + viewer.AutoScrollPosition.X, y + viewer.AutoScrollPosition.Y);
-        }
-
-        /// <summary>Runs the action on every form of the type that shows, until disposed.</summary>
-        public static IDisposable Answer(string typeName, Action<Form> action)
-        {
-            var done = new HashSet<Form>();
-            var timer = new Timer() { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == typeName && f.Visible);
-                if (form != null && done.Add(form))
-                {
-                    action(form);
-                }
-            };
-            timer.Start();
-            return new Finally(() => { timer.Stop(); timer.Dispose(); });
-        }
-
-        public static string MessageText(Form box)
-        {
-            return Ui.Get<string>(box, "msgbox_text");
-        }
-
-        public static void Click(Form form, string buttonText)
-        {
-            Ui.Get<Button[]>(form, "buttons").First(b => b != null && b.Text == buttonText).PerformClick();
-        }
-
-        /// <summary>
-        /// Answers the next open or save file dialog (Mono's own) with the path. The dialog starts
-        /// in the path's folder, not in the last folder Mono remembers, which may be gone.
-        /// </summary>
-        public static void ChooseFile(string path)
-        {
-            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue")
-                .Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetDirectoryName(path) });
-            Ui.WhenShown("DialogForm", dialogForm =>
-            {
-                // lets the dialog finish showing (and listing its folder) first
-                Ui.Pump(500);
-                var dialog = Ui.Get<CommonDialog>(dialogForm, "owner");
-                Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
-            });
-        }
-
-        /// <summary>The program's settings (Properties.Settings.Default).</summary>
-        public static System.Configuration.ApplicationSettingsBase Settings =>
-            (System.Configuration.ApplicationSettingsBase)typeof(MainForm).Assembly.GetType("Magjector.Properties.Settings").GetProperty("Default").GetValue(null);
-
-        /// <summary>Puts the named settings back as they are now when disposed.</summary>
-        public static IDisposable Keep(params string[] names)
-        {
-            var settings = Settings;
-            var values = names.ToDictionary(n => n, n => settings[n]);
-            return new Finally(() =>
-            {
-                foreach (var value in values)
-                {
-                    settings[value.Key] = value.Value;
-                }
-                settings.Save();
-            });
-        }
-
-        private class Finally : IDisposable
-        {
-            private readonly Action action;
-            public Finally(Action action) { this.action = action; }
-            public void Dispose() { this.action(); }
         }
     }
 }

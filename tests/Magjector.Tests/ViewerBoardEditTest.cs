@@ -48,7 +48,7 @@ namespace Magjector.Tests
                 {
                     Ui.Get<NumericUpDown>(d, "WidthUpDown").Value = 4000;
                     Ui.Get<NumericUpDown>(d, "HeightUpDown").Value = 1001;
-                    message = BoardRun.MessageOf(() => Ui.Call(d, "DoneButton_Click", d, EventArgs.Empty));
+                    message = Ui.MessageOf(() => Ui.Call(d, "DoneButton_Click", d, EventArgs.Empty));
                     stayed = d.Visible;
                     Ui.Call(d, "CloseButton_Click", d, EventArgs.Empty);
                 });
@@ -73,7 +73,7 @@ namespace Magjector.Tests
                 {
                     Ui.Get<NumericUpDown>(d, "LeftUpDown").Value = -399;
                     Ui.Get<NumericUpDown>(d, "RightUpDown").Value = -1;
-                    message = BoardRun.MessageOf(() => Ui.Call(d, "DoneButton_Click", d, EventArgs.Empty));
+                    message = Ui.MessageOf(() => Ui.Call(d, "DoneButton_Click", d, EventArgs.Empty));
                     Ui.Get<NumericUpDown>(d, "LeftUpDown").Value = -200;
                     Ui.Get<NumericUpDown>(d, "RightUpDown").Value = 0;
                     Ui.Get<NumericUpDown>(d, "TopUpDown").Value = 50;
@@ -147,7 +147,7 @@ namespace Magjector.Tests
             {
                 b.Key(Keys.PageDown);
                 var view = b.Viewer.AutoScrollPosition;
-                var stride = (int)BoardRun.Setting("AutoScrollStride");
+                var stride = Ui.Setting<int>("AutoScrollStride");
                 b.Key(Keys.Right | Keys.Shift);
                 Assert.Equal(ViewerDialog.UIStatus.AutoScroll, b.Status);
                 var x = Ui.Get<int>(b.Viewer, "AutoScrollX");
@@ -273,7 +273,7 @@ namespace Magjector.Tests
                 b.Key(Keys.B | Keys.Control);
 
                 Assert.Equal(color.ToArgb(), b.Paint().GetPixel(5, 5).ToArgb());
-                Assert.Equal(color.ToArgb(), ((Color)BoardRun.Setting("BackColor")).ToArgb());
+                Assert.Equal(color.ToArgb(), Ui.Setting<Color>("BackColor").ToArgb());
             }
         }
 
@@ -285,12 +285,12 @@ namespace Magjector.Tests
             using (var b = BoardRun.Blackboard())
             {
                 var size = new Size(b.Board.Width, b.Board.Height);
-                BoardRun.AnswerFileDialog(BoardRun.PictureFile("back.png", 100, 50, Color.Red, Color.Blue));
+                Ui.ChooseFile(Ui.PictureFile("back.png", 100, 50, Color.Red, Color.Blue));
                 b.Key(Keys.P | Keys.Control);
                 Assert.Equal(size, b.Board.SourceBitmap.Size);
                 Assert.Equal(Color.Blue.ToArgb(), b.Board.SourceBitmap.GetPixel(size.Width * 3 / 4, size.Height / 2).ToArgb());
 
-                var glue = BoardRun.PictureFile("glue.png", 30, size.Height, Color.Yellow, Color.Yellow);
+                var glue = Ui.PictureFile("glue.png", 30, size.Height, Color.Yellow, Color.Yellow);
                 Ui.WhenShown("GlueDialog", d =>
                 {
                     Ui.Get<RadioButton>(d, "FileRadioButton").Checked = true;
@@ -331,12 +331,12 @@ namespace Magjector.Tests
                 Ui.WhenShown("GradationDialog", d => Ui.Call(d, "DoneButton_Click", d, EventArgs.Empty));
                 b.Key(Keys.G | Keys.Control);
                 Assert.NotNull(b.Board.BackGradation);
-                Assert.True((bool)BoardRun.Setting("GradationEnable"));
+                Assert.True(Ui.Setting<bool>("GradationEnable"));
 
                 b.Key(Keys.T | Keys.Control);
                 Assert.True(b.Board.IsBackTransparent());
-                Assert.True((bool)BoardRun.Setting("BackTransparent"));
-                Assert.False((bool)BoardRun.Setting("GradationEnable"));
+                Assert.True(Ui.Setting<bool>("BackTransparent"));
+                Assert.False(Ui.Setting<bool>("GradationEnable"));
             }
         }
 
@@ -361,7 +361,7 @@ namespace Magjector.Tests
             using (var b = BoardRun.Picture(2200, 2000))
             {
                 Clipboard.Clear();
-                var message = BoardRun.MessageOf(() => b.Key(Keys.C));
+                var message = Ui.MessageOf(() => b.Key(Keys.C));
 
                 Assert.Equal("Image is too big", message);
                 Assert.False(Clipboard.ContainsImage());
@@ -378,8 +378,8 @@ namespace Magjector.Tests
                 Graphics.FromImage(picture).Clear(Color.Magenta);
                 b.Board.AddImageItem(picture, "pic.png", 100, new Rectangle(100, 100, 60, 40));
                 Ui.Drag(b.Viewer, MouseButtons.Right, new Point(120, 120));
-                var path = Path.Combine(BoardRun.Folder, "exported.png");
-                BoardRun.AnswerFileDialog(path);
+                var path = Path.Combine(Ui.TempFolder(), "exported.png");
+                Ui.ChooseFile(path);
                 Ui.Call(b.Viewer, "ExportModifyImageFileMenuItem_Click", null, EventArgs.Empty);
 
                 using (var saved = new Bitmap(path))

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -18,9 +16,7 @@ namespace Magjector.Tests
         public void ASquareDraggedOnABlackboardIsOnTheBoard()
         {
             var main = new MainForm();
-            Ui.Call(main, "BlackboardButton_Click", main, EventArgs.Empty);
-            Ui.Pump(500);
-            var viewer = Ui.Viewer();
+            var viewer = Ui.Blackboard(main);
             Ui.Key(viewer, Keys.S);
             Ui.Drag(viewer, MouseButtons.Left, new Point(100, 100), new Point(150, 130), new Point(200, 160));
 
@@ -40,7 +36,7 @@ namespace Magjector.Tests
         [InlineData(Keys.E, Keys.Shift, ItemType.RULER)]
         public void AToolKeyPicksTheShapeThatADragDraws(Keys key, Keys modifiers, ItemType shape)
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(key, modifiers);
                 Assert.Contains(", " + DrawItem.GetTypeCaption(shape) + ",", board.Viewer.Text);
@@ -59,7 +55,7 @@ namespace Magjector.Tests
         [InlineData(Keys.O, Keys.Control, 88, 96, 84, 28)]
         public void ModifiersShapeTheDraggedRectangle(Keys tool, Keys modifiers, int x, int y, int width, int height)
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(tool);
                 using (Ui.Hold(modifiers))
@@ -75,7 +71,7 @@ namespace Magjector.Tests
         [Fact]
         public void TheGridSnapsTheCorners()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.J);
                 board.Key(Keys.S);
@@ -90,7 +86,7 @@ namespace Magjector.Tests
         [Fact]
         public void APolygonTakesACornerAtEachRightClickAndEndsWithALeftClick()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.P);
                 board.Click(MouseButtons.Left, new Point(100, 100));
@@ -112,7 +108,7 @@ namespace Magjector.Tests
         [Fact]
         public void StyleKeysSetThePenOfTheNextShape()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.R);
                 board.Key(Keys.F5);
@@ -144,7 +140,7 @@ namespace Magjector.Tests
         [InlineData("2 - 5", 5)]
         public void TwoDigitsInARowMakeOneLineWidth(string keys, int width)
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 foreach (var key in keys.Split(' '))
                 {
@@ -158,7 +154,7 @@ namespace Magjector.Tests
                     }
                 }
 
-                Assert.Equal(width, Blackboard.Setting<int>("LineWidth"));
+                Assert.Equal(width, Ui.Setting<int>("LineWidth"));
                 Assert.Contains(", " + width + "px", board.Viewer.Text);
             }
         }
@@ -168,7 +164,7 @@ namespace Magjector.Tests
         [Fact]
         public void TheStyleDialogsSetThePen()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 // the third line style row (Dash), the first hatch, the orange swatch
                 Ui.WhenShown("LineStyleDialog", f => Ui.Call(f, "LineStyleDialog_MouseUp", f, new MouseEventArgs(MouseButtons.Left, 1, 30, 39 * 2 + 20, 0)));
@@ -185,10 +181,10 @@ namespace Magjector.Tests
                 });
                 board.Key(Keys.C, Keys.Control);
 
-                Assert.Equal("Dash", Blackboard.Setting<string>("LineStyle"));
-                Assert.Equal(HatchStyleOptions.GetStyles().First().ToString(), Blackboard.Setting<string>("Hatch"));
-                Assert.True(Blackboard.Setting<bool>("Fill"));
-                Assert.Equal(orange.ToArgb(), Blackboard.Setting<Color>("DrawColor").ToArgb());
+                Assert.Equal("Dash", Ui.Setting<string>("LineStyle"));
+                Assert.Equal(HatchStyleOptions.GetStyles().First().ToString(), Ui.Setting<string>("Hatch"));
+                Assert.True(Ui.Setting<bool>("Fill"));
+                Assert.Equal(orange.ToArgb(), Ui.Setting<Color>("DrawColor").ToArgb());
                 Assert.Contains(orange.ToArgb(), Ui.Get<List<Color>>(board.Viewer, "CustomColorList").Select(c => c.ToArgb()));
             }
         }
@@ -198,17 +194,17 @@ namespace Magjector.Tests
         [Fact]
         public void TheEditMenuSetsThePen()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Click(MouseButtons.Right, new Point(300, 300));
                 var menu = Ui.Get<ContextMenuStrip>(board.Viewer, "EditMenuStrip");
                 Assert.True(menu.Visible);
-                Blackboard.MenuItem(Ui.Get<ToolStripMenuItem>(board.Viewer, "ColorMenuItem"), "Red").PerformClick();
-                Blackboard.MenuItem(Ui.Get<ToolStripMenuItem>(board.Viewer, "LineWidthMenuItem"), "5px").PerformClick();
+                BoardRun.MenuItem(Ui.Get<ToolStripMenuItem>(board.Viewer, "ColorMenuItem"), "Red").PerformClick();
+                BoardRun.MenuItem(Ui.Get<ToolStripMenuItem>(board.Viewer, "LineWidthMenuItem"), "5px").PerformClick();
                 menu.Close();
 
-                Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), Blackboard.Setting<Color>("DrawColor").ToArgb());
-                Assert.Equal(5, Blackboard.Setting<int>("LineWidth"));
+                Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), Ui.Setting<Color>("DrawColor").ToArgb());
+                Assert.Equal(5, Ui.Setting<int>("LineWidth"));
                 Assert.Contains(", Red, 5px", board.Viewer.Text);
             }
         }
@@ -218,7 +214,7 @@ namespace Magjector.Tests
         [Fact]
         public void TheSyringeTakesTheColourUnderThePointer()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.Space);
                 board.Key(Keys.Y);
@@ -229,7 +225,7 @@ namespace Magjector.Tests
                 Ui.Pump(300);
                 board.Click(MouseButtons.Left, new Point(150, 130));
 
-                Assert.Equal(Color.FromArgb(255, 255, 0).ToArgb(), Blackboard.Setting<Color>("DrawColor").ToArgb());
+                Assert.Equal(Color.FromArgb(255, 255, 0).ToArgb(), Ui.Setting<Color>("DrawColor").ToArgb());
                 Assert.Contains(", Square, Yellow,", board.Viewer.Text);
             }
         }
@@ -239,7 +235,7 @@ namespace Magjector.Tests
         [Fact]
         public void EachLineOfTheTextDialogIsAnItem()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.T);
                 Ui.WhenShown("TextDialog", f =>
@@ -265,10 +261,10 @@ namespace Magjector.Tests
         [InlineData(false, false, "WWWWWWWWWWWWWWWW", 0)]
         public void TheTextBoxFollowsItsTextAsTheSettingsSay(bool shorten, bool expand, string text, int sign)
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
-                Blackboard.SetSetting("TextAutoShorten", shorten);
-                Blackboard.SetSetting("TextAutoExpand", expand);
+                Ui.Settings["TextAutoShorten"] = shorten;
+                Ui.Settings["TextAutoExpand"] = expand;
                 board.Key(Keys.T);
                 Ui.WhenShown("TextDialog", f =>
                 {
@@ -286,14 +282,14 @@ namespace Magjector.Tests
         [Fact]
         public void AnImageFileDroppedOnTheViewerBecomesAPicture()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
-                var red = Blackboard.ImageFile("red.png", Color.Red);
-                var blue = Blackboard.ImageFile("blue.png", Color.Blue);
-                Blackboard.ClosingMessageBoxes(() => board.Drop(red, new Point(100, 100)));
+                var red = Ui.PictureFile("red.png", 40, 30, Color.Red, Color.Red);
+                var blue = Ui.PictureFile("blue.png", 40, 30, Color.Blue, Color.Blue);
+                Ui.ClosingMessageBoxes(() => board.Drop(red, new Point(100, 100)));
                 board.Move(new Point(220, 180));
                 board.Click(MouseButtons.Left, new Point(220, 180));
-                Blackboard.ClosingMessageBoxes(() => board.Drop(blue, new Point(150, 150)));
+                Ui.ClosingMessageBoxes(() => board.Drop(blue, new Point(150, 150)));
 
                 var picture = board.Items.Single();
                 Assert.Equal(ItemType.IMAGE, picture.Mode);
@@ -309,12 +305,12 @@ namespace Magjector.Tests
         [Fact]
         public void CtrlIRegistersTheImageInTheLibrary()
         {
-            var library = Path.Combine(Blackboard.TempFolder(), "Magjector", "ItemImage");
-            using (var board = new Blackboard(() => Blackboard.SetSetting("ItemImageFolderPath", library)))
+            var library = Path.Combine(Ui.TempFolder(), "Magjector", "ItemImage");
+            using (var board = BoardRun.Blackboard(() => Ui.Settings["ItemImageFolderPath"] = library))
             {
-                var file = Blackboard.ImageFile("dot.png", Color.Green);
-                Ui.WhenShown("DialogForm", f => Blackboard.OpenInFileDialog(f, file));
-                Blackboard.ClosingMessageBoxes(() => board.Key(Keys.I, Keys.Control));
+                var file = Ui.PictureFile("dot.png", 40, 30, Color.Green, Color.Green);
+                Ui.ChooseFile(file);
+                Ui.ClosingMessageBoxes(() => board.Key(Keys.I, Keys.Control));
                 board.Drag(MouseButtons.Left, new Point(100, 100), new Point(160, 140));
 
                 Assert.True(File.Exists(Path.Combine(library, "dot.png")));
@@ -328,7 +324,7 @@ namespace Magjector.Tests
         [Fact]
         public void TheScissorsCutThePictureUnderTheFrameIntoAnItem()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.Space);
                 board.Key(Keys.Y);
@@ -355,7 +351,7 @@ namespace Magjector.Tests
         [Fact]
         public void EraseThenUndoAndRedo()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.S);
                 board.Drag(MouseButtons.Left, new Point(100, 100), new Point(200, 160));
@@ -384,7 +380,7 @@ namespace Magjector.Tests
         [Fact]
         public void DeleteAndAutoDeleteClearTheBoard()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.S);
                 board.Drag(MouseButtons.Left, new Point(100, 100), new Point(200, 160));
@@ -404,7 +400,7 @@ namespace Magjector.Tests
         [Fact]
         public void UndoBringsBackTheLookAnItemHadBeforeItChanged()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.R);
                 board.Key(Keys.S);
@@ -421,203 +417,6 @@ namespace Magjector.Tests
                 board.Key(Keys.U, Keys.Shift);
                 Assert.Equal(Color.FromArgb(0, 0, 255).ToArgb(), board.Items.Single().ForeColor.ToArgb());
             }
-        }
-    }
-
-    /// <summary>
-    /// A blackboard opened from the toolbar as the program does it, driven by its handlers. The
-    /// settings are put back as they were when it is disposed.
-    /// </summary>
-    internal class Blackboard : IDisposable
-    {
-        public MainForm Main { get; private set; }
-        public ViewerDialog Viewer { get; private set; }
-        private readonly Dictionary<string, object> savedSettings;
-
-        public Blackboard(Action before = null)
-        {
-            this.savedSettings = Settings.Properties.Cast<SettingsProperty>().ToDictionary(p => p.Name, p => Settings[p.Name]);
-            before?.Invoke();
-            this.Main = new MainForm();
-            this.Viewer = Open(this.Main);
-        }
-
-        /// <summary>Another blackboard of the same program; the first one closes it.</summary>
-        public Blackboard(MainForm main)
-        {
-            this.Main = main;
-            this.Viewer = Open(main);
-        }
-
-        public static ViewerDialog Open(MainForm main)
-        {
-            Ui.Call(main, "BlackboardButton_Click", main, EventArgs.Empty);
-            Ui.Pump(500);
-            return Ui.Viewer();
-        }
-
-        public List<DrawItem> Items
-        {
-            get { return this.Viewer.CurrentBoard.OrderItems.SelectMany(o => o).ToList(); }
-        }
-
-        public void Key(Keys key, Keys modifiers = Keys.None)
-        {
-            using (Ui.Hold(modifiers))
-            {
-                Ui.Key(this.Viewer, key);
-            }
-        }
-
-        /// <summary>A drag with the frame shown on the screen before the button goes up.</summary>
-        public void Drag(MouseButtons button, Point from, Point to)
-        {
-            Ui.Call(this.Viewer, "ViewerDialog_MouseDown", this.Viewer, new MouseEventArgs(button, 1, from.X, from.Y, 0));
-            foreach (var p in new[] { new Point((from.X + to.X) / 2, (from.Y + to.Y) / 2), to })
-            {
-                Cursor.Position = this.Viewer.PointToScreen(p);
-                Ui.Call(this.Viewer, "ViewerDialog_MouseMove", this.Viewer, new MouseEventArgs(button, 0, p.X, p.Y, 0));
-            }
-            Ui.Pump();
-            Ui.Call(this.Viewer, "ViewerDialog_MouseUp", this.Viewer, new MouseEventArgs(button, 1, to.X, to.Y, 0));
-            Ui.Pump();
-        }
-
-        /// <summary>The pointer moved with no button held.</summary>
-        public void Move(Point p)
-        {
-            Cursor.Position = this.Viewer.PointToScreen(p);
-            Ui.Call(this.Viewer, "ViewerDialog_MouseMove", this.Viewer, new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0));
-            Ui.Pump();
-        }
-
-        public void Click(MouseButtons button, Point p)
-        {
-            Cursor.Position = this.Viewer.PointToScreen(p);
-            Ui.Call(this.Viewer, "ViewerDialog_MouseDown", this.Viewer, new MouseEventArgs(button, 1, p.X, p.Y, 0));
-            Ui.Call(this.Viewer, "ViewerDialog_MouseUp", this.Viewer, new MouseEventArgs(button, 1, p.X, p.Y, 0));
-            Ui.Pump();
-        }
-
-        /// <summary>A file dragged from another program and dropped at a client point.</summary>
-        public void Drop(string path, Point p)
-        {
-            var screen = this.Viewer.PointToScreen(p);
-            var e = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy);
-            Ui.Call(this.Viewer, "ViewerDialog_DragEnter", this.Viewer, e);
-            Assert.Equal(DragDropEffects.Copy, e.Effect);
-            Ui.Call(this.Viewer, "ViewerDialog_DragDrop", this.Viewer, e);
-            Ui.Pump();
-        }
-
-        /// <summary>The text of an edit menu item as the menu shows it when it opens.</summary>
-        public string MenuText(string item)
-        {
-            Ui.Call(this.Viewer, "SetupEditMenu");
-            return Ui.Get<ToolStripMenuItem>(this.Viewer, item).Text;
-        }
-
-        public static ToolStripMenuItem MenuItem(ToolStripMenuItem parent, string text)
-        {
-            return parent.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text.EndsWith(text));
-        }
-
-        private static ApplicationSettingsBase Settings
-        {
-            get
-            {
-                var type = typeof(MainForm).Assembly.GetType("Magjector.Properties.Settings");
-                return (ApplicationSettingsBase)type.GetProperty("Default", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
-            }
-        }
-
-        public static T Setting<T>(string name)
-        {
-            return (T)Settings[name];
-        }
-
-        public static void SetSetting(string name, object value)
-        {
-            Settings[name] = value;
-        }
-
-        /// <summary>A new folder with a lower-case path, as the program lower-cases image paths.</summary>
-        public static string TempFolder()
-        {
-            var folder = Path.Combine(Path.GetTempPath().ToLower(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
-        public static string ImageFile(string name, Color color)
-        {
-            var path = Path.Combine(TempFolder(), name);
-            using (var bitmap = new Bitmap(40, 30))
-            {
-                using (var g = Graphics.FromImage(bitmap))
-                {
-                    g.Clear(color);
-                }
-                bitmap.Save(path);
-            }
-            return path;
-        }
-
-        /// <summary>
-        /// Types the path into Mono's file dialog and opens it, once the dialog has listed its
-        /// folder (it lists it in the background).
-        /// </summary>
-        public static void OpenInFileDialog(Form dialog, string path)
-        {
-            var timer = new Timer() { Interval = 100 };
-            var listed = -1;
-            timer.Tick += (sender, e) =>
-            {
-                var controls = All(dialog).ToList();
-                var count = controls.OfType<ListView>().Sum(v => v.Items.Count);
-                if (count != listed)
-                {
-                    listed = count;
-                    return;
-                }
-                timer.Dispose();
-                controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
-            };
-            timer.Start();
-        }
-
-        /// <summary>
-        /// Runs the action with any message box closed as it shows, so that an error message
-        /// fails the test instead of waiting for a user.
-        /// </summary>
-        public static void ClosingMessageBoxes(Action action)
-        {
-            using (var timer = new Timer() { Interval = 50 })
-            {
-                timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList().ForEach(f => f.Close());
-                timer.Start();
-                action();
-            }
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
-        public void Dispose()
-        {
-            foreach (var viewer in Application.OpenForms.OfType<ViewerDialog>().ToList())
-            {
-                viewer.Close();
-            }
-            this.Main.Dispose();
-            foreach (var setting in this.savedSettings)
-            {
-                Settings[setting.Key] = setting.Value;
-            }
-            Settings.Save();
         }
     }
 }

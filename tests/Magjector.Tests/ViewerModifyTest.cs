@@ -12,7 +12,7 @@ namespace Magjector.Tests
         private static readonly Color RED = Color.FromArgb(255, 0, 0);
 
         // Squares a, b and c from left to right, each in its own display group.
-        private static void DrawThreeSquares(Blackboard board)
+        private static void DrawThreeSquares(BoardRun board)
         {
             board.Key(Keys.S);
             board.Drag(MouseButtons.Left, new Point(100, 100), new Point(160, 140));
@@ -20,7 +20,7 @@ namespace Magjector.Tests
             board.Drag(MouseButtons.Left, new Point(500, 110), new Point(540, 150));
         }
 
-        private static void Select(Blackboard board, params Point[] points)
+        private static void Select(BoardRun board, params Point[] points)
         {
             using (Ui.Hold(Keys.Control))
             {
@@ -31,7 +31,7 @@ namespace Magjector.Tests
             }
         }
 
-        private static List<DrawItem> Selection(Blackboard board)
+        private static List<DrawItem> Selection(BoardRun board)
         {
             return Ui.Get<List<DrawItem>>(board.Viewer, "ModifyItemList");
         }
@@ -41,7 +41,7 @@ namespace Magjector.Tests
         [Fact]
         public void ARightClickedItemIsRestyledFromTheModifyMenu()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.S);
                 board.Drag(MouseButtons.Left, new Point(100, 100), new Point(200, 160));
@@ -50,7 +50,7 @@ namespace Magjector.Tests
                 Assert.True(menu.Visible);
                 Assert.Equal(board.Items, Selection(board));
 
-                Blackboard.MenuItem(Ui.Get<ToolStripMenuItem>(board.Viewer, "ModifyColorMenuItem"), "Red").PerformClick();
+                BoardRun.MenuItem(Ui.Get<ToolStripMenuItem>(board.Viewer, "ModifyColorMenuItem"), "Red").PerformClick();
                 menu.Close();
 
                 Assert.Equal(RED.ToArgb(), board.Items.Single().ForeColor.ToArgb());
@@ -67,7 +67,7 @@ namespace Magjector.Tests
         [InlineData(Keys.D)]
         public void ARightDragSelectsTheItemsInside(Keys tool)
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 DrawThreeSquares(board);
                 board.Key(tool);
@@ -84,7 +84,7 @@ namespace Magjector.Tests
         [Fact]
         public void CtrlRightClickTogglesAnItemAndShiftCtrlRightClickSelectsAll()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 DrawThreeSquares(board);
                 Select(board, new Point(100, 120), new Point(300, 150), new Point(100, 120));
@@ -115,7 +115,7 @@ namespace Magjector.Tests
         [MemberData(nameof(StyleKeys))]
         public void PenKeysRestyleTheSelection(Keys key, Keys modifiers, string property, object value)
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 DrawThreeSquares(board);
                 Select(board, new Point(100, 120), new Point(500, 130));
@@ -133,7 +133,7 @@ namespace Magjector.Tests
         [Fact]
         public void TheFontAndTextDialogsChangeASelectedText()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.T);
                 Ui.WhenShown("TextDialog", f =>
@@ -170,14 +170,14 @@ namespace Magjector.Tests
         [Fact]
         public void ExtractOptionsSelectSimilarAndSelectReverse()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 DrawThreeSquares(board);
                 Select(board, new Point(300, 150));
                 board.Key(Keys.R);
                 Select(board, new Point(300, 150));
                 board.Key(Keys.O);
-                Assert.Equal(RED.ToArgb(), Blackboard.Setting<Color>("DrawColor").ToArgb());
+                Assert.Equal(RED.ToArgb(), Ui.Setting<Color>("DrawColor").ToArgb());
 
                 Select(board, new Point(100, 120));
                 board.Key(Keys.S);
@@ -193,7 +193,7 @@ namespace Magjector.Tests
         [Fact]
         public void ADuplicateAddsTheCloneAndLeavesTheOtherItemsOnce()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 DrawThreeSquares(board);
                 Select(board, new Point(300, 150));
@@ -220,7 +220,7 @@ namespace Magjector.Tests
         [InlineData(Keys.D)]
         public void AtAnotherZoomTheItemLandsUnderTheDroppedFrame(Keys key)
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.S);
                 board.Drag(MouseButtons.Left, new Point(100, 100), new Point(160, 140));
@@ -238,7 +238,7 @@ namespace Magjector.Tests
         [Fact]
         public void AltKeepsAMoveToOneAxis()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.S);
                 board.Drag(MouseButtons.Left, new Point(100, 100), new Point(160, 140));
@@ -258,7 +258,7 @@ namespace Magjector.Tests
         [Fact]
         public void ResizeAndTweakChangeTheItemRectangle()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.S);
                 board.Drag(MouseButtons.Left, new Point(100, 100), new Point(160, 140));
@@ -285,7 +285,7 @@ namespace Magjector.Tests
         [Fact]
         public void ArrowKeysLineUpAndShiftHSpacesTheSelection()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 DrawThreeSquares(board);
                 board.Key(Keys.D);
@@ -313,7 +313,7 @@ namespace Magjector.Tests
         [InlineData("ab:P a:Shift+P", "|b|c|a")]
         public void OrderKeysRestackTheSelection(string steps, string order)
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 DrawThreeSquares(board);
                 board.Key(Keys.D);
@@ -340,7 +340,7 @@ namespace Magjector.Tests
         [InlineData(false, Keys.Space, ItemType.SQUARE, 0, true)]
         public void DecorateAddsABorderACrossOrAFill(bool filled, Keys key, ItemType added, int place, bool fill)
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 if (filled)
                 {
@@ -365,13 +365,13 @@ namespace Magjector.Tests
         [Fact]
         public void CopiedItemsArePastedInAnotherBoard()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.S);
                 board.Drag(MouseButtons.Left, new Point(100, 100), new Point(160, 140));
                 Select(board, new Point(100, 120));
                 board.Key(Keys.C);
-                var other = new Blackboard(board.Main);
+                var other = BoardRun.Blackboard(board.Main);
                 other.Key(Keys.Insert);
                 Assert.Equal("ModifyMove", Ui.Get<object>(other.Viewer, "Status").ToString());
                 other.Drag(MouseButtons.Left, new Point(130, 120), new Point(430, 320));
@@ -386,14 +386,14 @@ namespace Magjector.Tests
         [Fact]
         public void PastedItemsKeepTheirSizeOnTheScreen()
         {
-            using (var board = new Blackboard())
+            using (var board = BoardRun.Blackboard())
             {
                 board.Key(Keys.S);
                 board.Drag(MouseButtons.Left, new Point(100, 100), new Point(160, 140));
                 board.Key(Keys.Up);
                 Select(board, new Point(150, 180));
                 board.Key(Keys.C);
-                var other = new Blackboard(board.Main);
+                var other = BoardRun.Blackboard(board.Main);
                 other.Key(Keys.Insert);
                 other.Drag(MouseButtons.Left, new Point(400, 400), new Point(400, 400));
 
@@ -405,9 +405,9 @@ namespace Magjector.Tests
         [Fact]
         public void TheImageKeyWithoutARegisteredImageKeepsThePicture()
         {
-            using (var board = new Blackboard(() => Blackboard.SetSetting("ItemImageFolderPath", Blackboard.TempFolder())))
+            using (var board = BoardRun.Blackboard(() => Ui.Settings["ItemImageFolderPath"] = Ui.TempFolder()))
             {
-                Blackboard.ClosingMessageBoxes(() => board.Drop(Blackboard.ImageFile("red.png", Color.Red), new Point(100, 100)));
+                Ui.ClosingMessageBoxes(() => board.Drop(Ui.PictureFile("red.png", 40, 30, Color.Red, Color.Red), new Point(100, 100)));
                 board.Move(new Point(200, 180));
                 board.Click(MouseButtons.Left, new Point(200, 180));
                 board.Key(Keys.D);
