@@ -117,214 +117,214 @@ namespace Magjector.Tests
             using (Ui.Keep("StayNotify"))
             {
                 Ui.Settings["StayNotify"] = true;
-                    Assert.Equal(Screen.PrimaryScreen.DeviceName, ((Screen)Ui.Call(main, "GetTargetScreen")).DeviceName);
-                }
+                Assert.Equal(Screen.PrimaryScreen.DeviceName, ((Screen)Ui.Call(main, "GetTargetScreen")).DeviceName);
+            }
+        }
+
+        // #9: several .magjector files open as one presentation that starts at the lowest number.
+        [Fact]
+        public void SeveralMagjectorFilesOpenAsAPresentationFromTheLowestNumber()
+        {
+            var files = new[] { BoardFile("02_second"), BoardFile("01_first") };
+
+            main.OpenFiles(files, false, false);
+            Ui.Pump(300);
+
+            var viewer = main.ViewerList.Single();
+            Assert.Equal(files[1], viewer.CurrentBoard.Name);
+            Assert.Equal("Presentation", Ui.Get<object>(viewer, "Status").ToString());
+        }
+
+        // #9: what OpenFiles opens for each kind of entry: a text board, an area selection over a
+        // picture, a multi search in a folder.
+        [Theory]
+        [InlineData("notes.txt", "ViewerDialog text")]
+        [InlineData("picture.png", "AreaForm")]
+        [InlineData("folder", "MultiSearchDialog folder")]
+        public void OpenFilesOpensWhatTheEntryNeeds(string name, string opened)
+        {
+            var path = Entry(name);
+            string seen = null;
+            Ui.WhenShown(opened.Split(' ')[0], form =>
+            {
+                seen = form.GetType().Name
+                    + (form is ViewerDialog viewer && viewer.CurrentBoard.IsBackText() ? " text" : "")
+                    + (form is MultiSearchDialog && Ui.Get<string>(form, "DefaultFolderPath") == path ? " folder" : "");
+                form.Close();
+            });
+
+            main.OpenFiles(new[] { path }, false, false);
+            Ui.Pump(300);
+
+            Assert.Equal(opened, seen);
+        }
+
+        // #9: the rules of what can be opened together (a drop, the command line, a hand-over).
+        [Theory]
+        [InlineData(false, "", "File is not specified.")]
+        [InlineData(false, "no.magjector", "File({0}/no.magjector) is not exist.")]
+        [InlineData(false, "folder|a.magjector", "Folder and file are specified together.")]
+        [InlineData(false, "folder|other", "Multiple folders are specified.")]
+        [InlineData(false, "a.magjector|a.txt", "There are two or more files of a same name(a).")]
+        [InlineData(false, "a.magjector|b.txt", "It is only a *.magjector file that can read more than one.")]
+        [InlineData(true, "a.magjector", "Can not drop file while scrolling capture.")]
+        [InlineData(false, "a.magjector|b.magjector", "")]
+        [InlineData(false, "folder", "")]
+        public void CheckOpenFilesRefusesWhatCannotOpenTogether(bool joining, string names, string reason)
+        {
+            var paths = names.Split('|').Select(n => n.Length == 0 ? n : n.StartsWith("no.") ? Path.Combine(dir, n) : Entry(n)).ToList();
+            if (joining)
+            {
+                Ui.Get<BitmapJoiner>(main, "BmpJoiner").Set(new Bitmap(10, 10));
             }
 
-            // #9: several .magjector files open as one presentation that starts at the lowest number.
-            [Fact]
-            public void SeveralMagjectorFilesOpenAsAPresentationFromTheLowestNumber()
+            Assert.Equal(string.Format(reason, dir), Ui.Call(main, "CheckOpenFiles", paths));
+        }
+
+        // #11: Shift picks the board's colour (PaletteDialog), Ctrl a gradation (GradationDialog),
+        // Alt makes it transparent.
+        [Theory]
+        [InlineData(Keys.Shift, "PaletteDialog", "FF0A141E")]
+        [InlineData(Keys.Control, "GradationDialog", "gradation")]
+        [InlineData(Keys.Alt, null, "transparent")]
+        public void TheBlackboardButtonWithAModifierChoosesTheBackground(Keys modifier, string dialog, string background)
+        {
+            using (Ui.Keep("BackColor", "BackTransparent", "GradationEnable"))
             {
-                var files = new[] { BoardFile("02_second"), BoardFile("01_first") };
-
-                main.OpenFiles(files, false, false);
-                Ui.Pump(300);
-
-                var viewer = main.ViewerList.Single();
-                Assert.Equal(files[1], viewer.CurrentBoard.Name);
-                Assert.Equal("Presentation", Ui.Get<object>(viewer, "Status").ToString());
-            }
-
-            // #9: what OpenFiles opens for each kind of entry: a text board, an area selection over a
-            // picture, a multi search in a folder.
-            [Theory]
-            [InlineData("notes.txt", "ViewerDialog text")]
-            [InlineData("picture.png", "AreaForm")]
-            [InlineData("folder", "MultiSearchDialog folder")]
-            public void OpenFilesOpensWhatTheEntryNeeds(string name, string opened)
-            {
-                var path = Entry(name);
-                string seen = null;
-                Ui.WhenShown(opened.Split(' ')[0], form =>
+                if (dialog != null)
                 {
-                    seen = form.GetType().Name
-                        + (form is ViewerDialog viewer && viewer.CurrentBoard.IsBackText() ? " text" : "")
-                        + (form is MultiSearchDialog && Ui.Get<string>(form, "DefaultFolderPath") == path ? " folder" : "");
-                    form.Close();
-                });
-
-                main.OpenFiles(new[] { path }, false, false);
-                Ui.Pump(300);
-
-                Assert.Equal(opened, seen);
-            }
-
-            // #9: the rules of what can be opened together (a drop, the command line, a hand-over).
-            [Theory]
-            [InlineData(false, "", "File is not specified.")]
-            [InlineData(false, "no.magjector", "File({0}/no.magjector) is not exist.")]
-            [InlineData(false, "folder|a.magjector", "Folder and file are specified together.")]
-            [InlineData(false, "folder|other", "Multiple folders are specified.")]
-            [InlineData(false, "a.magjector|a.txt", "There are two or more files of a same name(a).")]
-            [InlineData(false, "a.magjector|b.txt", "It is only a *.magjector file that can read more than one.")]
-            [InlineData(true, "a.magjector", "Can not drop file while scrolling capture.")]
-            [InlineData(false, "a.magjector|b.magjector", "")]
-            [InlineData(false, "folder", "")]
-            public void CheckOpenFilesRefusesWhatCannotOpenTogether(bool joining, string names, string reason)
-            {
-                var paths = names.Split('|').Select(n => n.Length == 0 ? n : n.StartsWith("no.") ? Path.Combine(dir, n) : Entry(n)).ToList();
-                if (joining)
-                {
-                    Ui.Get<BitmapJoiner>(main, "BmpJoiner").Set(new Bitmap(10, 10));
-                }
-
-                Assert.Equal(string.Format(reason, dir), Ui.Call(main, "CheckOpenFiles", paths));
-            }
-
-            // #11: Shift picks the board's colour (PaletteDialog), Ctrl a gradation (GradationDialog),
-            // Alt makes it transparent.
-            [Theory]
-            [InlineData(Keys.Shift, "PaletteDialog", "FF0A141E")]
-            [InlineData(Keys.Control, "GradationDialog", "gradation")]
-            [InlineData(Keys.Alt, null, "transparent")]
-            public void TheBlackboardButtonWithAModifierChoosesTheBackground(Keys modifier, string dialog, string background)
-            {
-                using (Ui.Keep("BackColor", "BackTransparent", "GradationEnable"))
-                {
-                    if (dialog != null)
+                    Ui.WhenShown(dialog, form =>
                     {
-                        Ui.WhenShown(dialog, form =>
+                        if (form is PaletteDialog)
                         {
-                            if (form is PaletteDialog)
-                            {
-                                Ui.Call(form, "SetColor", Color.FromArgb(10, 20, 30));
-                            }
-                            Ui.Call(form, "DoneButton_Click", form, EventArgs.Empty);
-                        });
-                    }
-                    using (Ui.Hold(modifier))
-                    {
-                        Ui.Call(main, "BlackboardButton_Click", main, EventArgs.Empty);
-                    }
-                    Ui.Pump(300);
-
-                    var board = main.ViewerList.Single().CurrentBoard;
-                    Assert.Equal(background, board.BackTransparent ? "transparent" : board.BackGradation != null ? "gradation" : board.BackColor.ToArgb().ToString("X8"));
-                }
-            }
-
-            // #14: Alt while magnifying asks how to save; the image then goes where chosen, and no
-            // viewer opens.
-            [Theory]
-            [InlineData("ToHistoryRadioButton", null)]
-            [InlineData("ToPngRadioButton", "shot1.png")]
-            [InlineData("ToMagjectorRadioButton", "shot1.magjector")]
-            public void AltWhileMagnifyingSavesTheImageAsChosen(string mode, string file)
-            {
-                using (Ui.Keep("AutoSave", "AutoSaveMode", "AutoSaveFileName", "AutoSaveNumbering", "AutoSaveNumber", "ShowViewerWindowAfterAutoSave"))
-                {
-                    Ui.WhenShown("AutoSaveDialog", form =>
-                    {
-                        Ui.Pump(100);
-                        Ui.Get<RadioButton>(form, mode).Checked = true;
-                        Ui.Get<TextBox>(form, "FileNameTextBox").Text = Path.Combine(dir, "shot");
-                        Ui.Get<CheckBox>(form, "NumberingCheckBox").Checked = true;
+                            Ui.Call(form, "SetColor", Color.FromArgb(10, 20, 30));
+                        }
                         Ui.Call(form, "DoneButton_Click", form, EventArgs.Empty);
                     });
-                    object viewer;
-                    using (Ui.Hold(Keys.Alt))
-                    {
-                        viewer = Ui.Call(main, "ZoomBitmap", new Bitmap(40, 30), 100);
-                    }
-
-                    Assert.Null(viewer);
-                    Assert.Equal(file == null ? 1 : 0, main.BoardHistoryList.Count);
-                    Assert.Equal(file != null, file != null && File.Exists(Path.Combine(dir, file)));
                 }
-            }
-
-            // #15: the toolbar dragged off every working area goes into the notification area
-            // when the timer ticks, and stays there at the next start.
-            [Fact]
-            public void TheToolbarDraggedOffTheScreenGoesResident()
-            {
-                using (Ui.Keep("StayNotify"))
+                using (Ui.Hold(modifier))
                 {
-                    main.Location = new Point(-1000, -1000);
-                    Ui.Call(main, "MainForm_Move", main, EventArgs.Empty);
-                    Assert.True(Ui.Get<System.Windows.Forms.Timer>(main, "TaskBarTimer").Enabled);
-
-                    Ui.Call(main, "TaskBarTimer_Tick", main, EventArgs.Empty);
-                    Assert.True(Ui.Setting<bool>("StayNotify"));
-                    Assert.True(Ui.Get<NotifyIcon>(main, "MainNotifyIcon").Visible);
-                    Assert.False(main.Visible);
-                    Ui.Get<NotifyIcon>(main, "MainNotifyIcon").Visible = false;
-                }
-            }
-
-            // #17: Help, then Operation Manual, opens the manual as a read-only presentation that
-            // stays out of the history.
-            [Fact]
-            public void TheHelpDialogOpensTheOperationManual()
-            {
-                var folder = Constants.MANUAL_FOLDER;
-                Constants.MANUAL_FOLDER = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Manual");
-                try
-                {
-                    Ui.WhenShown("HelpDialog", form => Ui.Call(form, "ManualButton_Click", form, EventArgs.Empty));
-                    Ui.Call(main, "HelpMenuItem_Click", main, EventArgs.Empty);
-                }
-                finally
-                {
-                    Constants.MANUAL_FOLDER = folder;
+                    Ui.Call(main, "BlackboardButton_Click", main, EventArgs.Empty);
                 }
                 Ui.Pump(300);
 
-                var viewer = main.ViewerList.Single();
-                Assert.Equal("01_Manual.magjector", Path.GetFileName(viewer.CurrentBoard.Name));
-                Assert.True(viewer.ForOperationManual && viewer.UpdateDisabled);
-                viewer.Close();
-                Assert.Empty(main.BoardHistoryList);
+                var board = main.ViewerList.Single().CurrentBoard;
+                Assert.Equal(background, board.BackTransparent ? "transparent" : board.BackGradation != null ? "gradation" : board.BackColor.ToArgb().ToString("X8"));
             }
+        }
 
-            // #17: with no Manual folder beside the program the manual cannot open, and Help says so.
-            [Fact]
-            public void WithoutTheManualFolderHelpSaysSo()
+        // #14: Alt while magnifying asks how to save; the image then goes where chosen, and no
+        // viewer opens.
+        [Theory]
+        [InlineData("ToHistoryRadioButton", null)]
+        [InlineData("ToPngRadioButton", "shot1.png")]
+        [InlineData("ToMagjectorRadioButton", "shot1.magjector")]
+        public void AltWhileMagnifyingSavesTheImageAsChosen(string mode, string file)
+        {
+            using (Ui.Keep("AutoSave", "AutoSaveMode", "AutoSaveFileName", "AutoSaveNumbering", "AutoSaveNumber", "ShowViewerWindowAfterAutoSave"))
             {
-                bool told = false;
-                Ui.WhenShown("HelpDialog", form => Ui.Call(form, "ManualButton_Click", form, EventArgs.Empty));
-                Ui.WhenShown("MessageBoxForm", form =>
+                Ui.WhenShown("AutoSaveDialog", form =>
                 {
-                    told = Ui.MessageText(form) == "An error occurred while open help file";
-                    form.Close();
+                    Ui.Pump(100);
+                    Ui.Get<RadioButton>(form, mode).Checked = true;
+                    Ui.Get<TextBox>(form, "FileNameTextBox").Text = Path.Combine(dir, "shot");
+                    Ui.Get<CheckBox>(form, "NumberingCheckBox").Checked = true;
+                    Ui.Call(form, "DoneButton_Click", form, EventArgs.Empty);
                 });
-
-                Ui.Call(main, "HelpMenuItem_Click", main, EventArgs.Empty);
-
-                Assert.True(told);
-                Assert.Empty(main.ViewerList);
-            }
-
-            // #18: quitting keeps the zoom and the toolbar's place for the next start.
-            [Fact]
-            public void QuittingKeepsTheZoomAndThePlace()
-            {
-                using (Ui.Keep("Zoom", "MainFormLocation"))
+                object viewer;
+                using (Ui.Hold(Keys.Alt))
                 {
-                    Ui.Set(main, "ZoomPower", 250);
-                    main.Location = new Point(123, 45);
-                    var closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
-
-                    Ui.Call(main, "MainForm_FormClosing", main, closing);
-                    Ui.Call(main, "MainForm_FormClosed", main, new FormClosedEventArgs(CloseReason.UserClosing));
-
-                    Assert.False(closing.Cancel);
-                    Assert.Equal(250, Ui.Setting<int>("Zoom"));
-                    Assert.Equal(new Point(123, 45), Ui.Setting<Point>("MainFormLocation"));
+                    viewer = Ui.Call(main, "ZoomBitmap", new Bitmap(40, 30), 100);
                 }
-            }
 
-            // #18 with #12: a protected board in the history stops the quit; the history opens so the
+                Assert.Null(viewer);
+                Assert.Equal(file == null ? 1 : 0, main.BoardHistoryList.Count);
+                Assert.Equal(file != null, file != null && File.Exists(Path.Combine(dir, file)));
+            }
+        }
+
+        // #15: the toolbar dragged off every working area goes into the notification area
+        // when the timer ticks, and stays there at the next start.
+        [Fact]
+        public void TheToolbarDraggedOffTheScreenGoesResident()
+        {
+            using (Ui.Keep("StayNotify"))
+            {
+                main.Location = new Point(-1000, -1000);
+                Ui.Call(main, "MainForm_Move", main, EventArgs.Empty);
+                Assert.True(Ui.Get<System.Windows.Forms.Timer>(main, "TaskBarTimer").Enabled);
+
+                Ui.Call(main, "TaskBarTimer_Tick", main, EventArgs.Empty);
+                Assert.True(Ui.Setting<bool>("StayNotify"));
+                Assert.True(Ui.Get<NotifyIcon>(main, "MainNotifyIcon").Visible);
+                Assert.False(main.Visible);
+                Ui.Get<NotifyIcon>(main, "MainNotifyIcon").Visible = false;
+            }
+        }
+
+        // #17: Help, then Operation Manual, opens the manual as a read-only presentation that
+        // stays out of the history.
+        [Fact]
+        public void TheHelpDialogOpensTheOperationManual()
+        {
+            var folder = Constants.MANUAL_FOLDER;
+            Constants.MANUAL_FOLDER = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Manual");
+            try
+            {
+                Ui.WhenShown("HelpDialog", form => Ui.Call(form, "ManualButton_Click", form, EventArgs.Empty));
+                Ui.Call(main, "HelpMenuItem_Click", main, EventArgs.Empty);
+            }
+            finally
+            {
+                Constants.MANUAL_FOLDER = folder;
+            }
+            Ui.Pump(300);
+
+            var viewer = main.ViewerList.Single();
+            Assert.Equal("01_Manual.magjector", Path.GetFileName(viewer.CurrentBoard.Name));
+            Assert.True(viewer.ForOperationManual && viewer.UpdateDisabled);
+            viewer.Close();
+            Assert.Empty(main.BoardHistoryList);
+        }
+
+        // #17: with no Manual folder beside the program the manual cannot open, and Help says so.
+        [Fact]
+        public void WithoutTheManualFolderHelpSaysSo()
+        {
+            bool told = false;
+            Ui.WhenShown("HelpDialog", form => Ui.Call(form, "ManualButton_Click", form, EventArgs.Empty));
+            Ui.WhenShown("MessageBoxForm", form =>
+            {
+                told = Ui.MessageText(form) == "An error occurred while open help file";
+                form.Close();
+            });
+
+            Ui.Call(main, "HelpMenuItem_Click", main, EventArgs.Empty);
+
+            Assert.True(told);
+            Assert.Empty(main.ViewerList);
+        }
+
+        // #18: quitting keeps the zoom and the toolbar's place for the next start.
+        [Fact]
+        public void QuittingKeepsTheZoomAndThePlace()
+        {
+            using (Ui.Keep("Zoom", "MainFormLocation"))
+            {
+                Ui.Set(main, "ZoomPower", 250);
+                main.Location = new Point(123, 45);
+                var closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+
+                Ui.Call(main, "MainForm_FormClosing", main, closing);
+                Ui.Call(main, "MainForm_FormClosed", main, new FormClosedEventArgs(CloseReason.UserClosing));
+
+                Assert.False(closing.Cancel);
+                Assert.Equal(250, Ui.Setting<int>("Zoom"));
+                Assert.Equal(new Point(123, 45), Ui.Setting<Point>("MainFormLocation"));
+            }
+        }
+
+        // #18 with #12: a protected board in the history stops the quit; the history opens so the
         // user can allow its deletion, and then the quit goes on.
         [Theory]
         [InlineData(false, true)]
