@@ -286,28 +286,31 @@ namespace Magjector {
 		/// <param name="folderPath">フォルダのパス</param>
 		/// <returns>あれば見つけたファイルのパス、なければ空文字列</returns>
 		public static string GetFirstPresentationFile(string folderPath) {
+			// 先頭を返す
+			return GetPresentationFiles(folderPath).FirstOrDefault() ?? string.Empty;
+		}
+
+		/// <summary>
+		/// 指定したフォルダ内の「プレゼンテーションファイル」(名前が数字で始まる .magjector ファイル)の
+		/// パスを、プレゼンテーションファイルのソート順に並べて返す
+		/// </summary>
+		/// <param name="folderPath">フォルダのパス</param>
+		/// <returns>ファイルのパスのリスト、フォルダを読めなければ空</returns>
+		public static List<string> GetPresentationFiles(string folderPath) {
 			string[] paths;
 			try {
 				paths = Directory.GetFiles(folderPath, "*.magjector");
 			} catch (Exception) {
-				return string.Empty;
+				return new List<string>();
 			}
 
-			if (!paths.Any())
-				return string.Empty;
-
 			// 「プレゼンテーションファイル」を選ぶ
-			List<string> fileNameList = paths.Select(f => Path.GetFileNameWithoutExtension(f))
-				.Where(f => ExtractPresentationFileNo(f) != int.MinValue).ToList();
-
-			if (!fileNameList.Any())
-				return string.Empty;
+			List<string> pathList = paths
+				.Where(f => ExtractPresentationFileNo(Path.GetFileNameWithoutExtension(f)) != int.MinValue).ToList();
 
 			// プレゼンテーションファイルのソート順に基づいて並び替える
-			fileNameList.Sort(ComparePresentationFiles);
-
-			// 先頭を返す
-			return Path.Combine(folderPath, fileNameList.First() + ".magjector");
+			pathList.Sort((f1, f2) => ComparePresentationFiles(Path.GetFileNameWithoutExtension(f1), Path.GetFileNameWithoutExtension(f2)));
+			return pathList;
 		}
 
 		/// <summary>

@@ -340,7 +340,7 @@ namespace Magjector
 
         /// <summary>
         /// Returns the path of the file offset places away in PresentationFiles, or else among the
-        /// .magjector files of the board's folder in presentation order; empty if there is none.
+        /// presentation files of the board's folder; empty if there is none.
         /// </summary>
         private string GetDestFileName(int offset)
         {
@@ -349,22 +349,7 @@ namespace Magjector
                 return string.Empty;
             }
 
-            var files = PresentationFiles;
-            if (files == null)
-            {
-                try
-                {
-                    // Only numbered files belong to a presentation, as in Tool.GetFirstPresentationFile.
-                    files = Directory.GetFiles(Path.GetDirectoryName(CurrentBoard.Name), "*.magjector")
-                        .Where(f => Tool.ExtractPresentationFileNo(Path.GetFileNameWithoutExtension(f)) != int.MinValue).ToList();
-                }
-                catch (Exception)
-                {
-                    return string.Empty;
-                }
-                files.Sort((f1, f2) => Tool.ComparePresentationFiles(Path.GetFileNameWithoutExtension(f1), Path.GetFileNameWithoutExtension(f2)));
-            }
-
+            var files = PresentationFiles ?? Tool.GetPresentationFiles(Path.GetDirectoryName(CurrentBoard.Name));
             var current = files.FindIndex(f => string.Equals(f, CurrentBoard.Name, StringComparison.OrdinalIgnoreCase));
             if (current < 0)
             {
