@@ -361,13 +361,15 @@ namespace Magjector
 			{
 				double zoom = this.CurrentBoard.GetZoom();
 				double xZoom = this.CurrentBoard.ComputeXZoom();
+				// 図形ごとの倍率での移動量
+				List<Point> getOffsets(DrawItem i) => zoom == i.Zoom ? Tool.Get2PointList(moveX, moveY) : Tool.Get2PointList(i.GetZoomed(moveX, zoom, xZoom), i.GetZoomed(moveY, zoom));
 				if (this.Status == UIStatus.ModifyMove)
 				{
 					// 移動
 					this.PushHistory("Move");
 
 					// 移動量を図形に反映
-					this.ModifyItemList.ForEach(i => i.ModifyPoints(zoom == i.Zoom ? Tool.Get2PointList(moveX, moveY) : Tool.Get2PointList(i.GetZoomed(moveX, zoom, xZoom), i.GetZoomed(moveY, zoom))));
+					this.ModifyItemList.ForEach(i => i.ModifyPoints(getOffsets(i)));
 				}
 				else
 				{
@@ -375,7 +377,7 @@ namespace Magjector
 					this.PushHistory("Duplicate");
 					// 複製した図形を順序に追加
 					List<List<DrawItem>> orderItems = this.ModifyItemList
-						.Select(i => i.Clone(zoom == i.Zoom ? Tool.Get2PointList(moveX, moveY) : Tool.Get2PointList(i.GetZoomed(moveX, zoom, xZoom), i.GetZoomed(moveY, zoom))))
+						.Select(i => i.Clone(getOffsets(i)))
 						.ToList();
 					// The clones go after the board's groups, one group each.
 					this.CurrentBoard.OrderItems.AddRange(orderItems);
