@@ -124,15 +124,7 @@ namespace Magjector
       };
       RouletteMenuItem.DropDownItems.Add(menuStartStop);
       RouletteMenuItem.DropDownItems.Add(new ToolStripSeparator());
-      Roulettes.Top();
-      while (Roulettes.Next()) {
-        var menu = new ToolStripMenuItem(Roulettes.GetCurrentFileName(), null, RouletteFileMenuItem_Click);
-        if (Roulettes.IsSelected()) {
-          menu.Font = new Font(menu.Font, FontStyle.Bold);
-          menu.ShortcutKeyDisplayString = "Ctrl + R";
-        }
-        RouletteMenuItem.DropDownItems.Add(menu);
-      }
+      AddRouletteFileMenus(RouletteMenuItem);
       if (Roulettes.Any()) {
         RouletteMenuItem.DropDownItems.Add(new ToolStripSeparator());
       }
@@ -145,6 +137,22 @@ namespace Magjector
       }
       var menuManager = new ToolStripMenuItem("Roulette Manager", null, RouletteManagerMenuItem_Click);
       RouletteMenuItem.DropDownItems.Add(menuManager);
+    }
+
+    /// <summary>
+    /// Adds an item for each registered roulette file; the selected one, which Ctrl + R opens, is
+    /// bold.
+    /// </summary>
+    private void AddRouletteFileMenus(ToolStripMenuItem parentMenu) {
+      Roulettes.Top();
+      while (Roulettes.Next()) {
+        var menu = new ToolStripMenuItem(Roulettes.GetCurrentFileName(), null, RouletteFileMenuItem_Click);
+        if (Roulettes.IsSelected()) {
+          menu.Font = new Font(menu.Font, FontStyle.Bold);
+          menu.ShortcutKeyDisplayString = "Ctrl + R";
+        }
+        parentMenu.DropDownItems.Add(menu);
+      }
     }
 
     private void SetupOperationManualMenu() {

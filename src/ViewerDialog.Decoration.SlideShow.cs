@@ -485,17 +485,7 @@ namespace Magjector
             PresentationRouletteMenuItem.Visible = !IsChildWindow();
             PresentationRouletteMenuItem.Enabled = Roulettes.Any();
             PresentationRouletteMenuItem.DropDownItems.Clear();
-            Roulettes.Top();
-            while (Roulettes.Next())
-            {
-                var menu = new ToolStripMenuItem(Roulettes.GetCurrentFileName(), null, RouletteFileMenuItem_Click);
-                if (Roulettes.IsSelected())
-                {
-                    menu.Font = new Font(menu.Font, FontStyle.Bold);
-                    menu.ShortcutKeyDisplayString = "Ctrl + R";
-                }
-                PresentationRouletteMenuItem.DropDownItems.Add(menu);
-            }
+            AddRouletteFileMenus(PresentationRouletteMenuItem);
         }
 
         private void PresentationNextMenuItem_Click(object sender, EventArgs e)
