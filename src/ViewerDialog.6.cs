@@ -351,7 +351,7 @@ namespace Magjector
 
     /// <summary>
     /// The chosen extension is remembered even if it is not the native one. Only a save with the
-    /// "magjector" extension clears undo and redo and refreshes the title, because other formats do
+    /// ".magjector" extension clears undo and redo and refreshes the title, because other formats do
     /// not store the board itself.
     /// </summary>
     private bool SaveFile(bool nameFile) {
