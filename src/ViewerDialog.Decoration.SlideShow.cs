@@ -340,7 +340,7 @@ namespace Magjector
 
         /// <summary>
         /// Returns the path of the file offset places away in PresentationFiles, or else among the
-        /// .magjector files of the board's folder in presentation order; empty if there is none.
+        /// presentation files of the board's folder; empty if there is none.
         /// </summary>
         private string GetDestFileName(int offset)
         {
@@ -349,22 +349,7 @@ namespace Magjector
                 return string.Empty;
             }
 
-            var files = PresentationFiles;
-            if (files == null)
-            {
-                try
-                {
-                    // Only numbered files belong to a presentation, as in Tool.GetFirstPresentationFile.
-                    files = Directory.GetFiles(Path.GetDirectoryName(CurrentBoard.Name), "*.magjector")
-                        .Where(f => Tool.ExtractPresentationFileNo(Path.GetFileNameWithoutExtension(f)) != int.MinValue).ToList();
-                }
-                catch (Exception)
-                {
-                    return string.Empty;
-                }
-                files.Sort((f1, f2) => Tool.ComparePresentationFiles(Path.GetFileNameWithoutExtension(f1), Path.GetFileNameWithoutExtension(f2)));
-            }
-
+            var files = PresentationFiles ?? Tool.GetPresentationFiles(Path.GetDirectoryName(CurrentBoard.Name));
             var current = files.FindIndex(f => string.Equals(f, CurrentBoard.Name, StringComparison.OrdinalIgnoreCase));
             if (current < 0)
             {
@@ -500,17 +485,7 @@ namespace Magjector
             PresentationRouletteMenuItem.Visible = !IsChildWindow();
             PresentationRouletteMenuItem.Enabled = Roulettes.Any();
             PresentationRouletteMenuItem.DropDownItems.Clear();
-            Roulettes.Top();
-            while (Roulettes.Next())
-            {
-                var menu = new ToolStripMenuItem(Roulettes.GetCurrentFileName(), null, RouletteFileMenuItem_Click);
-                if (Roulettes.IsSelected())
-                {
-                    menu.Font = new Font(menu.Font, FontStyle.Bold);
-                    menu.ShortcutKeyDisplayString = "Ctrl + R";
-                }
-                PresentationRouletteMenuItem.DropDownItems.Add(menu);
-            }
+            AddRouletteFileMenus(PresentationRouletteMenuItem);
         }
 
         private void PresentationNextMenuItem_Click(object sender, EventArgs e)
