@@ -78,6 +78,7 @@ namespace Magjector
             RUpDown.Value = color.R;
             GUpDown.Value = color.G;
             BUpDown.Value = color.B;
+            ColorUpDown_ValueChanged(this, EventArgs.Empty);
         }
 
         private Color GetColor()

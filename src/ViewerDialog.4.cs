@@ -1174,7 +1174,7 @@ namespace Magjector
 		{
 			var name = CurrentBoard.Name.Any() ? Path.GetFileName(CurrentBoard.Name) : "Roulette.magjector";
 			// A failure with an empty error message is shown to no one.
-			if (!this.Roulettes.AddRoulette(name, CurrentBoard) && this.Roulettes.ErrorMessage.Any()) {
+			if (!this.Roulettes.AddRoulette(name, new Board(CurrentBoard)) && this.Roulettes.ErrorMessage.Any()) {
 				MessageBox.Show(this.Roulettes.ErrorMessage, "Magjector");
 			}
 		}

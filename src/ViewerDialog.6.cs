@@ -358,6 +358,7 @@ namespace Magjector
       var prevExt = Settings.Default.PrevFileExtention;
       if (!Tool.SaveFile(CurrentBoard, nameFile, ref prevExt))
         return false;
+      NeighborFileList = null;
       Settings.Default.PrevFileExtention = prevExt;
       Settings.Default.Save();
       if (prevExt != Constants.DEFAULT_EXTENSION)

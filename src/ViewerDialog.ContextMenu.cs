@@ -324,9 +324,9 @@ namespace Magjector
 		//ModifyLink
 		private void SetupModifyLinkMenu()
 		{
-			// The list of neighbouring files is built only once and cached. An unsaved board, with
-			// an empty name, gets an empty list. File names are lower-cased to match the
-			// comparisons below.
+			// The list of neighbouring files is cached until another file opens or the board is
+			// saved. An unsaved board, with an empty name, gets an empty list. File names are
+			// lower-cased to match the comparisons below.
 			if (NeighborFileList == null)
 			{
 				NeighborFileList = new List<string>();

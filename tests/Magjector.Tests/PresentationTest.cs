@@ -151,15 +151,25 @@ namespace Magjector.Tests
         }
 
         // #31 a link set from the modify menu is followed by a click in the presentation; Home
-        // comes back to the same step.
+        // comes back to the same step. A new board's menu, opened once before it is saved, lists
+        // the files beside it after the save.
         [Fact]
         public void ALinkFromTheModifyMenuOpensItsFileAndHomeReturns()
         {
-            var first = MakeBoard("01_a", "a1", "to c");
+            var first = Path.Combine(folder, "01_a.magjector");
             MakeBoard("03_c", "c1");
-            var viewer = Ui.Open(main, false, first);
-            var linkItem = viewer.CurrentBoard.OrderItems[2].Single();
+            var viewer = Ui.Blackboard(main);
+            viewer.CurrentBoard.AddTextItem("a1", "DejaVu Sans", Color.White, 100, false, new Rectangle(50, 250, 160, 50));
+            var linkItem = viewer.CurrentBoard.AddTextItem("to c", "DejaVu Sans", Color.White, 100, false, new Rectangle(230, 250, 160, 50));
             var itemPoint = viewer.CurrentBoard.GetItemOutlineRect(linkItem);
+            Ui.Drag(viewer, MouseButtons.Right, new Point(itemPoint.Left + 5, itemPoint.Top + 5));
+            Ui.Get<ContextMenuStrip>(viewer, "ModifyMenuStrip").Close();
+            Ui.Pump(300);
+            using (Ui.Keep("PrevFileExtention"))
+            {
+                Ui.ChooseFile(first);
+                Ui.Key(viewer, Keys.F12 | Keys.Shift);
+            }
             Ui.Drag(viewer, MouseButtons.Right, new Point(itemPoint.Left + 5, itemPoint.Top + 5));
             var files = Ui.Get<ToolStripMenuItem>(viewer, "ModifyLinkFilesMenuItem");
             files.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "03_c.magjector").PerformClick();
@@ -368,8 +378,10 @@ namespace Magjector.Tests
             }
         }
 
-        // #48 Ctrl+R, and #31 a click on an "Open Roulette" link and the choice of a file, open
-        // the roulette library's file in a roulette window of its own; the presentation goes on.
+        // #48 EM "Roulette → Register This File" puts a copy of the board in the roulette
+        // library, and the board keeps its own file. Ctrl+R, and #31 a click on an "Open Roulette"
+        // link and the choice of a file, open the library's file in a roulette window of its own;
+        // the presentation goes on.
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
@@ -377,15 +389,19 @@ namespace Magjector.Tests
         {
             var board = new Board(string.Empty, Color.Navy, null, false, 100) { Width = 800, Height = 600 };
             board.AddTextItem("spin", "DejaVu Sans", Color.White, 100, false, new Rectangle(50, 50, 160, 50)).LinkFile = "Open Roulette";
-            var viewer = Ui.Open(main, true, Save(board, "01_a"));
             var library = Path.Combine(folder, "library");
             Directory.CreateDirectory(library);
-            File.Copy(MakeBoard("names", "a", "b", "c"), Path.Combine(library, "names.magjector"));
-            var roulettes = viewer.Roulettes;
+            var roulettes = Ui.Get<RouletteCache>(main, "Roulettes");
             var folderPath = Ui.Setting<string>("RouletteFolderPath");
             try
             {
                 roulettes.Refresh(library);
+                var names = MakeBoard("names", "a", "b", "c");
+                var editor = Ui.Open(main, false, names);
+                Ui.Call(editor, "RegisterThisRouletteFileMenuItem_Click", editor, EventArgs.Empty);
+                Assert.Equal(names, editor.CurrentBoard.Name);
+                editor.Close();
+                var viewer = Ui.Open(main, true, Save(board, "01_a"));
                 string title = null;
                 var timer = new Timer() { Interval = 50 };
                 timer.Tick += (sender, e) =>

@@ -257,14 +257,17 @@ namespace Magjector.Tests
         }
 
         // #37 Ctrl+B paints the background in the colour picked; new blackboards take it too.
+        // The palette opens showing the board's colour, black included.
         [Fact]
         public void CtrlBSetsTheBackgroundColourAndTheDefault()
         {
-            using (var b = BoardRun.Blackboard())
+            using (var b = BoardRun.Blackboard(() => Ui.Settings["BackColor"] = Color.Black))
             {
                 var color = Color.FromArgb(10, 20, 200);
+                var shown = string.Empty;
                 Ui.WhenShown("PaletteDialog", d =>
                 {
+                    shown = Ui.Get<Panel>(d, "ColorPanel").BackColor.ToArgb().ToString("X8") + " " + Ui.Get<Label>(d, "ColorNameLabel").Text;
                     Ui.Get<NumericUpDown>(d, "RUpDown").Value = color.R;
                     Ui.Get<NumericUpDown>(d, "GUpDown").Value = color.G;
                     Ui.Get<NumericUpDown>(d, "BUpDown").Value = color.B;
@@ -272,6 +275,7 @@ namespace Magjector.Tests
                 });
                 b.Key(Keys.B | Keys.Control);
 
+                Assert.Equal("FF000000 Black", shown);
                 Assert.Equal(color.ToArgb(), b.Paint().GetPixel(5, 5).ToArgb());
                 Assert.Equal(color.ToArgb(), Ui.Setting<Color>("BackColor").ToArgb());
             }
