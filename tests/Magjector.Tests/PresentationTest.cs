@@ -162,15 +162,17 @@ namespace Magjector.Tests
             viewer.CurrentBoard.AddTextItem("a1", "DejaVu Sans", Color.White, 100, false, new Rectangle(50, 250, 160, 50));
             var linkItem = viewer.CurrentBoard.AddTextItem("to c", "DejaVu Sans", Color.White, 100, false, new Rectangle(230, 250, 160, 50));
             var itemPoint = viewer.CurrentBoard.GetItemOutlineRect(linkItem);
-            Ui.Drag(viewer, MouseButtons.Right, new Point(itemPoint.Left + 5, itemPoint.Top + 5));
+            var onItem = new Point(itemPoint.Left + 5, itemPoint.Top + 5);
+            Ui.Drag(viewer, MouseButtons.Right, onItem);
             Ui.Get<ContextMenuStrip>(viewer, "ModifyMenuStrip").Close();
+            // the menu's cancel timer (100 ms) runs before the next key, as it does for a user
             Ui.Pump(300);
             using (Ui.Keep("PrevFileExtention"))
             {
                 Ui.ChooseFile(first);
                 Ui.Key(viewer, Keys.F12 | Keys.Shift);
             }
-            Ui.Drag(viewer, MouseButtons.Right, new Point(itemPoint.Left + 5, itemPoint.Top + 5));
+            Ui.Drag(viewer, MouseButtons.Right, onItem);
             var files = Ui.Get<ToolStripMenuItem>(viewer, "ModifyLinkFilesMenuItem");
             files.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "03_c.magjector").PerformClick();
             Ui.Get<ContextMenuStrip>(viewer, "ModifyMenuStrip").Close();
