@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -1044,7 +1045,17 @@ namespace Magjector
 					zoomPower = AutoPower;
 				}
 
-				Bitmap areaBitmap = GetAreaBitmap(sourceBitmap, AreaRect);
+				// An area chosen on a reduced preview is mapped back to source pixels, as Address
+				// does.
+				Rectangle adjustedArea = AreaRect;
+				double ratio = Math.Min((double)targetScreen.Bounds.Width / sourceBitmap.Width, (double)targetScreen.Bounds.Height / sourceBitmap.Height);
+
+				if (ratio < 1)
+				{
+					adjustedArea = new Rectangle((int)(AreaRect.Left / ratio), (int)(AreaRect.Top / ratio), (int)(AreaRect.Width / ratio), (int)(AreaRect.Height / ratio));
+				}
+
+				Bitmap areaBitmap = GetAreaBitmap(sourceBitmap, adjustedArea);
 				return ZoomBitmap(areaBitmap, zoomPower);
 			}
 			else if (!shadowDown && ctrlDown)
@@ -1364,7 +1375,9 @@ namespace Magjector
 
 						try
 						{
-							sourceBitmap.Save(filePath);
+							sourceBitmap.Save(filePath, mode == Constants.AUTO_SAVE_MODE_JPG ? ImageFormat.Jpeg :
+								mode == Constants.AUTO_SAVE_MODE_GIF ? ImageFormat.Gif :
+								mode == Constants.AUTO_SAVE_MODE_BITMAP ? ImageFormat.Bmp : ImageFormat.Png);
 						}
 						catch (Exception)
 						{
@@ -1598,13 +1611,13 @@ namespace Magjector
 
 			// ここまで来たらファイルの起動の処理になる
 
-			if (Path.GetExtension(@entryPath) == ".magjector")
+			if (Path.GetExtension(@entryPath).ToLower() == ".magjector")
 			{
 				// magjector形式ファイルの場合
 
 				// 複数ファイルならプレゼンテーションモードで開く
 				
-				ShowMagjectorFile(files, presentation || (1 < files.Count(f => (Path.GetExtension(@f) == ".magjector"))), operationManual);
+				ShowMagjectorFile(files, presentation || (1 < files.Count(f => (Path.GetExtension(@f).ToLower() == ".magjector"))), operationManual);
 			}
 			else if (Constants.IsAvairableImageFile(@entryPath))
 			{
@@ -2162,6 +2175,11 @@ namespace Magjector
 			// 結合に成功した場合
 
 			bool isJointSccessfully = joint();
+
+			if (targetScreen == null)
+			{
+				return false;
+			}
 
 			// ガイド表示
 

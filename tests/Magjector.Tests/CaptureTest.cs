@@ -122,6 +122,29 @@ namespace Magjector.Tests
             }
         }
 
+        // #5/#9: on a picture larger than the screen the area is chosen on a reduced preview;
+        // Shift magnifies the same part of the picture again.
+        [Fact]
+        public void ShiftMagnifiesTheSameAreaOfAPictureLargerThanTheScreen()
+        {
+            var screen = Screen.PrimaryScreen.Bounds.Size;
+            var path = Ui.PictureFile("big.png", screen.Width * 2, screen.Height * 2, Color.Red, Color.Blue);
+            Capture.Resident(main =>
+            {
+                Ui.Set(main, "ZoomPower", 200);
+                Ui.WhenShown("AreaForm", area => Capture.Drag(area, new Point(screen.Width / 2 - 40, 20), new Point(screen.Width / 2 + 40, 70)));
+                var first = Ui.Open(main, false, path).CurrentBoard.SourceBitmap;
+                ViewerDialog again;
+                using (Ui.Hold(Keys.Shift))
+                {
+                    again = Ui.Open(main, false, path);
+                }
+
+                Assert.Equal(new Size(160, 100), again.CurrentBoard.SourceBitmap.Size);
+                Assert.True(Capture.Same(first, again.CurrentBoard.SourceBitmap));
+            });
+        }
+
         // #6 Alt+Ctrl+Shift+S: the live window shows the screen around the pointer magnified, and
         // follows the pointer; Esc closes it and the toolbar (here the tray icon) comes back.
         [Fact]

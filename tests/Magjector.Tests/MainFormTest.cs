@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -213,11 +214,12 @@ namespace Magjector.Tests
             }
         }
 
-        // #14: Alt while magnifying asks how to save; the image then goes where chosen, and no
-        // viewer opens.
+        // #14: Alt while magnifying asks how to save; the image then goes where chosen, in the
+        // chosen format, and no viewer opens.
         [Theory]
         [InlineData("ToHistoryRadioButton", null)]
         [InlineData("ToPngRadioButton", "shot1.png")]
+        [InlineData("ToJpegRadioButton", "shot1.jpg")]
         [InlineData("ToMagjectorRadioButton", "shot1.magjector")]
         public void AltWhileMagnifyingSavesTheImageAsChosen(string mode, string file)
         {
@@ -240,6 +242,13 @@ namespace Magjector.Tests
                 Assert.Null(viewer);
                 Assert.Equal(file == null ? 1 : 0, main.BoardHistoryList.Count);
                 Assert.Equal(file != null, file != null && File.Exists(Path.Combine(dir, file)));
+                if (file != null && file.EndsWith(".jpg"))
+                {
+                    using (var saved = Image.FromFile(Path.Combine(dir, file)))
+                    {
+                        Assert.Equal(ImageFormat.Jpeg, saved.RawFormat);
+                    }
+                }
             }
         }
 
