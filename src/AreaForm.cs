@@ -227,12 +227,17 @@ namespace Magjector
                 var yb = AreaRectangle.Top + ViewerSize.Height;
                 dg.DrawLine(p, xr, AreaRectangle.Top, xr, yb);
                 dg.DrawLine(p, AreaRectangle.Left, yb, xr, yb);
+                p.Dispose();
             }
+            dg.Dispose();
+            nb.Dispose();
         }
         private void DrawWinFrame(Rectangle rect, bool draw) {
             Graphics dg = CreateGraphics();
             Brush b = new SolidBrush(draw ? FRAME_COLOR : BACK_COLOR);
             dg.FillRectangle(b, rect);
+            b.Dispose();
+            dg.Dispose();
         }
     }
 }
