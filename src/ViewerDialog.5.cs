@@ -567,9 +567,9 @@ namespace Magjector
                         return true;
                     }
 
-                    // The starting values are placeholders for the SelectByKey and LineWidthKeyUp
-                    // outputs. A pending width digit is joined to 1 here, not to the width of the
-                    // selection.
+                    // The starting density is a placeholder for the SelectByKey output. The width
+                    // starts from the pen's, as in draw mode: the selection ends after each key, so
+                    // a pending first width digit went to the pen.
                     int density = DensityOptions.DEFAULT_VALUE;
                     if (DensityOptions.SelectByKey(upKey, ref density))
                     {
@@ -577,7 +577,7 @@ namespace Magjector
                         return true;
                     }
 
-                    int lineWidth = 1;
+                    int lineWidth = Properties.Settings.Default.LineWidth;
                     if (LineWidthKeyUp(upKey, ref lineWidth))
                     {
                         ModifyLineWidth(lineWidth);

@@ -256,6 +256,11 @@ namespace Magjector
                     {
                         x -= addWidth / 2;
                     }
+                    else if (x != (ModifyResizeSign.X < 0 ? ModifyCursorRectangle.Right : ModifyCursorRectangle.Left))
+                    {
+                        // 固定した辺が右にあるときは、動かした左の辺の側に足す
+                        x -= addWidth;
+                    }
                 }
                 else if (0 < addHeight)
                 {
@@ -263,6 +268,11 @@ namespace Magjector
                     if (CenterZoom)
                     {
                         y -= addHeight / 2;
+                    }
+                    else if (y != (ModifyResizeSign.Y < 0 ? ModifyCursorRectangle.Bottom : ModifyCursorRectangle.Top))
+                    {
+                        // 固定した辺が下にあるときは、動かした上の辺の側に足す
+                        y -= addHeight;
                     }
                 }
             }

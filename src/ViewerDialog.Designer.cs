@@ -1186,7 +1186,7 @@ namespace Magjector
             // ZoomStripTextBox
             // 
             this.ZoomStripTextBox.Name = "ZoomStripTextBox";
-            this.ZoomStripTextBox.Size = new System.Drawing.Size(TIMER_TIMER_INTERVAL, 25);
+            this.ZoomStripTextBox.Size = new System.Drawing.Size(100, 25);
             this.ZoomStripTextBox.Text = "300%";
             // 
             // PresentationMenuStrip
@@ -1553,6 +1553,7 @@ namespace Magjector
             // 
             // TimerTimer
             // 
+            this.TimerTimer.Interval = TIMER_TIMER_INTERVAL;
             this.TimerTimer.Tick += new System.EventHandler(this.TimerTimer_Tick);
             // 
             // TimerBlinkTimer

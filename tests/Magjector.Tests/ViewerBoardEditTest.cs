@@ -121,7 +121,8 @@ namespace Magjector.Tests
             }
         }
 
-        // #33 the cutters (Shift+Ctrl+H / V) remove the dragged band; items past it move back.
+        // #33 the cutters (Shift+Ctrl+H / V) remove the dragged band; items past it move back; the undo
+        // names the cutter.
         [Theory]
         [InlineData(Keys.H, true)]
         [InlineData(Keys.V, false)]
@@ -135,6 +136,7 @@ namespace Magjector.Tests
 
                 Assert.Equal(columns ? new Size(700, 600) : new Size(800, 500), new Size(b.Board.Width, b.Board.Height));
                 Assert.Equal(columns ? new Point(300, 400) : new Point(400, 300), b.Board.GetItemOutlineRect(item).Location);
+                Assert.Equal(columns ? "Undo (CutH)" : "Undo (CutV)", b.MenuText("UndoMenuItem"));
             }
         }
 

@@ -128,6 +128,21 @@ namespace Magjector.Tests
             }
         }
 
+        // #26 a width digit still pending from the pen joins the digit typed for the selection,
+        // as two digits do in draw mode.
+        [Fact]
+        public void APendingWidthDigitJoinsTheDigitTypedForTheSelection()
+        {
+            using (var board = BoardRun.Blackboard())
+            {
+                DrawThreeSquares(board);
+                board.Key(Keys.D2);
+                Select(board, new Point(100, 120));
+                board.Key(Keys.D5);
+                Assert.Equal(25, board.Items[0].LineWidth);
+            }
+        }
+
         // #26 F (FontFamilyDialog) and T (TextDialog) change the font and the text of a selected
         // text item.
         [Fact]
@@ -278,6 +293,28 @@ namespace Magjector.Tests
                 board.Key(Keys.T, Keys.Control);
                 Assert.Equal(new Rectangle(50, 100, 100, 30), Tool.ItemPointsToRectangle(board.Items.Single().Points));
                 Assert.Equal("Undo (Tweak)", board.MenuText("UndoMenuItem"));
+            }
+        }
+
+        // #27 Ctrl keeps the aspect of a resize from the top left corner; the frame grows on the
+        // dragged side.
+        [Theory]
+        [InlineData(90, 60, 55, 70, 105, 70)]
+        [InlineData(60, 90, 70, 80, 90, 60)]
+        public void AKeptAspectResizeFromTheTopLeftGrowsOnThatSide(int x, int y, int left, int top, int width, int height)
+        {
+            using (var board = BoardRun.Blackboard())
+            {
+                board.Key(Keys.S);
+                board.Drag(MouseButtons.Left, new Point(100, 100), new Point(160, 140));
+                Select(board, new Point(100, 120));
+                board.Key(Keys.Z);
+                board.Move(new Point(90, 90));
+                using (Ui.Hold(Keys.Control))
+                {
+                    board.Drag(MouseButtons.Left, new Point(90, 90), new Point(x, y));
+                }
+                Assert.Equal(new Rectangle(left, top, width, height), Tool.ItemPointsToRectangle(board.Items.Single().Points));
             }
         }
 
