@@ -42,9 +42,7 @@ namespace Magjector
                     keyText = "Enter";
                     break;
                 default:
-                    if (keyText.EndsWith("I"))
-                        return true;
-                    else if (keyText.Length == 2 && keyText.StartsWith("D") && char.IsNumber(keyText, 1))
+                    if (keyText.Length == 2 && keyText.StartsWith("D") && char.IsNumber(keyText, 1))
                         keyText = keyText.Substring(1);
 
                     break;

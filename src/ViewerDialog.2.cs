@@ -243,6 +243,7 @@ namespace Magjector {
 					// The tool only returns to the previous one when a pixel is actually picked.
 					ChangeCurrentItem(PreviousItem);
 				}
+				image.Dispose();
 				return;
 			} else if ((upButton == MouseButtons.Left) && WordBlockMarkerRectForDisp.IsEmpty) {
 				if (DragMode) {
@@ -297,7 +298,10 @@ namespace Magjector {
 						clippedRect.Offset(this.AutoScrollPosition);
 						clippedRect.Offset(new Point(-pos.X, -pos.Y));
 						var clippedImage = new Bitmap(clippedRect.Width, clippedRect.Height);
-						Graphics.FromImage(clippedImage).DrawImage(image, 0, 0, clippedRect, GraphicsUnit.Pixel);
+						using (var g = Graphics.FromImage(clippedImage)) {
+							g.DrawImage(image, 0, 0, clippedRect, GraphicsUnit.Pixel);
+						}
+						image.Dispose();
 						var item = new DrawItem(clippedImage, "Clipped", Properties.Settings.Default.DrawDensity, CurrentBoard.GetZoom(), rect);
 						ModifyItemList.Add(item);
 						// The clipped image is added through the duplicate path, so the user
@@ -411,6 +415,7 @@ namespace Magjector {
 						Properties.Settings.Default.Save();
 					}
 				}
+				frm.Dispose();
 				HideDashedRect();
 				break;
 			case ItemType.IMAGE:

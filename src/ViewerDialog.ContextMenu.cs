@@ -439,7 +439,10 @@ namespace Magjector
 			while (Images.Next())
 			{
 				Bitmap icon = new Bitmap(16, 16, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-				Graphics.FromImage(icon).DrawImage(Images.GetCurrentIcon(), 0, 0, icon.Width, icon.Height);
+				using (Graphics g = Graphics.FromImage(icon))
+				{
+					g.DrawImage(Images.GetCurrentIcon(), 0, 0, icon.Width, icon.Height);
+				}
 				ToolStripMenuItem item = new ToolStripMenuItem(Images.GetCurrentFileName(), icon, ModifyImageMenuItemClick) { CheckOnClick = true };
 				if (Images.IsSelected() && Images.GetCurrentFilePath() == ItemImagePath)
 				{
@@ -520,6 +523,7 @@ namespace Magjector
 			};
 			if (openFileDialog.ShowDialog() == DialogResult.Cancel)
 			{
+				SettleModify();
 				return false;
 			}
 			// The path is lower-cased before it is registered or loaded, so the stored image name
@@ -592,8 +596,12 @@ namespace Magjector
 				try
 				{
 					// Any save failure is reported to the user rather than thrown, and settling
-					// still follows.
-					targetItem.Image.Save(fileName);
+					// still follows. The file takes the format its extension names; an extension
+					// of no known format keeps the image's own format.
+					System.Drawing.Imaging.ImageCodecInfo codec = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders()
+						.FirstOrDefault(c => c.FilenameExtension.Split(';').Contains("*" + Path.GetExtension(fileName).ToUpperInvariant()));
+					if (codec == null) targetItem.Image.Save(fileName);
+					else targetItem.Image.Save(fileName, codec, null);
 				}
 				catch (Exception)
 				{

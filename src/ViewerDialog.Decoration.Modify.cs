@@ -341,6 +341,7 @@ namespace Magjector
             {
                 PushHistory(history);
             }
+            dialog.Dispose();
             SettleModify();
         }
 

@@ -261,6 +261,7 @@ namespace Magjector
 						this.PushHistory(new UndoHistory(this.CurrentBoard, "Reflect Text Changes"));
 						this.CurrentBoard.ReflectSourceText(info, this, reflect.MarkChangedLines, reflect.RemarkWords);
 					}
+					reflect.Dispose();
 				}
 			}
 		}
@@ -558,8 +559,7 @@ namespace Magjector
 				return null;
 			}
 
-			// The path is lower-cased before being returned, so later code gets it in lower case.
-			var path = files.First().ToLower();
+			var path = files.First();
 			var ext = Path.GetExtension(path).ToLower();
 			if (Constants.READ_IMAGE_EXTENSIONS.Any(s => ext.Equals("." + s)) == false)
 			{
