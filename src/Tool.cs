@@ -9,8 +9,10 @@ namespace Magjector {
 	using System.Drawing.Text;
 	using System.Linq;
 	using System.Runtime.InteropServices;
+	using System.Runtime.Serialization;
 	using System.IO;
 	using System.Text;
+	using System.Text.RegularExpressions;
 	using System.Runtime.Serialization.Formatters;
 	using System.Runtime.Serialization.Formatters.Binary;
 	using System.Windows.Forms;
@@ -37,16 +39,36 @@ namespace Magjector {
 		public static Board ReadBoardFile(string filePath) {
 			Board newBoard = null;
 			try {
-				FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-				BinaryFormatter bf = new BinaryFormatter();
-				newBoard = (Board)bf.Deserialize(fs);
+				using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read)) {
+					BinaryFormatter bf = new BinaryFormatter() { Binder = new BoardFileBinder() };
+					newBoard = (Board)bf.Deserialize(fs);
+				}
 				newBoard.Name = filePath;
-				fs.Close();
 				newBoard.ZoomPower = newBoard.ZoomPower ?? new Power(newBoard.ZoomN, newBoard.ZoomD);
 			} catch (Exception) {
 				MessageBox.Show("An error occurred while loading file\n" + filePath, "Magjector");
 			}
 			return newBoard;
+		}
+
+		/// <summary>
+		/// 用紙ファイルが持つ型 (Magjector の型と、用紙が使う .NET Framework の型) だけを読み込ませ、
+		/// それ以外の型があれば例外にする。型はアセンブリのバージョン等を除いた完全名で照合するので、
+		/// 別のバージョンで保存したファイルも読める
+		/// </summary>
+		private class BoardFileBinder : SerializationBinder {
+			private static readonly Type[] BoardTypes = typeof(Board).Assembly.GetTypes().Concat(new[] {
+				typeof(DrawItem[]), typeof(List<List<DrawItem>>), typeof(List<DrawItem>), typeof(List<DrawItem>[]),
+				typeof(List<Point>), typeof(Point[]), typeof(Point), typeof(List<string>), typeof(string[]),
+				typeof(Color), typeof(Bitmap) }).ToArray();
+
+			public override Type BindToType(string assemblyName, string typeName) {
+				Func<string, string> fullName = n => Regex.Replace(n, @", (Version|Culture|PublicKeyToken)=[^,\]]*", string.Empty);
+				Type type = BoardTypes.FirstOrDefault(t => fullName(t.FullName) == fullName(typeName));
+				if (type == null)
+					throw new SerializationException("Unexpected type in a board file: " + typeName);
+				return type;
+			}
 		}
 
 		/// <summary>
@@ -144,15 +166,17 @@ namespace Magjector {
 		public static Bitmap LoadImageFile(string path) {
 			Bitmap loadedBitmap = null;
 			try {
-				System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-				loadedBitmap = (Bitmap)Image.FromStream(fs);
-				fs.Close();
+				using (System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read)) {
+					loadedBitmap = (Bitmap)Image.FromStream(fs);
+
+					//古いGDI+のバグの回避 (画像はストリームから遅れて読まれるので、閉じる前に複製する)
+					loadedBitmap = new Bitmap(loadedBitmap);
+				}
 			} catch (Exception) {
 				return null;
 			}
 
-			//古いGDI+のバグの回避
-			return new Bitmap(loadedBitmap);
+			return loadedBitmap;
 		}
 
 		/// <summary>
@@ -943,7 +967,7 @@ namespace Magjector {
 		/// <param name="hWnd">ウィンドウのハンドル</param>
 		/// <returns>結果</returns>
 		public static bool IsCaptureableWindow(IntPtr hWnd) {
-			Win32.WINDOWINFO windowInfo = new Win32.WINDOWINFO();
+			Win32.WINDOWINFO windowInfo = new Win32.WINDOWINFO(null);
 			Win32.GetWindowInfo(hWnd, ref windowInfo);
 
 			bool hasWindowEdge = (windowInfo.dwStyle & 0x80000u) != 0;

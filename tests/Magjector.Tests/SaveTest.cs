@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
@@ -100,17 +102,41 @@ namespace Magjector.Tests
             }
         }
 
-        // A .magjector file that cannot be read shows the error and opens nothing.
-        [Fact]
-        public void AnUnreadableBoardFileOpensNothing()
+        // A .magjector file that cannot be read, or that holds another object than a board, shows
+        // the error and opens nothing; that other object is not even made.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AnUnreadableBoardFileOpensNothing(bool otherObject)
         {
             var path = Boards.Write("broken.magjector", Encoding.ASCII.GetBytes("not a board"));
+            NotABoard.Made = false;
+            if (otherObject)
+            {
+                using (var stream = File.Create(path))
+                {
+                    new BinaryFormatter().Serialize(stream, new NotABoard());
+                }
+            }
             var shown = new List<string>();
             using (var main = new MainForm())
             using (Ui.Answer("MessageBoxForm", box => { shown.Add(Ui.MessageText(box)); Ui.ClickButton(box, "OK"); }))
             {
                 Assert.Null(Ui.Open(main, false, path));
                 Assert.Equal(new[] { "An error occurred while loading file\n" + path }, shown);
+                Assert.False(NotABoard.Made);
+            }
+        }
+
+        [Serializable]
+        private class NotABoard
+        {
+            public static bool Made;
+
+            [OnDeserialized]
+            private void Deserialized(StreamingContext context)
+            {
+                Made = true;
             }
         }
 
