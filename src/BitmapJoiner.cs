@@ -181,6 +181,7 @@ namespace Magjector
 
             // Draw additionall picture.
             graph.DrawImage(additionalBitmap, new Rectangle(new Point(this.OwnBitmap.Width, 0), additionalBitmap.Size), new Rectangle(Point.Empty, additionalBitmap.Size), GraphicsUnit.Pixel);
+            graph.Dispose();
 
             this.OwnBitmap = canvas;
             this.ClearJointHash();
@@ -207,6 +208,7 @@ namespace Magjector
 
             // Draw additionall picture.
             graph.DrawImage(additionalBitmap, new Rectangle(new Point(0, this.OwnBitmap.Height), additionalBitmap.Size), new Rectangle(Point.Empty, additionalBitmap.Size), GraphicsUnit.Pixel);
+            graph.Dispose();
 
             this.OwnBitmap = canvas;
             this.ClearJointHash();
@@ -361,14 +363,13 @@ namespace Magjector
 
             unlockHashSources();
 
-            // The same capture as the last one joined is skipped without changing the picture.
-            if (duplicatable && Enumerable.SequenceEqual(additionalHashX, this.PrevJointHashX) && Enumerable.SequenceEqual(additionalHashY, this.PrevJointHashY))
+            // The same capture as the last one joined is skipped without changing the picture. A
+            // capture that gave no fingerprints (its size fits no join) is no such repeat.
+            if (duplicatable && (additionalHashX.Any() || additionalHashY.Any())
+                && Enumerable.SequenceEqual(additionalHashX, this.PrevJointHashX) && Enumerable.SequenceEqual(additionalHashY, this.PrevJointHashY))
             {
                 return true;
             }
-
-            this.PrevJointHashX = additionalHashX;
-            this.PrevJointHashY = additionalHashY;
 
             Bitmap canvas = null;
             // The direction with the longer overlap wins. The picture keeps base lines [0,
@@ -387,6 +388,7 @@ namespace Magjector
                 // Draw additionall picture.
                 var s = new Size(additionalBitmap.Width, additionalHashY.Length - y_match.AdditionalOffset);
                 graph.DrawImage(additionalBitmap, new Rectangle(new Point(0, y_match.BaseOffset), s), new Rectangle(new Point(0, y_match.AdditionalOffset), s), GraphicsUnit.Pixel);
+                graph.Dispose();
 
                 // Once a vertical join succeeds, later calls only try vertical joins.
                 this.HJoinEnable = false;
@@ -403,6 +405,7 @@ namespace Magjector
                 // Draw additionall picture.
                 var s = new Size(additionalHashX.Length - x_match.AdditionalOffset, additionalBitmap.Height);
                 graph.DrawImage(additionalBitmap, new Rectangle(new Point(x_match.BaseOffset, 0), s), new Rectangle(new Point(x_match.AdditionalOffset, 0), s), GraphicsUnit.Pixel);
+                graph.Dispose();
 
                 // Once a horizontal join succeeds, later calls only try horizontal joins.
                 this.VJoinEnable = false;
@@ -456,6 +459,8 @@ namespace Magjector
             }
 
             this.OwnBitmap = canvas;
+            this.PrevJointHashX = additionalHashX;
+            this.PrevJointHashY = additionalHashY;
 
             return true;
         }

@@ -111,6 +111,22 @@ namespace Magjector.Tests
             }
         }
 
+        // #13: Comp with a shot whose width and height both differ from the picture joins nothing
+        // and says so.
+        [Fact]
+        public void AShotOfAnotherSizeDoesNotComplete()
+        {
+            using (var picture = Noise(180, 120, 3))
+            using (var shot = Noise(100, 100, 4))
+            {
+                var joiner = new BitmapJoiner() { WithoutScrollBar = true };
+                joiner.Set(picture);
+
+                Assert.False(joiner.JoinWithOverlap(shot, true));
+                Assert.Same(picture, joiner.OwnBitmap);
+            }
+        }
+
         /// <summary>Selects the area (310, 210)-(480, 390) and releases it with Ctrl+Shift held.</summary>
         private static BitmapJoiner StartAreaJoin(MainForm main)
         {
