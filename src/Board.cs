@@ -264,8 +264,9 @@ namespace Magjector
                     .Where(i => i.PannedPoints.All(p => blockStartPix <= p.Y && p.Y <= blockEndPix)))
                 {
                     // A block that has not moved still has to be recorded, so that its items are
-                    // kept and are not removed at the end.
-                    if (offset != 0)
+                    // kept and are not removed at the end; its items still follow a wider or
+                    // narrower number column.
+                    if (offset != 0 || offsetX != 0)
                     {
                         i.ShiftPosition(offsetX, offsetYPix);
                     }
@@ -472,9 +473,8 @@ namespace Magjector
                 prevIndex = b.End;
             }
 
-            // Lines after the last kept block are added only when at least one other gap was
-            // found.
-            if (addedBlocks.Any() && prevIndex < textSourceList.Count)
+            // Lines after the last kept block are added too, when any block was kept.
+            if (stayedBlocks.Any() && prevIndex < textSourceList.Count)
             {
                 addedBlocks.Add(new Range(prevIndex, textSourceList.Count - prevIndex));
             }
@@ -905,7 +905,7 @@ namespace Magjector
         {
             for (int i = 1; i < linePoints.Count; )
             {
-                if (linePoints[i - 1] == linePoints[i]) { i += 2; continue; }
+                if (linePoints[i - 1] == linePoints[i]) { i++; continue; }
                 if (this.IsClickedLine(linePoints[i - 1], linePoints[i], width, clickedPoint)) { return true; }
                 i++;
             }
@@ -1261,6 +1261,8 @@ namespace Magjector
             char[] blankChars = new char[] { ' ', '\u3000', '\t' };
 
             var rectList = new List<Rectangle>();
+            // Blank target lines alone (a drag over empty lines) match nothing.
+            if (!targetTextList.Any()) { return rectList; }
             int current = rangeStart;
             int foundRow = -1;
             int readCount = 0;
@@ -1433,8 +1435,15 @@ namespace Magjector
             var punchColors = new List<Color>();
             var punchLayers = new List<Bitmap>();
             var punchLayerCounts = new List<int>();
-            // First pass: collect fonts and count punch items per colour, so each layer is drawn
-            // once after its last item.
+            int idxO = 1;
+            // When a presentation filter is given, items in orders outside enableOrderIndexes are
+            // drawn at a third of their density. Order 0 is never dimmed; idxO counts from 1 to
+            // match.
+            var suppressDensityList = (enableOrderIndexes == null) ? new List<DrawItem>() :
+                ord.Skip(1).Where(o => !enableOrderIndexes.Contains(idxO++)).SelectMany(o => o).ToList();
+
+            // First pass: collect fonts and count punch items per colour, dimmed or not, so each
+            // layer is drawn once after its last item.
             foreach (var i in ord.Take(orderLimit).SelectMany(o => o))
             {
                 if (i.Mode == ItemType.TEXT && !fontMap.ContainsKey(i.TextFont))
@@ -1444,7 +1453,7 @@ namespace Magjector
 
                 if (i.Punch)
                 {
-                    var itemColor = Tool.GetDensityColor(i.ForeColor, i.Density);
+                    var itemColor = Tool.GetDensityColor(i.ForeColor, i.Density / (suppressDensityList.Contains(i) ? 3 : 1));
                     int colorIndex = punchColors.IndexOf(itemColor);
                     if (colorIndex < 0)
                     {
@@ -1460,13 +1469,6 @@ namespace Magjector
                     }
                 }
             }
-
-            int idxO = 1;
-            // When a presentation filter is given, items in orders outside enableOrderIndexes are
-            // drawn at a third of their density. Order 0 is never dimmed; idxO counts from 1 to
-            // match.
-            var suppressDensityList = (enableOrderIndexes == null) ? new List<DrawItem>() :
-                ord.Skip(1).Where(o => !enableOrderIndexes.Contains(idxO++)).SelectMany(o => o).ToList();
 
             int drawModePan = fullSize ? 100 : this.ZoomPower.GetPower100();
             foreach (var i in ord.Take(orderLimit).SelectMany(o => o))
@@ -1862,15 +1864,16 @@ namespace Magjector
         }
 
         /// <summary>
-        /// Scales points so the whole zoomed board fills the client area, giving separate X and Y
-        /// factors.
+        /// Scales the item's points, taken from its own zoom to the board's as they are drawn, so
+        /// the whole zoomed board fills the client area, giving separate X and Y factors.
         /// </summary>
         public Rectangle GetItemOutlineRectInPresentation(DrawItem item, Size clientSize)
         {
             var b = this.ZoomPower.GetPowerDouble();
             var xZoom = clientSize.Width / (this.Width * b);
             var yZoom = clientSize.Height / (this.Height * b);
-            return Tool.GetPointsOutlineRect(item.Points.Select(p => new Point((int)(p.X * xZoom), (int)(p.Y * yZoom))).ToList());
+            return Tool.GetPointsOutlineRect(this.GetZoomedPointList(item.Points, false, item.Zoom, false)
+                .Select(p => new Point((int)(p.X * xZoom), (int)(p.Y * yZoom))).ToList());
         }
 
         /// <summary>

@@ -97,7 +97,7 @@ namespace Magjector {
         }
 
         public bool UpdateChecks(Color defaultValue) {
-            return UpdateChecks(d => d == defaultValue);
+            return UpdateChecks(d => d.ToArgb() == defaultValue.ToArgb());
         }
 
         public bool UpdateChecks(Func<Color, bool> isChecked) {

@@ -200,6 +200,7 @@ namespace Magjector
         // PathGradientBrush is given no GammaCorrection here, which matches
         // IsGammanCorrectionEnable accepting only the linear modes.
         var m = new PathGradientBrush(path);
+        path.Dispose();
         m.CenterColor = fromColor;
         m.SurroundColors = new[] { toColor };
         return m;

@@ -121,8 +121,9 @@ namespace Magjector
                     continue;
                 }
                 // 通常検索
+                // An empty target finds nothing; it would match at every index without moving on.
                 int index = 0;
-                while (0 <= (index = textLine.IndexOf(targetText, index, stringComparison)))
+                while (targetText.Any() && 0 <= (index = textLine.IndexOf(targetText, index, stringComparison)))
                 {
                     addMarker(index, targetText.Length);
                     // The search resumes after the whole match, so overlapping hits are not

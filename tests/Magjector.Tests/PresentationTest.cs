@@ -52,10 +52,13 @@ namespace Magjector.Tests
             return Path.GetFileNameWithoutExtension(viewer.CurrentBoard.Name) + " " + Ui.Get<int>(viewer, "PresentationIndex");
         }
 
+        /// <summary>The middle of an item as shown: its points at zoom 100, scaled from the board to the window.</summary>
         private static Point Center(ViewerDialog viewer, DrawItem item)
         {
-            var rect = viewer.CurrentBoard.GetItemOutlineRectInPresentation(item, viewer.ClientSize);
-            return new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
+            var rect = Tool.GetPointsOutlineRect(item.PannedPoints);
+            var board = viewer.CurrentBoard;
+            return new Point((rect.Left + rect.Width / 2) * viewer.ClientSize.Width / board.Width,
+                (rect.Top + rect.Height / 2) * viewer.ClientSize.Height / board.Height);
         }
 
         /// <summary>A click in a presentation: the mouse comes over the point, then the button.</summary>
@@ -189,16 +192,19 @@ namespace Magjector.Tests
             Assert.Equal("03_c.magjector", Tool.ReadBoardFile(first).OrderItems[2].Single().LinkFile);
         }
 
-        // #31 link commands run by a click; a click on a link never moves to the next step.
+        // #31 link commands run by a click, also on a board shown at another zoom than the one
+        // its items were made at; a click on a link never moves to the next step.
         [Theory]
-        [InlineData("Next Item", "01_a 2")]
-        [InlineData("Last File", "02_b 0")]
-        [InlineData("03_c.magjector", "01_a 1")]    // not one of the named files: not followed
-        public void ALinkCommandRunsOnAClick(string link, string expected)
+        [InlineData("Next Item", "01_a 2", 100)]
+        [InlineData("Last File", "02_b 0", 100)]
+        [InlineData("Last File", "02_b 0", 200)]
+        [InlineData("03_c.magjector", "01_a 1", 100)]    // not one of the named files: not followed
+        public void ALinkCommandRunsOnAClick(string link, string expected, int zoom)
         {
             var board = new Board(string.Empty, Color.Navy, null, false, 100) { Width = 800, Height = 600 };
             board.AddTextItem("a1", "DejaVu Sans", Color.White, 100, false, new Rectangle(50, 50, 160, 50)).LinkFile = link;
             board.AddTextItem("a2", "DejaVu Sans", Color.White, 100, false, new Rectangle(50, 250, 160, 50));
+            board.ZoomPower = new Power(zoom);
             var first = Save(board, "01_a");
             var second = MakeBoard("02_b", "b1");
             MakeBoard("03_c", "c1");
@@ -377,6 +383,24 @@ namespace Magjector.Tests
                 Ui.Key(viewer, Keys.X);
                 Ui.Key(viewer, Keys.R | Keys.Shift);
                 Assert.Equal("roulette ( 2 / 4 ) - Magjector", viewer.Text);
+            }
+        }
+
+        // #48 a disabled item that is a punch (a sheet with a hole) is drawn dimmed, with its hole.
+        [Fact]
+        public void ADisabledPunchItemIsDimmedWithItsHole()
+        {
+            var board = new Board(string.Empty, Color.Navy, null, false, 100) { Width = 800, Height = 600 };
+            board.AddItem(ItemType.SQUARE, Color.Red, 100, 1, string.Empty, true, string.Empty, true, new Rectangle(300, 200, 200, 200));
+            var viewer = Ui.Open(main, false, Save(board, "punch"));
+            using (Ui.Keep("RouletteDefaultEnables", "RouletteDefaultPath"))
+            {
+                Ui.Key(viewer, Keys.R | Keys.Shift);
+                Ui.Key(viewer, Keys.Back);
+                var shown = Ui.Get<Bitmap>(viewer, "RouletteSourceBitmap");
+
+                Assert.Equal(Color.Navy.ToArgb(), shown.GetPixel(shown.Width / 2, shown.Height / 2).ToArgb());
+                Assert.InRange(shown.GetPixel(10, 10).R, 1, 127);
             }
         }
 

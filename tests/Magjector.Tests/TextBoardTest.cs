@@ -169,11 +169,13 @@ namespace Magjector.Tests
 
         // #38: a board reopened from history whose source changed asks ReflectTextChangesDialog.
         // Reflect takes the new text: markers stay on their words, a word marker is put on the
-        // new hits and a phrase marker survives; Keep leaves the board as it was.
+        // new hits, before the old lines or after them, and a phrase marker survives; Keep leaves
+        // the board as it was.
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void AChangedSourceIsReflectedOnReopenFromHistory(bool reflect)
+        [InlineData(true, false)]
+        [InlineData(false, false)]
+        [InlineData(true, true)]
+        public void AChangedSourceIsReflectedOnReopenFromHistory(bool reflect, bool append)
         {
             using (var main = new MainForm())
             {
@@ -183,7 +185,7 @@ namespace Magjector.Tests
                 Boards.ClickWord(viewer, "count", 0);
                 Ui.Drag(viewer, MouseButtons.Left, Boards.RowPoint(viewer, 5, 2), Boards.RowPoint(viewer, 6, 400));
                 Boards.Close(viewer);
-                var newCode = new[] { "// count", "" }.Concat(Code).ToArray();
+                var newCode = append ? Code.Concat(new[] { "count = 1;" }).ToArray() : new[] { "// count", "" }.Concat(Code).ToArray();
                 File.WriteAllText(path, string.Join("\r\n", newCode));
                 File.SetLastWriteTime(path, DateTime.Now.AddMinutes(1));
 
@@ -266,6 +268,22 @@ namespace Magjector.Tests
                 var rows = viewer.CurrentBoard.OrderItems.SelectMany(o => o).Where(i => i.Marker != null)
                     .Select(i => Tool.ItemPointsToRectangle(i.Points)).Select(r => r.Top / viewer.CurrentBoard.GetRowHeight());
                 Assert.Equal(new[] { 1, 3 }, rows.OrderBy(r => r));
+                Boards.Close(viewer);
+            }
+        }
+
+        // A drag over blank lines only marks nothing.
+        [Fact]
+        public void DraggedBlankLinesMarkNothing()
+        {
+            var path = Boards.Write("blank.cs", Encoding.UTF8.GetBytes("a = 1;\r\n\r\n\r\nb = 2;"));
+            using (var main = new MainForm())
+            {
+                var viewer = Ui.Open(main, false, path);
+                Boards.UseWordMarker(viewer);
+                Ui.Drag(viewer, MouseButtons.Left, Boards.RowPoint(viewer, 1, 2), Boards.RowPoint(viewer, 2, 300));
+
+                Assert.Empty(viewer.CurrentBoard.OrderItems.SelectMany(o => o));
                 Boards.Close(viewer);
             }
         }
