@@ -143,6 +143,8 @@ namespace Magjector
 
         public override bool Rename(string beforeName, string afterName)
         {
+            // Lower-cased as the base cache stores it, so both pictures keep their listed name.
+            afterName = afterName.ToLower();
             if (!base.Rename(beforeName, afterName))
                 return false;
 

@@ -280,8 +280,9 @@ namespace Magjector
 
         public virtual bool Rename(string beforeName, string afterName)
         {
+            // The new name is lower-cased like every listed name, so the check below finds it.
+            afterName = afterName.ToLower();
             var fileIndex = FileNameList.IndexOf(beforeName);
-            // Name comparison is case-sensitive against the lower-case list.
             if (fileIndex < 0 || FileNameList.Contains(afterName))
                 return false;
 

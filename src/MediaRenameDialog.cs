@@ -75,7 +75,7 @@ namespace Magjector
             {
                 message      = "File name is empty.";
             }
-            else if (this.RegisteredFileNameList.Contains(newName + this.ExtentionLabel.Text))
+            else if (this.RegisteredFileNameList.Contains((newName + this.ExtentionLabel.Text).ToLower()))
             {
                 message      = "This file name is registered.";
             }

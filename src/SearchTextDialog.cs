@@ -213,10 +213,11 @@ public class SearchTextDialog : Form {
 	private void SearchTextComboBox_TextChanged(object sender, EventArgs e) {
 		// Programmatic refreshes of the history list raise TextChanged too, so DisableTextChange
 		// keeps them from dropping the current results. While nothing is shown (FoundIndex below
-		// 0), typing has nothing to reset.
-		if ((FoundIndex < 0) || DisableTextChange)
+		// 0), there is no rectangle to hide, but the results of the old text still go.
+		if (DisableTextChange)
 			return;
-		ParentDialog.HideDashedRect();
+		if (0 <= FoundIndex)
+			ParentDialog.HideDashedRect();
 		FoundIndex = -1;
 		FoundTextList = null;
 	}

@@ -72,9 +72,9 @@ namespace Magjector {
 			
 			SoundPlayer sound = null;
 			// The player is built before copying, so a path it rejects leaves nothing copied to
-			// the folder.
+			// the folder. It plays the copy, which stays when the source file goes.
 			try {
-				sound = new SoundPlayer(path);
+				sound = new SoundPlayer(Path.Combine(FolderPath, fileName));
 			} catch(Exception) {
 				ErrorMessage = "An error occurred while loading file\n" + path;
 				return false;
@@ -100,12 +100,16 @@ namespace Magjector {
 		}
 
 		public override bool Rename(string beforeName, string afterName) {
+			// Lower-cased as the base cache stores it, so the player keeps its listed name.
+			afterName = afterName.ToLower();
 			if(!base.Rename(beforeName, afterName)) {
 				return false;
 			}
 			// Copy the player to the new key before removing the old one, or it would be lost.
 			SoundDict[afterName] = SoundDict[beforeName];
 			SoundDict.Remove(beforeName);
+			// The file was moved, so the player follows it.
+			SoundDict[afterName].SoundLocation = Path.Combine(FolderPath, afterName);
 			return true;
 		}
 

@@ -99,6 +99,7 @@ namespace Magjector.Tests
         [Theory]
         [InlineData(" ", false)]
         [InlineData("other", false)]
+        [InlineData("Other", false)]
         [InlineData("new", true)]
         public void RenameNeedsAFreeName(string name, bool accepted)
         {
@@ -114,6 +115,27 @@ namespace Magjector.Tests
 
                 Assert.Equal(accepted, Ui.Get<Button>(dialog, "DoneButton").Enabled);
                 dialog.Close();
+            }
+        }
+
+        // #49, #50: an added sound plays its copy in the library, also after a rename (which
+        // keeps listed names lower-case) and once the chosen file is gone.
+        [Fact]
+        public void AnAddedSoundPlaysItsLibraryCopy()
+        {
+            var library = Ui.TempFolder();
+            var wave = Boards.Write("beep.wav", Boards.Wave());
+            using (Ui.Keep(LibrarySettings))
+            {
+                var sounds = new SoundCache();
+                sounds.Refresh(library);
+                Assert.True(sounds.Add(wave));
+                File.Delete(wave);
+                sounds.GetSelectedSound().Load();
+                Assert.True(sounds.Rename("beep.wav", "Ding.wav"));
+
+                Assert.Equal("ding.wav", sounds.GetSelectedFileName());
+                Assert.Equal(Path.Combine(library, "ding.wav"), sounds.GetSelectedSound().SoundLocation);
             }
         }
 

@@ -271,7 +271,7 @@ namespace Magjector.Tests
         }
 
         // Shift+S opens SearchTextDialog: Mark boxes every hit and counts them, Remove takes the
-        // boxes away.
+        // boxes away. A Remove with nothing marked leaves no hits for the next word.
         [Fact]
         public void TheSearchDialogMarksAndRemovesHits()
         {
@@ -284,6 +284,8 @@ namespace Magjector.Tests
                 Ui.WhenShown("SearchTextDialog", dialog =>
                 {
                     Ui.Get<CheckBox>(dialog, "RegularExpCheckBox").Checked = false;
+                    Ui.Get<ComboBox>(dialog, "SearchTextComboBox").Text = "Main";
+                    Ui.Get<Button>(dialog, "RemoveButton").PerformClick();
                     Ui.Get<ComboBox>(dialog, "SearchTextComboBox").Text = "count";
                     Ui.Get<Button>(dialog, "MarkButton").PerformClick();
                     marked = markers();
