@@ -58,8 +58,9 @@ namespace Magjector {
             bool isToFile = !this.OffRadioButton.Checked;
             bool isToMemory = isToFile && (this.ToClipboardRadioButton.Checked || this.ToHistoryRadioButton.Checked);
             // File-name and numbering fields apply only to file modes, not Off, Clipboard or
-            // History.
-            this.FileNameTextBox.Enabled = this.NumberingCheckBox.Enabled = this.NumberingUpDown.Enabled = isToFile && !isToMemory;
+            // History, and the counter only while numbering is checked.
+            this.FileNameTextBox.Enabled = this.NumberingCheckBox.Enabled = isToFile && !isToMemory;
+            this.NumberingUpDown.Enabled = this.NumberingCheckBox.Enabled && this.NumberingCheckBox.Checked;
             this.NumberingUpDown.Value = 1;
             this.ShowViewerCheckbox.Enabled = isToFile;
             // The viewer box is forced on when saving is off and cleared whenever a saving mode is

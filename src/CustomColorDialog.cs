@@ -89,12 +89,14 @@ namespace Magjector
 
             DeleteButton.Enabled = false;
 
+            SetCurrentColor();
             UpdateColorGrid();
         }
 
         private void DeleteAllButton_Click(object sender, EventArgs e)
         {
             CustomColorList.Clear();
+            SetCurrentColor();
             UpdateColorGrid();
         }
 

@@ -131,6 +131,9 @@ namespace Magjector
         private void UpdateThumbnail()
         {
             // This is reset first so that a failed or empty source never keeps the previous image.
+            // A picture loaded from a file is the only one this dialog owns, so it is disposed.
+            if (AdditionalBitmap != ClipboardBitmap && HistoryList?.Any(h => h.SourceBitmap == AdditionalBitmap) != true)
+                AdditionalBitmap?.Dispose();
             AdditionalBitmap = null;
 
             if (ClipboardRadioButton.Checked)
@@ -172,10 +175,11 @@ namespace Magjector
                     height: ThumbnailPictureBox.Height,
                     format: System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
-                Graphics.FromImage(tempBitmap)
-                    .DrawImage(AdditionalBitmap, 0, 0, tempBitmap.Width, tempBitmap.Height);
+                using (Graphics g = Graphics.FromImage(tempBitmap))
+                    g.DrawImage(AdditionalBitmap, 0, 0, tempBitmap.Width, tempBitmap.Height);
             }
             NoImageLabel.Visible = (tempBitmap == null);
+            ThumbnailPictureBox.Image?.Dispose();
             ThumbnailPictureBox.Image = tempBitmap;
 
             // 繋げる方向の有効無効

@@ -123,6 +123,9 @@ namespace Magjector
                     // Puts the icon in the bottom-right corner of the thumbnail.
                     var rect = new Rectangle(thumbnail.Width - icon.Width, thumbnail.Height - icon.Height, icon.Width, icon.Height);
                     g.DrawImage(icon, rect);
+                    // The copy itself stays: Mono's image list reads it only when it draws.
+                    g.Dispose();
+                    icon.Dispose();
                 }
                 this.HistoryImageList.Images.Add(thumbnail);
                 string name = h.Content.Name;

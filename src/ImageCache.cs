@@ -125,8 +125,8 @@ namespace Magjector
             // Draws the whole source squeezed into 16x16, so a 64x32 picture is halved in width
             // relative to height.
             Bitmap icon = new Bitmap(ICON_WIDTH, ICON_HEIGHT, PixelFormat.Format32bppArgb);
-            Graphics g = Graphics.FromImage(icon);
-            g.DrawImage(sourceImage, 0, 0, icon.Width, icon.Height);
+            using (Graphics g = Graphics.FromImage(icon))
+                g.DrawImage(sourceImage, 0, 0, icon.Width, icon.Height);
             IconDict[imageName] = icon;
         }
 

@@ -78,6 +78,7 @@ namespace Magjector {
 				Brush fill = new SolidBrush(Color.White);
 				var frame = new Rectangle(MARGIN_X, top, FRAME_WIDTH, FRAME_HEIGHT);
 				e.Graphics.FillRectangle(fill, frame);
+				fill.Dispose();
 				// CurrentLineStyle must be non-null before painting, because Any() throws on null.
 				if (!CurrentLineStyle.Any() && style == DashStyle.Solid || CurrentLineStyle == Enum.GetName(typeof(DashStyle), style)) {
 					using (var pen = new Pen(Color.Red, 2f)) {
@@ -101,6 +102,9 @@ namespace Magjector {
 
 				++i;
 			}
+			text.Dispose();
+			font.Dispose();
+			sformat.Dispose();
 		}
 	}
 }

@@ -139,7 +139,7 @@ namespace Magjector {
             while(SourceCache.Next()) {fileList.Add(SourceCache.GetCurrentFileName());}
             mediaRenameDialog.RegisteredFileNameList=fileList;
 
-            if(mediaRenameDialog.ShowDialog(this)==DialogResult.Cancel) {return;}
+            using(mediaRenameDialog) {if(mediaRenameDialog.ShowDialog(this)==DialogResult.Cancel) {return;}}
 
             if(!SourceCache.Rename(name,mediaRenameDialog.FileName)) {return;}
 
@@ -226,8 +226,10 @@ namespace Magjector {
                 foreach(int i in Enumerable.Range(0,e.RowIndex+1)) {SourceCache.Next();}
                 bitmap=SourceCache.GetCurrentBitmap();
             }else if(SourceCache is SoundCache) {bitmap=Properties.Resources.music;}
-            else if(SourceCache is RouletteCache) {bitmap=Properties.Resources.MagIcon.ToBitmap();}
+            else if(SourceCache is RouletteCache) {using(Icon icon=Properties.Resources.MagIcon) {bitmap=icon.ToBitmap();}}
             if(bitmap!=null) {e.Graphics.DrawImage(bitmap,e.CellBounds);}
+            // The cache keeps its own pictures; the resource copies are new on every paint.
+            if(!(SourceCache is ImageCache)) {bitmap?.Dispose();}
             // The parts not painted yet go on top of the thumbnail.
             DataGridViewPaintParts unpaint=e.PaintParts&~paint;
             e.Paint(e.ClipBounds,unpaint);

@@ -160,7 +160,8 @@ namespace Magjector
 
             //target
             CurrentWindowCheckBox.Enabled = ParentViewer != null;
-            OtherWindowCheckBox.Enabled = (1 < RootWindow.ViewerList.Where(v => v.CurrentBoard.IsBackText()).Count());
+            // As in the search, Other covers the text boards of every viewer but the parent.
+            OtherWindowCheckBox.Enabled = RootWindow.ViewerList.Any(v => v != ParentViewer && v.CurrentBoard.IsBackText());
             HistoryCheckBox.Enabled = RootWindow.BoardHistoryList.Where(h => h.Content.IsBackText()).Any();
             FileFilterComboBox.SelectedIndex = 0;
             // An explicit DefaultFolderPath wins. The folder of the parent viewer's board is used
@@ -506,9 +507,10 @@ namespace Magjector
                 // TOOLTIP_MAX lines are listed.
                 var toolTip = string.Join("\n", found.Markers.Select(l => new { LineNo = l.LineIndex + 1, Text = l.Text }).Distinct()
                     .OrderBy(nt => nt.LineNo).Take(TOOLTIP_MAX).Select(nt => string.Format("{0} : {1}", nt.LineNo.ToString(ttLineNoFormat), nt.Text.Trim(new char[] { ' ', '\t' }))));
-                if (TOOLTIP_MAX < found.Markers.Count)
+                var lineCount = found.Markers.Select(l => l.LineIndex).Distinct().Count();
+                if (TOOLTIP_MAX < lineCount)
                 {
-                    toolTip = string.Format("{0}\n\n and {1} lines", toolTip, found.Markers.Count - TOOLTIP_MAX);
+                    toolTip = string.Format("{0}\n\n and {1} lines", toolTip, lineCount - TOOLTIP_MAX);
                 }
 
                 var row = new DataGridViewRow();
@@ -706,7 +708,12 @@ namespace Magjector
         /// </summary>
         private void MultiSearchDialog_FormClosed(object sender, FormClosedEventArgs e)
         {
-            // The search history is saved only when the dialog closes.
+            // The search history is saved only when the dialog closes. A dialog that closed while
+            // loading has read none.
+            if (SearchTextList == null)
+            {
+                return;
+            }
             var col = new StringCollection();
             col.AddRange(SearchTextList.ToArray());
             Settings.Default.SearchTexts = col;

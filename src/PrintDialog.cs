@@ -228,8 +228,8 @@ namespace Magjector
 				this.PreviewMode = preview;
 				if ( preview )
 				{
-					var ppd = new PrintPreviewDialog { Document = pd };
-					ppd.ShowDialog( this );
+					using ( var ppd = new PrintPreviewDialog { Document = pd } )
+						ppd.ShowDialog( this );
 				}
 				else
 				{

@@ -58,7 +58,9 @@ namespace Magjector {
                 return null;
             }
 
-            return Properties.Resources.MagIcon.ToBitmap();
+            using(var icon = Properties.Resources.MagIcon) {
+                return icon.ToBitmap();
+            }
         }
 
         public override bool Add(string path) {

@@ -259,6 +259,7 @@ public class SearchTextDialog : Form {
 				// If don't cancel hatch dialog...
 				if (hatchDialog.ShowDialog(this) == DialogResult.OK)
 					item.HatchDash = hatchDialog.CurrentHatch;
+				hatchDialog.Dispose();
 
 			} else {
 				// If mark style is not hatch, change dash style
@@ -274,6 +275,7 @@ public class SearchTextDialog : Form {
 					if (!lineStyleDialog.CurrentLineStyle.Any())
 						MarkStyleComboBox.SelectedIndex--;
 				}
+				lineStyleDialog.Dispose();
 			}		
 		}
 
