@@ -57,9 +57,9 @@ namespace Magjector {
             int right = this.SourceRect.Right + ImageViewerDialog.WINDOW_MARGIN;   // ウインドウの右端位置
             int top = this.SourceRect.Top - ImageViewerDialog.WINDOW_MARGIN;       // ウインドウの上端位置
             int bottom = this.SourceRect.Bottom + ImageViewerDialog.WINDOW_MARGIN; // ウインドウの下端位置
-            this.Left = left < 0 ? 0 : left;
+            this.Left = left = left < 0 ? 0 : left;
             this.Width = ( right <= screen.Right ? right : screen.Right ) - left;
-            this.Top = top < 0 ? 0 : top;
+            this.Top = top = top < 0 ? 0 : top;
             this.Height = ( bottom <= screen.Bottom ? bottom : screen.Bottom ) - top;
             // ズーム率の初期化
             this.ZoomPowerX = 1.0 * this.SourceRect.Width / this.SourceBitmap.Width;

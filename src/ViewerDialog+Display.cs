@@ -306,7 +306,7 @@ namespace Magjector {
 			FoldVTextPlusMenuItem.Visible = backText;
 			FoldVTextPlusMenuItem.Enabled = TextTiers < maxTextTiers;
 			FoldVTextMinusMenuItem.Visible = backText;
-			FoldVTextMinusMenuItem.Enabled = maxTextTiers < TextTiers;
+			FoldVTextMinusMenuItem.Enabled = 1 < TextTiers;
 			FoldVTextMenuSeparator.Visible = 1 < maxTextTiers;
 			SetupFoldTextMenuN(FoldMenuItem.DropDownItems, FoldVTextMenuSeparator, maxTextTiers, false);
 		}

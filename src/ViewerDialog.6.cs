@@ -256,7 +256,7 @@ namespace Magjector
         skipToPrevMenu = textRects.Where(rt =>
           currentRect.Top <= rt.Rect.Top ? rt.Rect.Top < currentRect.Bottom && rt.Rect.Left < currentRect.Left : true).Any();
         skipToNextMenu = textRects.Where(
-          rt => currentRect.Bottom >= rt.Rect.Top
+          rt => currentRect.Bottom > rt.Rect.Top
             ? currentRect.Top <= rt.Rect.Top && rt.Rect.Top < currentRect.Bottom && currentRect.Right < rt.Rect.Left
             : true)
           .Any();
