@@ -210,7 +210,9 @@ namespace Magjector
 				// gives the default cursor.
 				var source = executingAssembly.GetManifestResourceStream(executingAssembly.GetName().Name + ".Resources." + cursorName + ".cur");
 				if (source != null) {
-					this.Cursor = new Cursor(source);
+					using (source) {
+						this.Cursor = new Cursor(source);
+					}
 				} else {
 					this.Cursor = Cursors.No;
 				}
@@ -757,6 +759,8 @@ namespace Magjector
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			// 画板に自動調整
 			g.DrawImage(inputBitmap, 0, 0, CurrentBoard.Width, CurrentBoard.Height);
+			g.Dispose();
+			inputBitmap.Dispose();
 
 			// 画像を背景に
 			CurrentBoard.SourceBitmap = resultBitmap;

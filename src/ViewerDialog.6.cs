@@ -379,8 +379,8 @@ namespace Magjector
 
     private void PrintBoard()
     {
-      PrintDialog printDialog = new PrintDialog(CurrentBoard);
-      printDialog.ShowDialog(this);
+      using (PrintDialog printDialog = new PrintDialog(CurrentBoard))
+        printDialog.ShowDialog(this);
     }
 
     /// <summary>
@@ -398,12 +398,13 @@ namespace Magjector
         if (board == null) {
           return;
         }
-        new ViewerDialog(new BoardHistory(board, true)) {
+        using (var manual = new ViewerDialog(new BoardHistory(board, true)) {
           UpdateDisabled = true, 
           OpenFullScreen = false, 
           Images = Images, 
           Sounds = Sounds, 
-          Roulettes = Roulettes }.ShowDialog(this);
+          Roulettes = Roulettes })
+          manual.ShowDialog(this);
       }
     }
 

@@ -57,8 +57,11 @@ namespace Magjector
                             Color.FromArgb(255 * side, VIEWER_BACK_COLOR),
                             LinearGradientMode.Horizontal);
                         grph.FillRectangle(brush, rect);
+                        brush.Dispose();
                     }
                 }
+                imgGraph.Dispose();
+                bmp.Dispose();
 
             } else if (Status == UIStatus.Fold && FoldTiers < 0) {
                 // Negative FoldTiers folds into vertical columns placed side by side. This mirrors
@@ -90,8 +93,11 @@ namespace Magjector
                             Color.FromArgb(255 * side, VIEWER_BACK_COLOR),
                             LinearGradientMode.Vertical);
                         grph.FillRectangle(brush, rect);
+                        brush.Dispose();
                     }
                 }
+                imgGraph.Dispose();
+                bmp.Dispose();
             }
 
         }
@@ -204,6 +210,7 @@ namespace Magjector
                 // Scribble points are stored as fractions of the client size, so they are
                 // multiplied by the current width and height and survive resizing.
                 grph.DrawCurve(pen, scribbleItem.Points.Select(p => new Point((int)(p.X * ClientSize.Width), (int)(p.Y * ClientSize.Height))).ToArray());
+                pen.Dispose();
             }
 
             if (TimerRunning) {
@@ -243,6 +250,9 @@ namespace Magjector
             timerFormat.LineAlignment = upper ? StringAlignment.Near : StringAlignment.Far;
             grph.TextRenderingHint = TextRenderingHint.AntiAlias;
             grph.DrawString(timerText, timerFont, timerBrush, new Point(timerX, timerY), timerFormat);
+            timerFont.Dispose();
+            timerBrush.Dispose();
+            timerFormat.Dispose();
         }
 
         private void PaintForScroll(Graphics grph)
@@ -296,6 +306,7 @@ namespace Magjector
             if (CurrentBoard.BackTransparent || CurrentBoard.SourceBitmap != null) {
                 HatchBrush darkBrush = new HatchBrush(HatchStyle.LargeCheckerBoard, Color.FromArgb(99, 99, 99), Color.FromArgb(66, 66, 66));
                 grph.FillRectangle(darkBrush, drawRect);
+                darkBrush.Dispose();
             }
             if (CurrentBoard.SourceBitmap != null) {
                 Rectangle srcRect = new Rectangle(srcPosition, drawSize);
@@ -374,6 +385,7 @@ namespace Magjector
                     CurrentBoard.DrawItems(tmpGraph, false, Point.Empty, StretchBitmap.Size, Point.Empty, OpenedOrderItems, modifyTopItems, int.MaxValue);
                     grph.InterpolationMode = InterpolationMode.Bicubic;
                     grph.DrawImage(StretchBitmap, this.AutoScrollPosition.X, this.AutoScrollPosition.Y, dstW, dstH);
+                    tmpGraph.Dispose();
                 }
             }
 

@@ -233,6 +233,7 @@ namespace Magjector {
             this.SaveRouletteInfo();
 
             this.Status = UIStatus.Draw;
+            this.RouletteSourceBitmap?.Dispose();
             this.RouletteSourceBitmap = null;
             this.ChangeCursor();
             this.AutoScroll = true;
@@ -303,12 +304,17 @@ namespace Magjector {
         private void UpdateRouletteSourceBitmap() {
             // Rebuilt at client size whenever the enabled set changes, so only enabled items are
             // drawn.
+            var replaced = this.RouletteSourceBitmap;
             this.RouletteSourceBitmap = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
+            replaced?.Dispose();
             var g = Graphics.FromImage(this.RouletteSourceBitmap);
             g.SmoothingMode = SmoothingMode.AntiAlias;
-            g.DrawImage(this.CurrentBoard.GetFullScreenBitmap(
-                    int.MaxValue, this.RouletteEnabledIndexList),
+            var fullScreen = this.CurrentBoard.GetFullScreenBitmap(
+                    int.MaxValue, this.RouletteEnabledIndexList);
+            g.DrawImage(fullScreen,
                 0, 0, this.RouletteSourceBitmap.Width, this.RouletteSourceBitmap.Height);
+            fullScreen.Dispose();
+            g.Dispose();
         }
 
         /// <summary>

@@ -492,6 +492,7 @@ namespace Magjector {
 			AutoScrollPosition		= Point.Empty;
 
 			// スクロール元となる静的画像を仮保存
+			AutoScrollBitmapBlink?.Dispose();
 			AutoScrollBitmapBlink = new Bitmap( width, height );
 			Graphics g = Graphics.FromImage(AutoScrollBitmapBlink);
 
@@ -517,12 +518,14 @@ namespace Magjector {
 						Brush	brush	= CurrentBoard.BackGradation.CreateBrush( backSize );
 						if( brush != null ) {
 							g.FillRectangle( brush, backRect );
+							brush.Dispose();
 						}
 					}
 				}
 			}
 
 			#endregion
+			g.Dispose();
 
 			#region 2.Strokeを描画
 
@@ -530,6 +533,7 @@ namespace Magjector {
 			UpdateStretchBitmap(); // 透明バッファ更新
 			// AutoScrollBitmap starts as a copy of the background alone, so AutoScrollBitmapBlink
 			// stays free of strokes.
+			AutoScrollBitmap?.Dispose();
 			AutoScrollBitmap = new Bitmap( AutoScrollBitmapBlink );
 			Graphics g2 = Graphics.FromImage(AutoScrollBitmap);
 
@@ -546,10 +550,12 @@ namespace Magjector {
 				// background.
 				gTemp.Clear(Color.FromArgb(0, 0, 0, 0)); // 透過バッファ消去
 				CurrentBoard.DrawItems( gTemp, false, Point.Empty, StretchBitmap.Size, Point.Empty, null, null );
+				gTemp.Dispose();
 
 				g2.InterpolationMode	= InterpolationMode.Bicubic;
 				g2.DrawImage(StretchBitmap, 0, 0, zoomedWidth, zoomedHeight);
 			}
+			g2.Dispose();
 
 			#endregion
 

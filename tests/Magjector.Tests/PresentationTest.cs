@@ -350,8 +350,9 @@ namespace Magjector.Tests
             Assert.Empty(Application.OpenForms.OfType<ImageViewerDialog>());
         }
 
-        // #48 Shift+R enters roulette mode; Backspace and a right click on an item disable items;
-        // a spin stops on an enabled item, and the choice of items is kept for the file.
+        // #48 Shift+R enters roulette mode; Backspace and a right click on an item disable items
+        // (the picture of the items they replace is released); a spin stops on an enabled item,
+        // and the choice of items is kept for the file.
         [Fact]
         public void ARouletteSpinStopsOnAnEnabledItem()
         {
@@ -362,7 +363,9 @@ namespace Magjector.Tests
                 Assert.Equal("roulette ( 4 / 4 ) - Magjector", viewer.Text);
                 var enabled = Ui.Get<List<int>>(viewer, "RouletteEnabledIndexList");
                 var current = enabled[Ui.Get<int>(viewer, "RouletteIndex")];
+                var picture = Ui.Get<Bitmap>(viewer, "RouletteSourceBitmap");
                 Ui.Key(viewer, Keys.Back);
+                Assert.Throws<ArgumentException>(() => picture.Width);
                 var other = enabled.First();
                 Ui.Drag(viewer, MouseButtons.Right, Center(viewer, viewer.CurrentBoard.OrderItems[other].Single()));
                 Assert.Equal("roulette ( 2 / 4 ) - Magjector", viewer.Text);
