@@ -149,7 +149,9 @@ namespace Magjector {
 			}
 
 			try {
-				bitmap.Save(filePath);
+				//拡張子が示す形式で保存する
+				bitmap.Save(filePath, ImageCodecInfo.GetImageEncoders()
+					.First(c => c.FilenameExtension.Split(';').Contains("*" + Path.GetExtension(filePath).ToUpperInvariant())), null);
 			} catch (Exception ex) {
 				System.Diagnostics.Trace.WriteLine(ex.Message);
 				MessageBox.Show("An error occurred while saving file\n" + filePath, "Magjector");

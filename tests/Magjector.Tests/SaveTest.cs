@@ -51,12 +51,13 @@ namespace Magjector.Tests
                 i.Image?.Size, i.ForeColor.ToArgb(), string.Join(";", i.Points))).ToList();
         }
 
-        // Saving as a picture writes the flattened board, but the board itself stays unsaved:
-        // its undo history and name are kept, and the extension is remembered for the next save.
+        // Saving as a picture writes the flattened board in the format its extension names, but the
+        // board itself stays unsaved: its undo history and name are kept, and the extension is
+        // remembered for the next save.
         [Fact]
         public void APictureExportLeavesTheBoardUnsaved()
         {
-            var path = Path.Combine(Ui.TempFolder(), "picture.png");
+            var path = Path.Combine(Ui.TempFolder(), "picture.jpg");
             using (Ui.Keep("PrevFileExtention"))
             using (var main = new MainForm())
             {
@@ -68,10 +69,11 @@ namespace Magjector.Tests
                 using (var picture = new Bitmap(path))
                 {
                     Assert.Equal(viewer.CurrentBoard.GetZoomedSize(), picture.Size);
+                    Assert.Equal(System.Drawing.Imaging.ImageFormat.Jpeg, picture.RawFormat);
                 }
                 Assert.Single(Ui.Get<Stack<UndoHistory>>(viewer, "UndoHistoryStack"));
                 Assert.Equal(string.Empty, viewer.CurrentBoard.Name);
-                Assert.Equal(".png", Ui.Setting<string>("PrevFileExtention"));
+                Assert.Equal(".jpg", Ui.Setting<string>("PrevFileExtention"));
                 Boards.Close(viewer);
             }
         }
