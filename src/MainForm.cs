@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -1375,9 +1374,7 @@ namespace Magjector
 
 						try
 						{
-							sourceBitmap.Save(filePath, mode == Constants.AUTO_SAVE_MODE_JPG ? ImageFormat.Jpeg :
-								mode == Constants.AUTO_SAVE_MODE_GIF ? ImageFormat.Gif :
-								mode == Constants.AUTO_SAVE_MODE_BITMAP ? ImageFormat.Bmp : ImageFormat.Png);
+							sourceBitmap.Save(filePath, Tool.GetImageEncoder(filePath), null);
 						}
 						catch (Exception)
 						{

@@ -150,14 +150,23 @@ namespace Magjector {
 
 			try {
 				//拡張子が示す形式で保存する
-				bitmap.Save(filePath, ImageCodecInfo.GetImageEncoders()
-					.First(c => c.FilenameExtension.Split(';').Contains("*" + Path.GetExtension(filePath).ToUpperInvariant())), null);
+				bitmap.Save(filePath, GetImageEncoder(filePath), null);
 			} catch (Exception ex) {
 				System.Diagnostics.Trace.WriteLine(ex.Message);
 				MessageBox.Show("An error occurred while saving file\n" + filePath, "Magjector");
 				return false;
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// ファイルの拡張子が示す画像形式のエンコーダを取得する
+		/// </summary>
+		/// <param name="filePath">ファイルのパス</param>
+		/// <returns>エンコーダ (画像形式を示さない拡張子では null)</returns>
+		public static ImageCodecInfo GetImageEncoder(string filePath) {
+			return ImageCodecInfo.GetImageEncoders()
+				.FirstOrDefault(c => c.FilenameExtension.Split(';').Contains("*" + Path.GetExtension(filePath).ToUpperInvariant()));
 		}
 
 		/// <summary>

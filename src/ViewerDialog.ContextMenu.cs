@@ -598,8 +598,7 @@ namespace Magjector
 					// Any save failure is reported to the user rather than thrown, and settling
 					// still follows. The file takes the format its extension names; an extension
 					// of no known format keeps the image's own format.
-					System.Drawing.Imaging.ImageCodecInfo codec = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders()
-						.FirstOrDefault(c => c.FilenameExtension.Split(';').Contains("*" + Path.GetExtension(fileName).ToUpperInvariant()));
+					System.Drawing.Imaging.ImageCodecInfo codec = Tool.GetImageEncoder(fileName);
 					if (codec == null) targetItem.Image.Save(fileName);
 					else targetItem.Image.Save(fileName, codec, null);
 				}
