@@ -101,12 +101,11 @@ namespace Magjector
                 private set;
             }
             /// <summary>
-            /// The parameter holds a border width in pixels despite its name; ToString shows it
-            /// with a px suffix.
+            /// The parameter holds a border width in pixels; ToString shows it with a px suffix.
             /// </summary>
-            public BorderWidthOption(int density)
+            public BorderWidthOption(int width)
             {
-                Value = density;
+                Value = width;
             }
             public override string ToString()
             {
