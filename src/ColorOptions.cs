@@ -167,12 +167,12 @@ namespace Magjector {
         /// </summary>
         public static bool SelectByKey(Keys pushedKey, out Color result) {
             result = Color.Black;
-            var result2 = OPTIONS.Where(o => o.Key == pushedKey);
-            if(!result2.Any()) {
+            var options = OPTIONS.Where(o => o.Key == pushedKey);
+            if(!options.Any()) {
                 return false;
             }
 
-            result = result2.Select(o => o.Value).First();
+            result = options.Select(o => o.Value).First();
             return true;
         }
     }
