@@ -25,18 +25,18 @@ namespace Magjector
             lineFeedCode = string.Empty;
             foreach (string feedCode in LINE_FEED_CODES)
             {
-                List<string> htmlStringLines = new List<string>();
-                foreach (string htmlLine in textLines)
+                List<string> splitLines = new List<string>();
+                foreach (string textLine in textLines)
                 {
-                    htmlStringLines.AddRange(htmlLine.Split(new string[] { feedCode }, StringSplitOptions.None));
+                    splitLines.AddRange(textLine.Split(new string[] { feedCode }, StringSplitOptions.None));
                 }
                 // Only the first code that adds lines is recorded, so a later CR or LF split does
                 // not overwrite CRLF.
-                if (!lineFeedCode.Any() && textLines.Count < htmlStringLines.Count)
+                if (!lineFeedCode.Any() && textLines.Count < splitLines.Count)
                 {
                     lineFeedCode = feedCode;
                 }
-                textLines = htmlStringLines;
+                textLines = splitLines;
             }
             // A line made only of spaces, ideographic spaces or tabs becomes empty. An empty line
             // also passes All and stays empty.
