@@ -212,7 +212,7 @@ namespace Magjector
         {
             // Created before the text changes, so measurements use the current font and board
             // width.
-            var timeMeasure = new TextMeasure(viewer, this);
+            var textMeasure = new TextMeasure(viewer, this);
 
             // The file date is recorded even when the method returns false, so the same version is
             // not reported as changed again.
@@ -239,19 +239,19 @@ namespace Magjector
             if (diff != 0)
             {
                 int n = Math.Abs(diff);
-                var fig = timeMeasure.MeasureRect(new string(' ', n), 0, n);
+                var fig = textMeasure.MeasureRect(new string(' ', n), 0, n);
                 offsetX = Math.Sign(diff) * (int)(fig.Width + 0.5F);
             }
 
             var movedItems = new List<DrawItem>();
             var stayedBlocks = new List<Range>();
 
-            // th(blockStart, blockLength, offset) marks the old lines
+            // keepBlock(blockStart, blockLength, offset) marks the old lines
             // blockStart..blockStart+blockLength-1 as kept. Every item not already moved whose
             // points all fall inside that row band is shifted down by offset rows (plus the
             // line-number offset) and recorded once in movedItems. The kept block is then recorded
             // at its new position.
-            Action<int, int, int> th = (int blockStart, int blockLength, int offset) =>
+            Action<int, int, int> keepBlock = (int blockStart, int blockLength, int offset) =>
             {
                 if (blockStart < 0 || blockLength <= 0) { return; }
 
@@ -284,14 +284,14 @@ namespace Magjector
 
             // The common head of the file is kept in place.
             int beginFound = countZip(afterHashes.Hashes, beforeHashes.Hashes);
-            if (0 < beginFound) { th(0, beginFound, 0); }
+            if (0 < beginFound) { keepBlock(0, beginFound, 0); }
 
             // The common tail is counted only over lines not already in the head, so head and tail
             // never overlap. In the new text the tail moves by the change in line count. Example:
             // 100 old lines, 103 new lines, tail of 10 -> old rows 90..99 shift by +3.
             int endFound = countZip(afterHashes.Hashes.Reverse().Take(afterHashes.Length - beginFound),
                 beforeHashes.Hashes.Reverse().Take(beforeHashes.Length - beginFound));
-            if (0 < endFound) { th(beforeHashes.Length - endFound, endFound, afterHashes.Length - beforeHashes.Length); }
+            if (0 < endFound) { keepBlock(beforeHashes.Length - endFound, endFound, afterHashes.Length - beforeHashes.Length); }
 
             // Finds the longest run of equal hashes between an old range and a new range. Runs
             // must start on a non-blank old line, and trailing blank lines are not counted in the
@@ -390,7 +390,7 @@ namespace Magjector
                     var equalRange = searchLongestEqual(b.Before, b.After);
                     if (equalRange != null)
                     {
-                        th(equalRange.Before.Start, equalRange.Before.Length, (equalRange.After.Start - equalRange.Before.Start));
+                        keepBlock(equalRange.Before.Start, equalRange.Before.Length, (equalRange.After.Start - equalRange.Before.Start));
 
                         addChildBlock(b.Before.Start, equalRange.Before.Start, b.After.Start, equalRange.After.Start, childBlocks);
                         addChildBlock(equalRange.Before.End, b.Before.End, equalRange.After.End, b.After.End, childBlocks);
@@ -435,7 +435,7 @@ namespace Magjector
                     // what ends the loop.
                     if (foundRange?.Before != null)
                     {
-                        th(foundRange.Before.Start, foundRange.Before.Length, (foundRange.After.Start - foundRange.Before.Start));
+                        keepBlock(foundRange.Before.Start, foundRange.Before.Length, (foundRange.After.Start - foundRange.Before.Start));
                         addBlock(afterRemain, true, b.Start, foundRange.Before.Start);
                         addBlock(afterRemain, true, foundRange.Before.End, b.End);
 
