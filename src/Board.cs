@@ -983,13 +983,13 @@ namespace Magjector
         /// </summary>
         public void UpdateThumbnail()
         {
-            var thum = new Bitmap(160, 120, PixelFormat.Format24bppRgb);
+            var thum = new Bitmap(C.HISTORY_THUMBNAIL_WIDTH, C.HISTORY_THUMBNAIL_HEIGHT, PixelFormat.Format24bppRgb);
             Graphics thumGrph = Graphics.FromImage(thum);
 
             if (this.IsBackText())
             {
                 thumGrph.Clear(this.BackColor);
-                this.DrawBackText(thumGrph, Point.Empty, thum.Size, 50);
+                this.DrawBackText(thumGrph, Point.Empty, thum.Size, C.HISTORY_THUMBNAIL_TEXT_ZOOM);
             }
             else
             {
@@ -1007,7 +1007,7 @@ namespace Magjector
             }
 
             var borderPen = new Pen(Color.Black, 1.0F);
-            thumGrph.DrawRectangle(borderPen, 0, 0, 160 - 1, 120 - 1);
+            thumGrph.DrawRectangle(borderPen, 0, 0, C.HISTORY_THUMBNAIL_WIDTH - 1, C.HISTORY_THUMBNAIL_HEIGHT - 1);
 
             this.Thumbnail = thum;
         }
