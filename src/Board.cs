@@ -1020,7 +1020,7 @@ namespace Magjector
         {
             int zmWidth = fullSize ? this.Width : this.GetZoomedXWithoutStretch(this.Width);
             int zmHeight = fullSize ? this.Height : this.GetZoomedY(this.Height);
-            if (4000000 < zmWidth * zmHeight) { //あまりにも大きいViewTableを作ると落ちるので。
+            if (C.TOTAL_PIXEL_MAX < zmWidth * zmHeight) { //あまりにも大きいViewTableを作ると落ちるので。
                 return null;
             }
 
@@ -1850,7 +1850,7 @@ namespace Magjector
         /// </summary>
         private int AdjustZoom(int zoom)
         {
-            return zoom <= 3000 ? zoom : 3000;
+            return zoom <= C.ZOOM_MAX ? zoom : C.ZOOM_MAX;
         }
 
         public Rectangle GetItemOutlineRect(DrawItem item, bool wideNarrow = true)
