@@ -742,14 +742,14 @@ namespace Magjector
             this.SearchedCache?.Clear();
 
             Graphics grph = parent.CreateGraphics();
-            Font textFont = Tool.CreateFont(fontName, 20.0F, textBold);//rowMargin = 20 * 100 / 100 = 20を元に計算。
+            Font textFont = Tool.CreateFont(fontName, BACK_TEXT_HEIGHT, textBold);//rowMargin = 20 * 100 / 100 = 20を元に計算。
             // Measured at the fixed font size 20 used for row height at zoom 100. The character
             // width is an average over the longest line's pixel width divided by the longest
             // line's length, which need not be the same line.
             float width = this.BackTextList.Max(t => grph.MeasureString(t, textFont).Width),
                 textLen = this.BackTextList.Max(t => t.Length);
             // A 5 % margin keeps the longest line from touching the right edge.
-            this.Width = (int)(width * 1.05F);
+            this.Width = (int)(width * (1 + BACK_TEXT_WIDTH_MARGIN));
             this.BackTextCharWidth = width / textLen;
             this.Height = this.BackTextList.Count * Board.GetRowHeight(rowMargin);
         }
@@ -1100,7 +1100,7 @@ namespace Magjector
             // extra rows cover partly shown rows at the top and bottom.
             int startRow = position.Y * 100 / (rowHeight * zoom);
             int rowCount = (size.Height * 100 / (rowHeight * zoom)) + 2;
-            float fontSize = 20.0F * zoom / 100.0F;
+            float fontSize = BACK_TEXT_HEIGHT * zoom / 100.0F;
             if (3.0F < fontSize)
             {
                 grph.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
