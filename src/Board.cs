@@ -1145,8 +1145,8 @@ namespace Magjector
 
                     if (0 <= locBeginTabSp)
                     {
-                        float left = ((float)this.BackTextCharWidth * locBeginTabSp * zoom / 100.0F) - position.X;
-                        float right = ((float)this.BackTextCharWidth * locEndTabSp * zoom / 100.0F) - position.X;
+                        float left = (this.BackTextCharWidth * locBeginTabSp * zoom / 100.0F) - position.X;
+                        float right = (this.BackTextCharWidth * locEndTabSp * zoom / 100.0F) - position.X;
                         float yTop = (float)idx * zoom / 100.0F - position.Y;
                         grph.DrawLine(pen, left, yTop, right, yTop);
                     }

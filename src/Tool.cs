@@ -1000,7 +1000,7 @@ namespace Magjector {
 			var right = winRect.right - 1;
 			var bottom = winRect.bottom - 1;
 			Func<int, int, bool> isTargetWindow = (x, y)
-				=> (IntPtr)Win32.WindowFromPoint(new Point(x, y)) == hWnd;
+				=> Win32.WindowFromPoint(new Point(x, y)) == hWnd;
 			return isTargetWindow(left, top) || isTargetWindow(left, bottom)
 				|| isTargetWindow(right, top) || isTargetWindow(right, bottom);
 		}
