@@ -287,7 +287,7 @@ namespace Magjector
                 }
 
                 // A joined result taller or wider than 16000 pixels is rejected as no match.
-                if (16000 < baseOffset + (ah.Length - additionalOffset))
+                if (Constants.JOIN_SIZE_MAX < baseOffset + (ah.Length - additionalOffset))
                 {
                     return new MatchInfo();
                 }
