@@ -721,7 +721,7 @@ namespace Magjector {
 			return pointList.Where(p => {
 				long dx = prevPoint.X - p.X;
 				long dy = prevPoint.Y - p.Y;
-				if (dx * dx + dy * dy < 5 * 5)
+				if (dx * dx + dy * dy < Constants.FREE_LINE_THINNING * Constants.FREE_LINE_THINNING)
 					return false;
 				prevPoint = p;
 				return true;
