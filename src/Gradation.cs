@@ -199,11 +199,11 @@ namespace Magjector
         path.AddEllipse((float)(centerX - a), (float)(centerY - b), (float)(a * 2), (float)(b * 2));
         // PathGradientBrush is given no GammaCorrection here, which matches
         // IsGammanCorrectionEnable accepting only the linear modes.
-        var m = new PathGradientBrush(path);
+        var brush = new PathGradientBrush(path);
         path.Dispose();
-        m.CenterColor = fromColor;
-        m.SurroundColors = new[] { toColor };
-        return m;
+        brush.CenterColor = fromColor;
+        brush.SurroundColors = new[] { toColor };
+        return brush;
       }
 
       return null;
