@@ -774,11 +774,11 @@ namespace Magjector
         public BackMode GetBackMode()
         {
             BackMode result = BackMode.SolidColor;
-            Func<bool, BackMode, BackMode> lq = (cond, mode) => result = cond ? mode : result;
-            lq(this.BackTextList != null, BackMode.Text);
-            lq(this.BackTransparent, BackMode.Transparent);
-            lq(this.BackGradation != null, BackMode.Gradation);
-            lq(this.SourceBitmap != null, BackMode.Image);
+            Func<bool, BackMode, BackMode> setIf = (cond, mode) => result = cond ? mode : result;
+            setIf(this.BackTextList != null, BackMode.Text);
+            setIf(this.BackTransparent, BackMode.Transparent);
+            setIf(this.BackGradation != null, BackMode.Gradation);
+            setIf(this.SourceBitmap != null, BackMode.Image);
             return result;
         }
 
