@@ -103,7 +103,7 @@ namespace Magjector
             }
 
             // 処理をまとめるための関数
-            Func<Func<List<byte>, bool>, Func<List<byte>, bool>, int> fe = (f2, f3) => {
+            Func<Func<List<byte>, bool>, Func<List<byte>, bool>, int> countMultiBytes = (f2, f3) => {
                 var item_count = 0;
                 var buf = new List<byte>();
                 foreach (var b in bytes)
@@ -128,13 +128,13 @@ namespace Magjector
             };
 
             // 日本語EUC
-            var euc_exists = fe(
+            var euc_exists = countMultiBytes(
                 b2 => { return within(0xA1, b2[0], 0xFE) && within(0xA1, b2[1], 0xFE) || (b2[0] == 0x8E && within(0xA1, b2[1], 0xDF)); },
                 b3 => { return b3[0] == 0x8F && within(0xA1, b3[1], 0xFE) && within(0xA1, b3[2], 0xFE); }
             );
 
             // UTF-8
-            var utf_exists = fe(
+            var utf_exists = countMultiBytes(
                 b2 => { return within(0xC0, b2[0], 0xDF) && within(0x80, b2[1], 0xBF); },
                 b3 => { return within(0xE0, b3[0], 0xEF) && within(0x80, b3[1], 0xBF) && within(0x80, b3[2], 0xBF); }
             );
