@@ -13,7 +13,7 @@ namespace Magjector
             public int Value;
         }
 
-        /// <summary>画像倍率のデフォルト値</summary>
+        /// <summary>濃度のデフォルト値</summary>
         public static int DEFAULT_VALUE = 100;
 
         /// <summary>
