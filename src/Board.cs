@@ -680,9 +680,9 @@ namespace Magjector
             var remainItem = new List<DrawItem>();
             foreach (var i in this.OrderItems.SelectMany(o => o))
             {
-                var temp = i.PannedPoints.Select(p => horizontal ? p.X : p.Y).ToList();
-                if (temp.All(xy => xy <= startPos)) { continue; }
-                if (temp.All(xy => (startPos + rangeLength) <= xy))
+                var positions = i.PannedPoints.Select(p => horizontal ? p.X : p.Y).ToList();
+                if (positions.All(xy => xy <= startPos)) { continue; }
+                if (positions.All(xy => (startPos + rangeLength) <= xy))
                 {
                     i.ShiftPosition(horizontal ? -rangeLength : 0, horizontal ? 0 : -rangeLength);
                     continue;
