@@ -161,48 +161,47 @@ namespace Magjector
         /// 400x300 viewer with a 100x150 drag gives 200x150.
         /// </summary>
         private Rectangle GetReverseRectangle(int x1, int y1, int x2, int y2) {
-            int deltaX = x2;
-            int deltaY = y2;
+            int endX = x2;
+            int endY = y2;
 
-            var dx = deltaX - x1;
-            var dy = deltaY - y1;
+            var dx = endX - x1;
+            var dy = endY - y1;
             const double MinDivider = 30d;
-            const double FineAdj = 0.1;
+            const double MaxDivider = 0.1;
 
             if(this.AutoZoom) {
                 var ex = Math.Abs(dy * ViewerSize.Width / ViewerSize.Height);
                 var ey = Math.Abs(dx * ViewerSize.Height / ViewerSize.Width);
                 if (Math.Abs(dx) < ex)
-                    deltaX = x1 + ex * Math.Sign(dx);
+                    endX = x1 + ex * Math.Sign(dx);
                 else if (Math.Abs(dy) < ey)
-                    deltaY = y1 + ey * Math.Sign(dy);
+                    endY = y1 + ey * Math.Sign(dy);
 
             }
 
             // Width is clamped to viewer width /30 … ×10, halved when centred. For a 400x300
             // viewer the minimum is 14x10 and the maximum 4000x3000. A zero dx has sign 0, so no
             // minimum applies and MouseUp rejects it.
-            var limit = MinDivider;
             double mod = this.CenterZoom ? 0.5d : 1.0d;
-            var restrictWidth = (int)Math.Ceiling(ViewerSize.Width / limit * mod);
-            var restrictHeigth = (int)Math.Floor(ViewerSize.Width / FineAdj * mod);
-            dx = deltaX - x1;
-            if (Math.Abs(dx) < restrictWidth) {
-                deltaX = x1 + Math.Sign(dx) * restrictWidth;
-                var restrictHeigth1 = (int)Math.Ceiling(ViewerSize.Height / limit * mod);
-                deltaY = y1 + Math.Sign(deltaY -y1) * restrictHeigth1;
-            } else if(restrictHeigth < Math.Abs(dx)) {
-                deltaX = x1 + Math.Sign(dx) * restrictHeigth;
+            var minWidth = (int)Math.Ceiling(ViewerSize.Width / MinDivider * mod);
+            var maxWidth = (int)Math.Floor(ViewerSize.Width / MaxDivider * mod);
+            dx = endX - x1;
+            if (Math.Abs(dx) < minWidth) {
+                endX = x1 + Math.Sign(dx) * minWidth;
+                var minHeight = (int)Math.Ceiling(ViewerSize.Height / MinDivider * mod);
+                endY = y1 + Math.Sign(endY -y1) * minHeight;
+            } else if(maxWidth < Math.Abs(dx)) {
+                endX = x1 + Math.Sign(dx) * maxWidth;
 
-                var restrictHeigth0 = (int)Math.Floor(ViewerSize.Height / FineAdj * mod);
-                deltaY = y1 + Math.Sign(deltaY - y1) * restrictHeigth0;
+                var maxHeight = (int)Math.Floor(ViewerSize.Height / MaxDivider * mod);
+                endY = y1 + Math.Sign(endY - y1) * maxHeight;
             }
 
 
-            var x = Math.Min(x1, deltaX);
-            var y = Math.Min(y1, deltaY);
-            var width = Math.Abs(deltaX - x1);
-            var height = Math.Abs(deltaY - y1);
+            var x = Math.Min(x1, endX);
+            var y = Math.Min(y1, endY);
+            var width = Math.Abs(endX - x1);
+            var height = Math.Abs(endY - y1);
 
             // The drag vector becomes a half-size around the press point, which is why the limits
             // above are halved.
