@@ -1019,14 +1019,14 @@ namespace Magjector
 		/// <param name="winRectList">画面内ウィンドウ一覧（オートファインディング用）</param>
 		private ViewerDialog Zoom(ZoomSource zSource, Bitmap sourceBitmap, Screen targetScreen, List<Rectangle> winRectList = null)
 		{
-			bool shadowDown = Tool.IsModifierKey(Keys.Shift);
+			bool shiftDown = Tool.IsModifierKey(Keys.Shift);
 			bool ctrlDown = Tool.IsModifierKey(Keys.Control);
 
 			// Modifier keys pick the path. Shift alone re-zooms the remembered area with no
 			// selection step. Ctrl alone shows the whole image at 100%. Shift+Ctrl on a screen
 			// image starts a full-screen join. Everything else, including Shift+Ctrl on clipboard
 			// or file images, goes to area selection.
-			if (shadowDown && !ctrlDown)
+			if (shiftDown && !ctrlDown)
 			{
 				// 部分拡大
 
@@ -1057,7 +1057,7 @@ namespace Magjector
 				Bitmap areaBitmap = GetAreaBitmap(sourceBitmap, adjustedArea);
 				return ZoomBitmap(areaBitmap, zoomPower);
 			}
-			else if (!shadowDown && ctrlDown)
+			else if (!shiftDown && ctrlDown)
 			{
 				// 全画面拡大
 
@@ -1066,7 +1066,7 @@ namespace Magjector
 
 				return ZoomBitmap(areaBitmap, 100);
 			}
-			else if (shadowDown && ctrlDown && zSource == ZoomSource.Screen)
+			else if (shiftDown && ctrlDown && zSource == ZoomSource.Screen)
 			{
 				// スクロール型スクリーンキャプチャー開始（全画面矩形を結合対象にセットする）
 
