@@ -17,7 +17,7 @@ namespace Magjector
 	public partial class MainForm : Form
 	{
 		/// <summary>ズーム値の候補</summary>
-		int[] ZOOM_POWERS = { 0, 900, 800, 700, 600, 500, 450, 400, 350, 300, 250, 200, 150, 100 };
+		int[] ZOOM_POWERS = { AUTO_ZOOM, 900, 800, 700, 600, 500, 450, 400, 350, 300, 250, 200, 150, 100 };
 
 		/// <summary>表示中ブラックボード一覧</summary>
 		public List<ViewerDialog> ViewerList { get; private set; } = new List<ViewerDialog>();
@@ -1721,7 +1721,7 @@ namespace Magjector
 
 			// バックテキスト表示する
 
-			ViewerDialog viewer = new ViewerDialog(filePath, lineList, boldLinePrefix, ZoomPower == 0 ? 100 : ZoomPower);
+			ViewerDialog viewer = new ViewerDialog(filePath, lineList, boldLinePrefix, ZoomPower == AUTO_ZOOM ? 100 : ZoomPower);
 			OpenViewerDialog(viewer);
 
 			return viewer;
