@@ -1679,9 +1679,9 @@ namespace Magjector
 				return null;
 			}
 
-			if (lineList.Any(l => 1000 < l.Length))
+			if (lineList.Any(l => Constants.TEXT_LINE_LENGTH_MAX < l.Length))
 			{
-				MessageBox.Show(string.Format("There are too long lines (Max:{0})", 1000), "Magjector");
+				MessageBox.Show(string.Format("There are too long lines (Max:{0})", Constants.TEXT_LINE_LENGTH_MAX), "Magjector");
 
 				return null;
 			}
