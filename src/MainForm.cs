@@ -205,7 +205,7 @@ namespace Magjector
 			IpcServerChannel serverChannel = null;
 			try
 			{
-				serverChannel = new IpcServerChannel("magjector_ipc");
+				serverChannel = new IpcServerChannel(Constants.IPC_PORT_NAME);
 			}
 			catch (Exception)
 			{
@@ -225,7 +225,7 @@ namespace Magjector
 
 				// Later instances reach this object by the same channel name and URI. Both strings
 				// must match the ones in the client branch.
-				RemotingServices.Marshal(OpenFileMessage, "open_files",
+				RemotingServices.Marshal(OpenFileMessage, Constants.IPC_MESSAGE_NAME,
 					typeof(IpcMessage));
 			}
 			else
@@ -248,7 +248,7 @@ namespace Magjector
 
 						// リモートの表示プロセス上に存在するIpcMessage型のインスタンスをActivatorのGetObjectメソッドを使って取得する
 
-						OpenFileMessage = (IpcMessage)Activator.GetObject(typeof(IpcMessage), string.Format("ipc://{0}/{1}", "magjector_ipc", "open_files"));
+						OpenFileMessage = (IpcMessage)Activator.GetObject(typeof(IpcMessage), string.Format("ipc://{0}/{1}", Constants.IPC_PORT_NAME, Constants.IPC_MESSAGE_NAME));
 						// This call crosses to the first instance. Any remoting failure lands in
 						// the catch below, and this process exits without opening anything.
 						// Paths go as full paths, since the first instance has its own current folder.
