@@ -60,7 +60,7 @@ namespace Magjector {
 			// the form is dimmed black and the area is cut out in Shown.
 			BackColor = AreaRectangle.IsEmpty ? FRAME_COLOR : BACK_COLOR;
 
-			CloseTimer.Interval = (int)(1 * 1000);
+			CloseTimer.Interval = 1000;
 			CloseTimer.Start();
 		}
 
