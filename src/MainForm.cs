@@ -995,8 +995,8 @@ namespace Magjector
 			// Live mode runs at 150% or more. AUTO (0) becomes 150.
 			int zoomPower = Math.Max(150, ZoomPower);
 
-			var liveRecodeViewer = new LiveViewerDialog(targetScreen, zoomPower);
-			liveRecodeViewer.ShowDialog();
+			var liveViewer = new LiveViewerDialog(targetScreen, zoomPower);
+			liveViewer.ShowDialog();
 
 			ShowMainWindow(true);
 		}
