@@ -43,12 +43,12 @@ namespace Magjector
             public bool OperationManual { get; set; }
 
             /// <summary>コンストラクタ</summary>
-            public IpcMessageEventArgs(string[] filePaths, bool presentationMonde, bool operationManual)
+            public IpcMessageEventArgs(string[] filePaths, bool presentationMode, bool operationManual)
             {
                 // The array is stored as passed, so the handler sees the same instance the sender
                 // supplied.
                 FilePaths = filePaths;
-                PresentationMode = presentationMonde;
+                PresentationMode = presentationMode;
                 OperationManual = operationManual;
             }
         }

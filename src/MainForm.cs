@@ -49,7 +49,7 @@ namespace Magjector
 		Dictionary<ToolStripMenuItem, int> ZoomPowerDictionaryForN = new Dictionary<ToolStripMenuItem, int>();
 
 		/// <summary>常駐モード時の表示対象スクリーン番号</summary>
-		int TargetScreenIndexForNofity = 0;
+		int TargetScreenIndexForNotify = 0;
 
 		/// <summary>部分拡大対象領域</summary>
 		Rectangle AreaRect = new Rectangle();
@@ -119,7 +119,7 @@ namespace Magjector
 
 		#region -- プレゼンテーション起動モード用 --
 
-		System.Threading.Mutex UntiMultiMutex;
+		System.Threading.Mutex AntiMultiMutex;
 
 		private IpcMessage OpenFileMessage;
 
@@ -146,17 +146,17 @@ namespace Magjector
 
 			// 操作説明の起動パラメタから起動モードを設定する。
 
-			string operationManulaFolder = string.Empty;
+			string operationManualFolder = string.Empty;
 			if (args.Any(f => f.Equals(Constants.OPTION_MANUAL, StringComparison.CurrentCultureIgnoreCase)))
 			{
-				operationManulaFolder = Constants.MANUAL_FOLDER;
+				operationManualFolder = Constants.MANUAL_FOLDER;
 			}
 			
-			if (operationManulaFolder.Any())
+			if (operationManualFolder.Any())
 			{
 				// 操作説明フォルダの場合
 
-				string manualFilePath = Tool.GetFirstPresentationFile(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), operationManulaFolder));
+				string manualFilePath = Tool.GetFirstPresentationFile(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), operationManualFolder));
 
 				if (manualFilePath.Any())
 				{
@@ -199,7 +199,7 @@ namespace Magjector
 
 			// 後続起動の場合、ファイルを先行プロセスに渡して終了する
 
-			UntiMultiMutex = new System.Threading.Mutex(false, "Example Maker - Magjector");
+			AntiMultiMutex = new System.Threading.Mutex(false, "Example Maker - Magjector");
 			// Mono does not share a named mutex between processes, so the IPC channel, which only
 			// one process can serve, also tells whether another instance runs.
 			IpcServerChannel serverChannel = null;
@@ -213,7 +213,7 @@ namespace Magjector
 
 			// A zero timeout tests ownership without blocking. The first instance keeps the mutex
 			// until FormClosed releases it.
-			if (UntiMultiMutex.WaitOne(0, false) && serverChannel != null)
+			if (AntiMultiMutex.WaitOne(0, false) && serverChannel != null)
 			{
 				// 最初に起動された場合
 
@@ -234,7 +234,7 @@ namespace Magjector
 
 				// 先行オープンプロセスがあるなら
 					
-				UntiMultiMutex = null;
+				AntiMultiMutex = null;
 
 				if (CommandFileList.Any())
 				{
@@ -436,7 +436,7 @@ namespace Magjector
 					var targetScreenMenuItem = new ToolStripMenuItem
 					{
 						Text = (index < screenNames.Length ? screenNames[index] : string.Format("{0}th", index + 1)),
-						Checked = (index == TargetScreenIndexForNofity),
+						Checked = (index == TargetScreenIndexForNotify),
 					};
 
 					targetScreenMenuItem.Click += ScreenMenuItem_Click;
@@ -463,7 +463,7 @@ namespace Magjector
 			int selectedIndex = TargetScreenMenuItem.DropDownItems.IndexOf(screenMenuItem);
 			// IndexOf gives -1 for an item that is no longer in the list. That is clamped to the
 			// primary entry.
-			TargetScreenIndexForNofity = Math.Max(0, selectedIndex);
+			TargetScreenIndexForNotify = Math.Max(0, selectedIndex);
 		}
 
 		#endregion
@@ -976,9 +976,9 @@ namespace Magjector
 			MainNotifyIcon.Dispose();
 
 			// Only the first instance holds the mutex, so only it releases it.
-			if (UntiMultiMutex != null)
+			if (AntiMultiMutex != null)
 			{
-				UntiMultiMutex.ReleaseMutex();
+				AntiMultiMutex.ReleaseMutex();
 			}
 		}
 
@@ -1983,12 +1983,12 @@ namespace Magjector
 		/// <summary>
 		/// マルチ検索ダイアログを開く
 		/// </summary>
-		/// <param name="defaultFoldetPath">既定値としてセットするパス</param>
-		private void ShowMultiSearchDialog(string defaultFoldetPath = null)
+		/// <param name="defaultFolderPath">既定値としてセットするパス</param>
+		private void ShowMultiSearchDialog(string defaultFolderPath = null)
 		{
 			new MultiSearchDialog(null)
 			{
-				DefaultFolderPath = defaultFoldetPath
+				DefaultFolderPath = defaultFolderPath
 			}.ShowDialog(this);
 		}
 
@@ -2015,9 +2015,9 @@ namespace Magjector
 
 			// 常駐モードの表示モニタ
 
-			if (TargetScreenIndexForNofity < Screen.AllScreens.Length)
+			if (TargetScreenIndexForNotify < Screen.AllScreens.Length)
 			{
-				return Screen.AllScreens[TargetScreenIndexForNofity];
+				return Screen.AllScreens[TargetScreenIndexForNotify];
 			}
 			
 			// 指定がおかしい場合は、プライマリーを強制する
@@ -2171,7 +2171,7 @@ namespace Magjector
 
 			// 結合に成功した場合
 
-			bool isJointSccessfully = joint();
+			bool isJointSuccessfully = joint();
 
 			if (targetScreen == null)
 			{
@@ -2184,13 +2184,13 @@ namespace Magjector
 			{
 				DefaultBounds = targetScreen.Bounds,
 				AreaRectangle = AreaRect,
-				JoinType = (isJointSccessfully ? (complete ? JoinGuideDialog.GuideType.Complete : JoinGuideDialog.GuideType.Joined) : JoinGuideDialog.GuideType.Error),
-				AxisX = (isJointSccessfully && BmpJoiner.HJoinEnable),
-				AxisY = (isJointSccessfully && BmpJoiner.VJoinEnable),
+				JoinType = (isJointSuccessfully ? (complete ? JoinGuideDialog.GuideType.Complete : JoinGuideDialog.GuideType.Joined) : JoinGuideDialog.GuideType.Error),
+				AxisX = (isJointSuccessfully && BmpJoiner.HJoinEnable),
+				AxisY = (isJointSuccessfully && BmpJoiner.VJoinEnable),
 				Overlap = overlap,
 			}.ShowDialog(this);
 
-			return isJointSccessfully;
+			return isJointSuccessfully;
 		}
 
 		/// <summary>

@@ -114,7 +114,7 @@ namespace Magjector.Tests
             Ui.Call(main, "NotifyMenuStrip_Opening", main, new CancelEventArgs());
             Assert.False(Ui.Get<ToolStripMenuItem>(main, "TargetScreenMenuItem").Available);
 
-            Ui.Set(main, "TargetScreenIndexForNofity", 2);
+            Ui.Set(main, "TargetScreenIndexForNotify", 2);
             using (Ui.Keep("StayNotify"))
             {
                 Ui.Settings["StayNotify"] = true;
