@@ -1070,9 +1070,8 @@ namespace Magjector
 			{
 				// スクロール型スクリーンキャプチャー開始（全画面矩形を結合対象にセットする）
 
-				Rectangle areaBitmapRect = new Rectangle();
 				// The start guide gets an empty area with the screen bounds as its frame.
-				AreaRect = areaBitmapRect;
+				AreaRect = new Rectangle();
 
 				{
 					new JoinGuideDialog
@@ -1085,7 +1084,7 @@ namespace Magjector
 
 				// 結合対象画像とスクリーンモニタを記憶する
 
-				areaBitmapRect = new Rectangle(0, 0, sourceBitmap.Width, sourceBitmap.Height);
+				Rectangle areaBitmapRect = new Rectangle(0, 0, sourceBitmap.Width, sourceBitmap.Height);
 				JointedScreen = targetScreen;
 				// Later join steps take the whole screen image of JointedScreen rather than
 				// cutting AreaRect.
