@@ -46,7 +46,7 @@ namespace Magjector
 		/// <summary>指定拡大率プルダウンの倍率・メニュー対応表</summary>
 		Dictionary<ToolStripMenuItem, int> ZoomPowerDictionary = new Dictionary<ToolStripMenuItem, int>();
 		/// <summary>常駐モード時の指定拡大率プルダウンの倍率・メニュー対応表</summary>
-		Dictionary<ToolStripMenuItem, int> ZoomPowerDictionaryForN = new Dictionary<ToolStripMenuItem, int>();
+		Dictionary<ToolStripMenuItem, int> ZoomPowerDictionaryForNotify = new Dictionary<ToolStripMenuItem, int>();
 
 		/// <summary>常駐モード時の表示対象スクリーン番号</summary>
 		int TargetScreenIndexForNotify = 0;
@@ -419,7 +419,7 @@ namespace Magjector
 			setVisibility(new ToolStripItem[] { MagnifyScreenMenuItem, LiveModeMenuItem, MagnifyClipboardMenuItem, ShowBlackboardMenuItem, ShowHistoryMenuItem, ShowMultiSearchMenuItem, OpenFileMenuItem }, !BmpJoiner.IsWorking);
 			setVisibility(new ToolStripItem[] { JointMenuItem, CompleteJointMenuItem, CancelJointMenuItem, JointMenuSeparator }, BmpJoiner.IsWorking);
 
-			SetZoomMenu(SelectZoomPowerMenuItem.DropDownItems, ZoomPowerDictionaryForN);
+			SetZoomMenu(SelectZoomPowerMenuItem.DropDownItems, ZoomPowerDictionaryForNotify);
 
 			int screenCount = Screen.AllScreens.Length;
 
@@ -923,9 +923,9 @@ namespace Magjector
 				return;
 			}
 
-			if (ZoomPowerDictionaryForN.ContainsKey(zoomMenuItem))
+			if (ZoomPowerDictionaryForNotify.ContainsKey(zoomMenuItem))
 			{
-				ZoomPower = ZoomPowerDictionaryForN[zoomMenuItem];
+				ZoomPower = ZoomPowerDictionaryForNotify[zoomMenuItem];
 			}
 		}
 
