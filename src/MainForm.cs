@@ -17,7 +17,7 @@ namespace Magjector
 	public partial class MainForm : Form
 	{
 		/// <summary>ズーム値の候補</summary>
-		int[] ZOOM_POWERS = { 0, 900, 800, 700, 600, 500, 450, 400, 350, 300, 250, 200, 150, 100 };
+		int[] ZOOM_POWERS = { AUTO_ZOOM, 900, 800, 700, 600, 500, 450, 400, 350, 300, 250, 200, 150, 100 };
 
 		/// <summary>表示中ブラックボード一覧</summary>
 		public List<ViewerDialog> ViewerList { get; private set; } = new List<ViewerDialog>();
@@ -46,10 +46,10 @@ namespace Magjector
 		/// <summary>指定拡大率プルダウンの倍率・メニュー対応表</summary>
 		Dictionary<ToolStripMenuItem, int> ZoomPowerDictionary = new Dictionary<ToolStripMenuItem, int>();
 		/// <summary>常駐モード時の指定拡大率プルダウンの倍率・メニュー対応表</summary>
-		Dictionary<ToolStripMenuItem, int> ZoomPowerDictionaryForN = new Dictionary<ToolStripMenuItem, int>();
+		Dictionary<ToolStripMenuItem, int> ZoomPowerDictionaryForNotify = new Dictionary<ToolStripMenuItem, int>();
 
 		/// <summary>常駐モード時の表示対象スクリーン番号</summary>
-		int TargetScreenIndexForNofity = 0;
+		int TargetScreenIndexForNotify = 0;
 
 		/// <summary>部分拡大対象領域</summary>
 		Rectangle AreaRect = new Rectangle();
@@ -119,7 +119,7 @@ namespace Magjector
 
 		#region -- プレゼンテーション起動モード用 --
 
-		System.Threading.Mutex UntiMultiMutex;
+		System.Threading.Mutex AntiMultiMutex;
 
 		private IpcMessage OpenFileMessage;
 
@@ -146,17 +146,17 @@ namespace Magjector
 
 			// 操作説明の起動パラメタから起動モードを設定する。
 
-			string operationManulaFolder = string.Empty;
+			string operationManualFolder = string.Empty;
 			if (args.Any(f => f.Equals(Constants.OPTION_MANUAL, StringComparison.CurrentCultureIgnoreCase)))
 			{
-				operationManulaFolder = Constants.MANUAL_FOLDER;
+				operationManualFolder = Constants.MANUAL_FOLDER;
 			}
 			
-			if (operationManulaFolder.Any())
+			if (operationManualFolder.Any())
 			{
 				// 操作説明フォルダの場合
 
-				string manualFilePath = Tool.GetFirstPresentationFile(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), operationManulaFolder));
+				string manualFilePath = Tool.GetFirstPresentationFile(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), operationManualFolder));
 
 				if (manualFilePath.Any())
 				{
@@ -199,13 +199,13 @@ namespace Magjector
 
 			// 後続起動の場合、ファイルを先行プロセスに渡して終了する
 
-			UntiMultiMutex = new System.Threading.Mutex(false, "Example Maker - Magjector");
+			AntiMultiMutex = new System.Threading.Mutex(false, "Example Maker - Magjector");
 			// Mono does not share a named mutex between processes, so the IPC channel, which only
 			// one process can serve, also tells whether another instance runs.
 			IpcServerChannel serverChannel = null;
 			try
 			{
-				serverChannel = new IpcServerChannel("magjector_ipc");
+				serverChannel = new IpcServerChannel(Constants.IPC_PORT_NAME);
 			}
 			catch (Exception)
 			{
@@ -213,7 +213,7 @@ namespace Magjector
 
 			// A zero timeout tests ownership without blocking. The first instance keeps the mutex
 			// until FormClosed releases it.
-			if (UntiMultiMutex.WaitOne(0, false) && serverChannel != null)
+			if (AntiMultiMutex.WaitOne(0, false) && serverChannel != null)
 			{
 				// 最初に起動された場合
 
@@ -225,7 +225,7 @@ namespace Magjector
 
 				// Later instances reach this object by the same channel name and URI. Both strings
 				// must match the ones in the client branch.
-				RemotingServices.Marshal(OpenFileMessage, "open_files",
+				RemotingServices.Marshal(OpenFileMessage, Constants.IPC_MESSAGE_NAME,
 					typeof(IpcMessage));
 			}
 			else
@@ -234,7 +234,7 @@ namespace Magjector
 
 				// 先行オープンプロセスがあるなら
 					
-				UntiMultiMutex = null;
+				AntiMultiMutex = null;
 
 				if (CommandFileList.Any())
 				{
@@ -248,7 +248,7 @@ namespace Magjector
 
 						// リモートの表示プロセス上に存在するIpcMessage型のインスタンスをActivatorのGetObjectメソッドを使って取得する
 
-						OpenFileMessage = (IpcMessage)Activator.GetObject(typeof(IpcMessage), string.Format("ipc://{0}/{1}", "magjector_ipc", "open_files"));
+						OpenFileMessage = (IpcMessage)Activator.GetObject(typeof(IpcMessage), string.Format("ipc://{0}/{1}", Constants.IPC_PORT_NAME, Constants.IPC_MESSAGE_NAME));
 						// This call crosses to the first instance. Any remoting failure lands in
 						// the catch below, and this process exits without opening anything.
 						// Paths go as full paths, since the first instance has its own current folder.
@@ -419,7 +419,7 @@ namespace Magjector
 			setVisibility(new ToolStripItem[] { MagnifyScreenMenuItem, LiveModeMenuItem, MagnifyClipboardMenuItem, ShowBlackboardMenuItem, ShowHistoryMenuItem, ShowMultiSearchMenuItem, OpenFileMenuItem }, !BmpJoiner.IsWorking);
 			setVisibility(new ToolStripItem[] { JointMenuItem, CompleteJointMenuItem, CancelJointMenuItem, JointMenuSeparator }, BmpJoiner.IsWorking);
 
-			SetZoomMenu(SelectZoomPowerMenuItem.DropDownItems, ZoomPowerDictionaryForN);
+			SetZoomMenu(SelectZoomPowerMenuItem.DropDownItems, ZoomPowerDictionaryForNotify);
 
 			int screenCount = Screen.AllScreens.Length;
 
@@ -436,7 +436,7 @@ namespace Magjector
 					var targetScreenMenuItem = new ToolStripMenuItem
 					{
 						Text = (index < screenNames.Length ? screenNames[index] : string.Format("{0}th", index + 1)),
-						Checked = (index == TargetScreenIndexForNofity),
+						Checked = (index == TargetScreenIndexForNotify),
 					};
 
 					targetScreenMenuItem.Click += ScreenMenuItem_Click;
@@ -463,7 +463,7 @@ namespace Magjector
 			int selectedIndex = TargetScreenMenuItem.DropDownItems.IndexOf(screenMenuItem);
 			// IndexOf gives -1 for an item that is no longer in the list. That is clamped to the
 			// primary entry.
-			TargetScreenIndexForNofity = Math.Max(0, selectedIndex);
+			TargetScreenIndexForNotify = Math.Max(0, selectedIndex);
 		}
 
 		#endregion
@@ -923,9 +923,9 @@ namespace Magjector
 				return;
 			}
 
-			if (ZoomPowerDictionaryForN.ContainsKey(zoomMenuItem))
+			if (ZoomPowerDictionaryForNotify.ContainsKey(zoomMenuItem))
 			{
-				ZoomPower = ZoomPowerDictionaryForN[zoomMenuItem];
+				ZoomPower = ZoomPowerDictionaryForNotify[zoomMenuItem];
 			}
 		}
 
@@ -976,9 +976,9 @@ namespace Magjector
 			MainNotifyIcon.Dispose();
 
 			// Only the first instance holds the mutex, so only it releases it.
-			if (UntiMultiMutex != null)
+			if (AntiMultiMutex != null)
 			{
-				UntiMultiMutex.ReleaseMutex();
+				AntiMultiMutex.ReleaseMutex();
 			}
 		}
 
@@ -995,8 +995,8 @@ namespace Magjector
 			// Live mode runs at 150% or more. AUTO (0) becomes 150.
 			int zoomPower = Math.Max(150, ZoomPower);
 
-			var liveRecodeViewer = new LiveViewerDialog(targetScreen, zoomPower);
-			liveRecodeViewer.ShowDialog();
+			var liveViewer = new LiveViewerDialog(targetScreen, zoomPower);
+			liveViewer.ShowDialog();
 
 			ShowMainWindow(true);
 		}
@@ -1019,14 +1019,14 @@ namespace Magjector
 		/// <param name="winRectList">画面内ウィンドウ一覧（オートファインディング用）</param>
 		private ViewerDialog Zoom(ZoomSource zSource, Bitmap sourceBitmap, Screen targetScreen, List<Rectangle> winRectList = null)
 		{
-			bool shadowDown = Tool.IsModifierKey(Keys.Shift);
+			bool shiftDown = Tool.IsModifierKey(Keys.Shift);
 			bool ctrlDown = Tool.IsModifierKey(Keys.Control);
 
 			// Modifier keys pick the path. Shift alone re-zooms the remembered area with no
 			// selection step. Ctrl alone shows the whole image at 100%. Shift+Ctrl on a screen
 			// image starts a full-screen join. Everything else, including Shift+Ctrl on clipboard
 			// or file images, goes to area selection.
-			if (shadowDown && !ctrlDown)
+			if (shiftDown && !ctrlDown)
 			{
 				// 部分拡大
 
@@ -1057,7 +1057,7 @@ namespace Magjector
 				Bitmap areaBitmap = GetAreaBitmap(sourceBitmap, adjustedArea);
 				return ZoomBitmap(areaBitmap, zoomPower);
 			}
-			else if (!shadowDown && ctrlDown)
+			else if (!shiftDown && ctrlDown)
 			{
 				// 全画面拡大
 
@@ -1066,13 +1066,12 @@ namespace Magjector
 
 				return ZoomBitmap(areaBitmap, 100);
 			}
-			else if (shadowDown && ctrlDown && zSource == ZoomSource.Screen)
+			else if (shiftDown && ctrlDown && zSource == ZoomSource.Screen)
 			{
 				// スクロール型スクリーンキャプチャー開始（全画面矩形を結合対象にセットする）
 
-				Rectangle areaBitmapRect = new Rectangle();
 				// The start guide gets an empty area with the screen bounds as its frame.
-				AreaRect = areaBitmapRect;
+				AreaRect = new Rectangle();
 
 				{
 					new JoinGuideDialog
@@ -1085,7 +1084,7 @@ namespace Magjector
 
 				// 結合対象画像とスクリーンモニタを記憶する
 
-				areaBitmapRect = new Rectangle(0, 0, sourceBitmap.Width, sourceBitmap.Height);
+				Rectangle areaBitmapRect = new Rectangle(0, 0, sourceBitmap.Width, sourceBitmap.Height);
 				JointedScreen = targetScreen;
 				// Later join steps take the whole screen image of JointedScreen rather than
 				// cutting AreaRect.
@@ -1679,9 +1678,9 @@ namespace Magjector
 				return null;
 			}
 
-			if (lineList.Any(l => 1000 < l.Length))
+			if (lineList.Any(l => Constants.TEXT_LINE_LENGTH_MAX < l.Length))
 			{
-				MessageBox.Show(string.Format("There are too long lines (Max:{0})", 1000), "Magjector");
+				MessageBox.Show(string.Format("There are too long lines (Max:{0})", Constants.TEXT_LINE_LENGTH_MAX), "Magjector");
 
 				return null;
 			}
@@ -1721,7 +1720,7 @@ namespace Magjector
 
 			// バックテキスト表示する
 
-			ViewerDialog viewer = new ViewerDialog(filePath, lineList, boldLinePrefix, ZoomPower == 0 ? 100 : ZoomPower);
+			ViewerDialog viewer = new ViewerDialog(filePath, lineList, boldLinePrefix, ZoomPower == AUTO_ZOOM ? 100 : ZoomPower);
 			OpenViewerDialog(viewer);
 
 			return viewer;
@@ -1983,12 +1982,12 @@ namespace Magjector
 		/// <summary>
 		/// マルチ検索ダイアログを開く
 		/// </summary>
-		/// <param name="defaultFoldetPath">既定値としてセットするパス</param>
-		private void ShowMultiSearchDialog(string defaultFoldetPath = null)
+		/// <param name="defaultFolderPath">既定値としてセットするパス</param>
+		private void ShowMultiSearchDialog(string defaultFolderPath = null)
 		{
 			new MultiSearchDialog(null)
 			{
-				DefaultFolderPath = defaultFoldetPath
+				DefaultFolderPath = defaultFolderPath
 			}.ShowDialog(this);
 		}
 
@@ -2015,9 +2014,9 @@ namespace Magjector
 
 			// 常駐モードの表示モニタ
 
-			if (TargetScreenIndexForNofity < Screen.AllScreens.Length)
+			if (TargetScreenIndexForNotify < Screen.AllScreens.Length)
 			{
-				return Screen.AllScreens[TargetScreenIndexForNofity];
+				return Screen.AllScreens[TargetScreenIndexForNotify];
 			}
 			
 			// 指定がおかしい場合は、プライマリーを強制する
@@ -2171,7 +2170,7 @@ namespace Magjector
 
 			// 結合に成功した場合
 
-			bool isJointSccessfully = joint();
+			bool isJointSuccessfully = joint();
 
 			if (targetScreen == null)
 			{
@@ -2184,13 +2183,13 @@ namespace Magjector
 			{
 				DefaultBounds = targetScreen.Bounds,
 				AreaRectangle = AreaRect,
-				JoinType = (isJointSccessfully ? (complete ? JoinGuideDialog.GuideType.Complete : JoinGuideDialog.GuideType.Joined) : JoinGuideDialog.GuideType.Error),
-				AxisX = (isJointSccessfully && BmpJoiner.HJoinEnable),
-				AxisY = (isJointSccessfully && BmpJoiner.VJoinEnable),
+				JoinType = (isJointSuccessfully ? (complete ? JoinGuideDialog.GuideType.Complete : JoinGuideDialog.GuideType.Joined) : JoinGuideDialog.GuideType.Error),
+				AxisX = (isJointSuccessfully && BmpJoiner.HJoinEnable),
+				AxisY = (isJointSuccessfully && BmpJoiner.VJoinEnable),
 				Overlap = overlap,
 			}.ShowDialog(this);
 
-			return isJointSccessfully;
+			return isJointSuccessfully;
 		}
 
 		/// <summary>
