@@ -208,7 +208,7 @@ namespace Magjector
 
                 // If the combined width is over 16000 the join is skipped and the result stays
                 // null. For example, 9000 + 8000 = 17000 is rejected.
-                if (16000 < bl.Width + br.Width)
+                if (Constants.JOIN_SIZE_MAX < bl.Width + br.Width)
                     return;
 
                 var joiner = new BitmapJoiner();
@@ -227,7 +227,7 @@ namespace Magjector
 
                 // The same limit applies to the combined height. For example, 10000 + 6000 = 16000
                 // is still allowed.
-                if (16000 < bu.Height + bb.Height)
+                if (Constants.JOIN_SIZE_MAX < bu.Height + bb.Height)
                     return;
 
                 var joiner = new BitmapJoiner();
