@@ -17,8 +17,8 @@ namespace Magjector {
             // アイコン表示
             this.IconPictureBox.BackgroundImage = Resources.MagIcon.ToBitmap( );
             // テキスト表示
-            this.AppVerLabel.Text = "Magjector Ver 2.11";
-            this.CopyrightLabel.Text = "(C) 2012 Sample Author.";
+            this.AppVerLabel.Text = Constants.APP_VER_NAME;
+            this.CopyrightLabel.Text = Constants.COPYRIGHT;
             // プロパティ初期化
             this.ManualFolder = string.Empty;
             // ダイアログを親フォーム内に収める
