@@ -47,7 +47,7 @@ namespace Magjector
             .Where(r => r.Enabled).First().Checked = true;
                                         
             HistoryNameComboBox.DataSource = (HistoryList == null) ? new List<string>() :
-                HistoryList.Select(h => string.IsNullOrEmpty(h.Name) ? "(no name)" : h.Name).ToList();
+                HistoryList.Select(h => string.IsNullOrEmpty(h.Name) ? Constants.NONAME_IMAGE : h.Name).ToList();
             // The handler is attached after binding, so binding itself does not refresh the
             // preview. The explicit call below does that.
             HistoryNameComboBox.SelectedIndexChanged += HistoryNameComboBox_SelectedIndexChanged;

@@ -135,7 +135,7 @@ namespace Magjector
                 }
                 else
                 {
-                    name = "(no name)";
+                    name = Constants.NONAME_IMAGE;
                 }
                 // The item count before adding equals the index of the image just added above.
                 this.HistoryListView.Items.Add(name, this.HistoryListView.Items.Count);
