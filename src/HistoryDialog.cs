@@ -202,7 +202,7 @@ namespace Magjector
                     // The counter keeps names distinct within the same second. For example, the
                     // second unnamed board gets a name ending in "_2.magjector". The new name is
                     // stored on the board, so a later Save All writes it to the same file.
-                    h.Content.Name = Path.Combine(path, DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + saveCount.ToString() + ".magjector");
+                    h.Content.Name = Path.Combine(path, DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + saveCount.ToString() + Constants.DEFAULT_EXTENSION);
                 }
                 Tool.SaveBoardFile(h.Content, h.Content.Name);
             }
@@ -289,7 +289,7 @@ namespace Magjector
             {
                 return;
             }
-            var extension = ".magjector";
+            var extension = Constants.DEFAULT_EXTENSION;
             // The thumbnails are refreshed only when the save reports success.
             if (Tool.SaveFile(content.Content, Tool.IsModifierKey(Keys.Shift), ref extension))
             {

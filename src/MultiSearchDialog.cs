@@ -403,7 +403,7 @@ namespace Magjector
                         {
                             // Board files are searched in their back text using the board's own
                             // comment-out. All other files use the global setting.
-                            if (Path.GetExtension(filePath) == ".magjector")
+                            if (Path.GetExtension(filePath) == Constants.DEFAULT_EXTENSION)
                             {
                                 var board = Tool.ReadBoardFile(filePath);
                                 if (board != null && board.IsBackText())
