@@ -418,7 +418,7 @@ namespace Magjector
                                 if (list != null && list.Any())
                                 {
                                     // Files with any line of 1000 characters or more are skipped.
-                                    if (list.All(l => l.Length < 1000))
+                                    if (list.All(l => l.Length < Constants.TEXT_LINE_LENGTH_MAX))
                                     {
                                         SearchForOneTarget(FoundInfo.TargetType.File, filePath, list, Settings.Default.BackTextCommentOut, null, null);
                                     }
