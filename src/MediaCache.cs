@@ -63,7 +63,7 @@ namespace Magjector
             if (string.IsNullOrEmpty(FolderPath))
             {
                 // Example: <Documents>\Magjector\<DefaultFolderName>.
-                FolderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Magjector", DefaultFolderName);
+                FolderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), Constants.APP_NAME, DefaultFolderName);
             }
 
             if (Directory.Exists(FolderPath))
