@@ -269,7 +269,7 @@ namespace Magjector
 				var hRate = (double)e.MarginBounds.Width / this.SourceBoard.Width;
 				// Font size in points to 96 dpi pixels, over 20: 9 pt gives 9 / 72 * 96 / 20 =
 				// 0.6.
-				var fRate = (double)this.FontSizeUpDown.Value / 72.0 * 96.0 / 20.0;
+				var fRate = (double)this.FontSizeUpDown.Value / 72.0 * 96.0 / Board.BACK_TEXT_HEIGHT;
 				// The smaller scale wins, so text never grows past the margin width or the chosen
 				// font size.
 				var rate = Math.Min( hRate, fRate );
