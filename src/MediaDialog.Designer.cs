@@ -22,7 +22,7 @@ namespace Magjector {
             this.RenameButton=new System.Windows.Forms.Button();
             this.NoColumn=new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.MediaColumn=new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.ColorNameColumn=new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.NameColumn=new System.Windows.Forms.DataGridViewTextBoxColumn();
             ((System.ComponentModel.ISupportInitialize)(this.MediaGrid)).BeginInit();
             this.SuspendLayout();
             // 
@@ -36,7 +36,7 @@ namespace Magjector {
             this.MediaGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.NoColumn,
             this.MediaColumn,
-            this.ColorNameColumn});
+            this.NameColumn});
             this.MediaGrid.Location=new System.Drawing.Point(12,50);
             this.MediaGrid.Name="MediaGrid";
             this.MediaGrid.ReadOnly=true;
@@ -152,15 +152,15 @@ namespace Magjector {
             this.MediaColumn.SortMode=System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.MediaColumn.Width=40;
             // 
-            // ColorNameColumn
+            // NameColumn
             // 
-            this.ColorNameColumn.Frozen=true;
-            this.ColorNameColumn.HeaderText="Name";
-            this.ColorNameColumn.Name="ColorNameColumn";
-            this.ColorNameColumn.ReadOnly=true;
-            this.ColorNameColumn.Resizable=System.Windows.Forms.DataGridViewTriState.False;
-            this.ColorNameColumn.SortMode=System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.ColorNameColumn.Width=200;
+            this.NameColumn.Frozen=true;
+            this.NameColumn.HeaderText="Name";
+            this.NameColumn.Name="NameColumn";
+            this.NameColumn.ReadOnly=true;
+            this.NameColumn.Resizable=System.Windows.Forms.DataGridViewTriState.False;
+            this.NameColumn.SortMode=System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.NameColumn.Width=200;
             // 
             // MediaDialog
             // 
@@ -199,6 +199,6 @@ namespace Magjector {
         private System.Windows.Forms.Button RenameButton;
         private System.Windows.Forms.DataGridViewTextBoxColumn NoColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn MediaColumn;
-        private System.Windows.Forms.DataGridViewTextBoxColumn ColorNameColumn;
+        private System.Windows.Forms.DataGridViewTextBoxColumn NameColumn;
     }
 }
