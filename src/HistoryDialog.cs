@@ -284,14 +284,14 @@ namespace Magjector
 
         private void SaveMenuItem_Click(object sender, EventArgs e)
         {
-            var content = this.GetSelectedBoard();
-            if(content == null)
+            var history = this.GetSelectedBoard();
+            if(history == null)
             {
                 return;
             }
             var extension = Constants.DEFAULT_EXTENSION;
             // The thumbnails are refreshed only when the save reports success.
-            if (Tool.SaveFile(content.Content, Tool.IsModifierKey(Keys.Shift), ref extension))
+            if (Tool.SaveFile(history.Content, Tool.IsModifierKey(Keys.Shift), ref extension))
             {
                 this.SetThumbnail();
             }
@@ -299,36 +299,36 @@ namespace Magjector
 
         private void DeleteMenuItem_Click(object sender, EventArgs e)
         {
-            var content = this.GetSelectedBoard();
-            if (content == null || content.Undeletable)
+            var history = this.GetSelectedBoard();
+            if (history == null || history.Undeletable)
             {
                 return;
             }
-            this.BoardList.Remove(content);
+            this.BoardList.Remove(history);
             this.SetThumbnail();
             this.UpdateButtonState();
         }
 
         private void AllowDeletionMenuItem_Click(object sender, EventArgs e)
         {
-            var content = this.GetSelectedBoard();
-            if (content == null || !content.Undeletable)
+            var history = this.GetSelectedBoard();
+            if (history == null || !history.Undeletable)
             {
                 return;
             }
-            content.Undeletable = false;
+            history.Undeletable = false;
             this.SetThumbnail();
             this.UpdateButtonState();
         }
 
         private void ProhibitDeletionMenuItem_Click(object sender, EventArgs e)
         {
-            var content = this.GetSelectedBoard();
-            if (content == null || content.Undeletable)
+            var history = this.GetSelectedBoard();
+            if (history == null || history.Undeletable)
             {
                 return;
             }
-            content.Undeletable = true;
+            history.Undeletable = true;
             this.SetThumbnail();
             this.UpdateButtonState();
         }
