@@ -229,8 +229,7 @@ namespace Magjector
             this.SaveAllButton.Enabled = this.BoardList.Any();
             // Delete All stays disabled when every remaining entry is protected, because it would
             // remove nothing.
-            var enabled = this.BoardList.Where(h => !h.Undeletable).Any();
-            this.DeleteAllButton.Enabled = enabled;
+            this.DeleteAllButton.Enabled = this.BoardList.Where(h => !h.Undeletable).Any();
         }
 
         private void SetupHistoryMenuItem()
