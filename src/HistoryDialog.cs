@@ -135,7 +135,7 @@ namespace Magjector
                 }
                 else
                 {
-                    name = "(no name)";
+                    name = Constants.NONAME_IMAGE;
                 }
                 // The item count before adding equals the index of the image just added above.
                 this.HistoryListView.Items.Add(name, this.HistoryListView.Items.Count);
@@ -202,7 +202,7 @@ namespace Magjector
                     // The counter keeps names distinct within the same second. For example, the
                     // second unnamed board gets a name ending in "_2.magjector". The new name is
                     // stored on the board, so a later Save All writes it to the same file.
-                    h.Content.Name = Path.Combine(path, DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + saveCount.ToString() + ".magjector");
+                    h.Content.Name = Path.Combine(path, DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + saveCount.ToString() + Constants.DEFAULT_EXTENSION);
                 }
                 Tool.SaveBoardFile(h.Content, h.Content.Name);
             }
@@ -229,8 +229,7 @@ namespace Magjector
             this.SaveAllButton.Enabled = this.BoardList.Any();
             // Delete All stays disabled when every remaining entry is protected, because it would
             // remove nothing.
-            var enabled = this.BoardList.Where(h => !h.Undeletable).Any();
-            this.DeleteAllButton.Enabled = enabled;
+            this.DeleteAllButton.Enabled = this.BoardList.Where(h => !h.Undeletable).Any();
         }
 
         private void SetupHistoryMenuItem()
@@ -284,14 +283,14 @@ namespace Magjector
 
         private void SaveMenuItem_Click(object sender, EventArgs e)
         {
-            var content = this.GetSelectedBoard();
-            if(content == null)
+            var history = this.GetSelectedBoard();
+            if(history == null)
             {
                 return;
             }
-            var extension = ".magjector";
+            var extension = Constants.DEFAULT_EXTENSION;
             // The thumbnails are refreshed only when the save reports success.
-            if (Tool.SaveFile(content.Content, Tool.IsModifierKey(Keys.Shift), ref extension))
+            if (Tool.SaveFile(history.Content, Tool.IsModifierKey(Keys.Shift), ref extension))
             {
                 this.SetThumbnail();
             }
@@ -299,36 +298,36 @@ namespace Magjector
 
         private void DeleteMenuItem_Click(object sender, EventArgs e)
         {
-            var content = this.GetSelectedBoard();
-            if (content == null || content.Undeletable)
+            var history = this.GetSelectedBoard();
+            if (history == null || history.Undeletable)
             {
                 return;
             }
-            this.BoardList.Remove(content);
+            this.BoardList.Remove(history);
             this.SetThumbnail();
             this.UpdateButtonState();
         }
 
         private void AllowDeletionMenuItem_Click(object sender, EventArgs e)
         {
-            var content = this.GetSelectedBoard();
-            if (content == null || !content.Undeletable)
+            var history = this.GetSelectedBoard();
+            if (history == null || !history.Undeletable)
             {
                 return;
             }
-            content.Undeletable = false;
+            history.Undeletable = false;
             this.SetThumbnail();
             this.UpdateButtonState();
         }
 
         private void ProhibitDeletionMenuItem_Click(object sender, EventArgs e)
         {
-            var content = this.GetSelectedBoard();
-            if (content == null || content.Undeletable)
+            var history = this.GetSelectedBoard();
+            if (history == null || history.Undeletable)
             {
                 return;
             }
-            content.Undeletable = true;
+            history.Undeletable = true;
             this.SetThumbnail();
             this.UpdateButtonState();
         }

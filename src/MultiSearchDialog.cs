@@ -403,7 +403,7 @@ namespace Magjector
                         {
                             // Board files are searched in their back text using the board's own
                             // comment-out. All other files use the global setting.
-                            if (Path.GetExtension(filePath) == ".magjector")
+                            if (Path.GetExtension(filePath) == Constants.DEFAULT_EXTENSION)
                             {
                                 var board = Tool.ReadBoardFile(filePath);
                                 if (board != null && board.IsBackText())
@@ -418,7 +418,7 @@ namespace Magjector
                                 if (list != null && list.Any())
                                 {
                                     // Files with any line of 1000 characters or more are skipped.
-                                    if (list.All(l => l.Length < 1000))
+                                    if (list.All(l => l.Length < Constants.TEXT_LINE_LENGTH_MAX))
                                     {
                                         SearchForOneTarget(FoundInfo.TargetType.File, filePath, list, Settings.Default.BackTextCommentOut, null, null);
                                     }
