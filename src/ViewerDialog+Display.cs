@@ -26,10 +26,10 @@ namespace Magjector {
 
 				string zoomText = CurrentBoard.GetZoom().ToString() + "%";
 				if(CurrentBoard.WideNarrow != 0) {
-					// Subtracting TIMER_TIMER_INTERVAL turns ComputeXZoom into an offset. Only a
+					// Subtracting 100 turns the percentage ComputeXZoom into an offset. Only a
 					// positive offset gets an explicit "+", because a negative number already
 					// prints its own "-" and zero prints as "(0%)".
-					int xzoom = CurrentBoard.ComputeXZoom() - TIMER_TIMER_INTERVAL;
+					int xzoom = CurrentBoard.ComputeXZoom() - 100;
 					zoomText += "(" + (0 < xzoom ? "+" : string.Empty) + xzoom + "%)";
 				}
 				list.Add(zoomText);
@@ -49,8 +49,8 @@ namespace Magjector {
 				}
 				list.Add(colorText);
 
-				// Density appears in the title only when it is below TIMER_TIMER_INTERVAL.
-				if(Settings.Default.DrawDensity < TIMER_TIMER_INTERVAL) {
+				// Density appears in the title only when it is below 100.
+				if(Settings.Default.DrawDensity < 100) {
 					list.Add("Density(" + GetDrawDensityText() + ")");
 				}
 
@@ -213,13 +213,13 @@ namespace Magjector {
 			ZoomDefaultMenuItem.Enabled = zoom != DefaultZoom ||
 							 CurrentBoard.Position.X != 0 || CurrentBoard.Position.Y != 0;
 
-			// Zooming in stops being offered at 3000 and above, and zooming out below
-			// POLYGON_TERMINAL_ADJUST.
-			bool boardSizeZoomEnabled = zoom < 3000;
+			// Zooming in stops being offered at Constants.ZOOM_MAX and above, and zooming out below
+			// Constants.ZOOM_MIN.
+			bool boardSizeZoomEnabled = zoom < Constants.ZOOM_MAX;
 			ZoomInMenuItem.Enabled = boardSizeZoomEnabled;
 			Zoom120MenuItem.Enabled = boardSizeZoomEnabled;
 
-			bool boardSizeZoomOutEnabled = POLYGON_TERMINAL_ADJUST <= zoom;
+			bool boardSizeZoomOutEnabled = Constants.ZOOM_MIN <= zoom;
 			ZoomOutMenuItem.Enabled = boardSizeZoomOutEnabled;
 			Zoom83MenuItem.Enabled = boardSizeZoomOutEnabled;
 
@@ -331,10 +331,10 @@ namespace Magjector {
 				item.Text = $"Vertical x{t}";
 				item.Click += FoldVTextNMenuItem_Click;
 				// The largest tier always shows Ctrl + V. Digit shortcuts appear only in the
-				// key-driven menu and only for tiers below POLYGON_TERMINAL_ADJUST.
+				// key-driven menu and only for tiers below 10.
 				if(t == maxTextTiers) {
 					item.ShortcutKeyDisplayString = "Ctrl + V";
-				} else if(keyN && t < POLYGON_TERMINAL_ADJUST) {
+				} else if(keyN && t < 10) {
 					item.ShortcutKeyDisplayString = t.ToString();
 				}
 				items.Add(item);

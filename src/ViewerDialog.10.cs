@@ -24,8 +24,8 @@ namespace Magjector
         {
             string InverseTimerIntervals(int intMs)
             {
-                int tenths = intMs / TIMER_TIMER_INTERVAL;
-                return String.Format("{0}.{1} s", tenths / POLYGON_TERMINAL_ADJUST, tenths % POLYGON_TERMINAL_ADJUST);
+                int tenths = intMs / 100;
+                return String.Format("{0}.{1} s", tenths / 10, tenths % 10);
             }
 
             parentMenu.Text = String.Format("{0} ({1})", caption, InverseTimerIntervals(intervalSec));

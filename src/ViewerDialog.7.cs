@@ -104,12 +104,12 @@ namespace Magjector
 
         private Rectangle GetWideNarrowRect(Rectangle rect)
         {
-            // The left and right edges are each scaled by ComputeXZoom()/TIMER_TIMER_INTERVAL, and
+            // The left and right edges are each scaled by the percentage ComputeXZoom()/100, and
             // the width is taken from the scaled edges. This keeps adjacent rectangles touching
             // after integer rounding.
             int newWidth = CurrentBoard.ComputeXZoom();
-            int left = rect.Left * newWidth / TIMER_TIMER_INTERVAL;
-            int right = rect.Right * newWidth / TIMER_TIMER_INTERVAL;
+            int left = rect.Left * newWidth / 100;
+            int right = rect.Right * newWidth / 100;
             return new Rectangle(left, rect.Top, right - left, rect.Height);
         }
 
@@ -229,9 +229,9 @@ namespace Magjector
             // goes negative after time runs out, e.g. 300-310 = -10 shows "-00:10".
             int timerValue = Magjector.Properties.Settings.Default.TimerCountDown ? Magjector.Properties.Settings.Default.TimerSecond - TimerSeconds : TimerSeconds;
             int timerAbsValue = Math.Abs(timerValue);
-            // Minutes wrap at TIMER_TIMER_INTERVAL, so the text never grows past the two-digit
-            // field for those values.
-            int timerMinute = (timerAbsValue / 60) % TIMER_TIMER_INTERVAL;
+            // Minutes wrap at 100, so the text never grows past the two-digit field for those
+            // values.
+            int timerMinute = (timerAbsValue / 60) % 100;
             int timerSecond = timerAbsValue % 60;
             string timerText = (timerValue < 0 ? "-" : "") + timerMinute.ToString("D2") + ":" + timerSecond.ToString("D2");
             Brush timerBrush = new SolidBrush(Tool.GetDensityColor(Magjector.Properties.Settings.Default.TimerColor, Magjector.Properties.Settings.Default.TimerDensity));

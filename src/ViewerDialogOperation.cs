@@ -88,37 +88,35 @@ namespace Magjector {
 		}
 
 		/// <summary>
-		/// Each step scales the current ratio by (TIMER_TIMER_INTERVAL + zoomStep) /
-		/// TIMER_TIMER_INTERVAL; if that constant were 10 and zoomStep 1, 1/1 becomes 11/10. The
-		/// ratio is not reduced, so N and D grow with each step.
+		/// Each step scales the current ratio by (100 + zoomStep) / 100; with zoomStep 10, 1/1
+		/// becomes 110/100. The ratio is not reduced, so N and D grow with each step.
 		/// </summary>
 		private void ZoomIn( int zoomStep ) {
 			// Zooming in stops once GetZoom reaches 3000, the same upper bound that ZoomStrictly
 			// gives the dialog.
-			if( 3000 <= CurrentBoard.GetZoom() ) {
+			if( Constants.ZOOM_MAX <= CurrentBoard.GetZoom() ) {
 				return;
 			}
 			PushHistory( "Zoom In" );
 			Zoom(
-				CurrentBoard.ZoomPower.N * ( TIMER_TIMER_INTERVAL + zoomStep ),
-				CurrentBoard.ZoomPower.D *   TIMER_TIMER_INTERVAL
+				CurrentBoard.ZoomPower.N * ( 100 + zoomStep ),
+				CurrentBoard.ZoomPower.D *   100
 				);
 		}
 
 		/// <summary>
 		/// The mirror of ZoomIn: the step goes into the denominator, so with the same numbers 1/1
-		/// becomes 10/11.
+		/// becomes 100/110.
 		/// </summary>
 		private void ZoomOut( int zoomStep ) {
-			// POLYGON_TERMINAL_ADJUST doubles as the lowest zoom here and as ZoomMin in
-			// ZoomStrictly.
-			if( CurrentBoard.GetZoom() < POLYGON_TERMINAL_ADJUST ) {
+			// Constants.ZOOM_MIN is the lowest zoom here and ZoomMin in ZoomStrictly.
+			if( CurrentBoard.GetZoom() < Constants.ZOOM_MIN ) {
 				return;
 			}
 			PushHistory( "Zoom Out" );
 			Zoom(
-				CurrentBoard.ZoomPower.N *   TIMER_TIMER_INTERVAL,
-				CurrentBoard.ZoomPower.D * ( TIMER_TIMER_INTERVAL + zoomStep )
+				CurrentBoard.ZoomPower.N *   100,
+				CurrentBoard.ZoomPower.D * ( 100 + zoomStep )
 				);
 		}
 
@@ -127,8 +125,8 @@ namespace Magjector {
 				OriginalWidth	= CurrentBoard.Width,
 				OriginalHeight	= CurrentBoard.Height,
 				ZoomPower		= CurrentBoard.ZoomPower,
-				ZoomMax			= 3000,
-				ZoomMin			= POLYGON_TERMINAL_ADJUST,
+				ZoomMax			= Constants.ZOOM_MAX,
+				ZoomMin			= Constants.ZOOM_MIN,
 			};
 			if( dialog.ShowDialog( this ) != DialogResult.OK ) {
 				return;
