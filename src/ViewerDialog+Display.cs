@@ -286,7 +286,7 @@ namespace Magjector {
 			// folds is the number of extra columns past the first. With a client width of 830 the
 			// fold width is 800, so the three-column item is enabled only when the scroll width
 			// exceeds 1600.
-			int foldWidth = ClientSize.Width - 30;
+			int foldWidth = ClientSize.Width - FOLD_MARGIN;
 			void setMenuH(ToolStripMenuItem menu, int folds) {
 				menu.Visible = !backText;
 				menu.Enabled = foldWidth * folds < AutoScrollMinSize.Width;
@@ -294,7 +294,7 @@ namespace Magjector {
 			setMenuH(FoldHorizontal2MenuItem, 1);
 			setMenuH(FoldHorizontal3MenuItem, 2);
 			setMenuH(FoldHorizontal4MenuItem, 3);
-			int foldHeight = ClientSize.Height - 30;
+			int foldHeight = ClientSize.Height - FOLD_MARGIN;
 			void setMenuV(ToolStripMenuItem menu, int folds) {
 				menu.Visible = !backText;
 				menu.Enabled = foldHeight * folds < AutoScrollMinSize.Height;

@@ -21,7 +21,7 @@ namespace Magjector
                 // Positive FoldTiers folds the board into horizontal strips stacked downward. The
                 // source bitmap is as wide as all strips laid end to end plus one FOLD_MARGIN of
                 // overlap, e.g. a 1000px wide client with 3 tiers gives (1000-30)*3+margin.
-                int width = (ClientSize.Width - 30) * foldTier + FOLD_MARGIN;
+                int width = (ClientSize.Width - FOLD_MARGIN) * foldTier + FOLD_MARGIN;
                 // Each strip gets an equal share of the height after 30px gaps between strips,
                 // e.g. a 700px tall client with 3 tiers gives (700-60)/3 = 213px.
                 int height = (ClientSize.Height - 30 * (foldTier - 1)) / foldTier;
@@ -67,7 +67,7 @@ namespace Magjector
                 // Negative FoldTiers folds into vertical columns placed side by side. This mirrors
                 // the horizontal case with width and height swapped.
                 int width = (ClientSize.Width - 30 * (foldTier - 1)) / foldTier;
-                int height = (ClientSize.Height - 30) * foldTier + FOLD_MARGIN;
+                int height = (ClientSize.Height - FOLD_MARGIN) * foldTier + FOLD_MARGIN;
                 Bitmap bmp = new Bitmap(width, height);
                 Graphics imgGraph = Graphics.FromImage(bmp);
                 PaintImageItem(imgGraph, Point.Empty, new Size(width, height), Point.Empty);

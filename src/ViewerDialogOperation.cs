@@ -583,8 +583,8 @@ namespace Magjector {
 			AutoScroll	= false;
 			// The fold is refused when the page is shorter than the tiers minus one, times the
 			// client length less 30. Example: client 830, 3 tiers needs at least 1600.
-			if( horizontal && BeforeFoldScrollSize.Width < ( ClientSize.Width - 30 ) * ( tiers - 1 ) || 
-				!horizontal && BeforeFoldScrollSize.Height < ( ClientSize.Height - 30 ) * ( tiers - 1 ) ) {
+			if( horizontal && BeforeFoldScrollSize.Width < ( ClientSize.Width - FOLD_MARGIN ) * ( tiers - 1 ) || 
+				!horizontal && BeforeFoldScrollSize.Height < ( ClientSize.Height - FOLD_MARGIN ) * ( tiers - 1 ) ) {
 				AutoScroll = true;
 				SetAutoScrollMinSize( BeforeFoldScrollSize );
 				// Turning AutoScroll off scrolled to the top, so the view is put back.
