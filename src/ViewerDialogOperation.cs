@@ -186,15 +186,15 @@ namespace Magjector {
 
 			// The old zoom factors must be read before SetZoom, because the position mapping below
 			// needs the ratio of new to old.
-			double	zmx	= CurrentBoard.GetZoom();
-			var zmy = zmx * CurrentBoard.ComputeXZoom();
+			double	zmy	= CurrentBoard.GetZoom();
+			var zmx = zmy * CurrentBoard.ComputeXZoom();
 			CurrentBoard.SetZoom( zoomPower, wideNarrow );
 
 			DisplayTitle();
 
 			var	newSize = CurrentBoard.GetZoomedSize();
-			double	newZmx = CurrentBoard.GetZoom();
-			var newZmy = newZmx * CurrentBoard.ComputeXZoom();
+			double	newZmy = CurrentBoard.GetZoom();
+			var newZmx = newZmy * CurrentBoard.ComputeXZoom();
 			// The scroll size must be set before AutoScrollPosition, or the new position would be
 			// clamped against the old size.
 			SetAutoScrollMinSize( newSize );
@@ -202,8 +202,8 @@ namespace Magjector {
 			// 現在のClient[X,Y]がズーム後どこになるかを計算
 			if( LinePosInTextFold == 0 ) {
 				AutoScrollPosition = new Point(
-					computePos( location.X, newSize.Width, ClientSize.Width, ( newZmy / zmy ) ),
-					computePos( location.Y, newSize.Height, ClientSize.Height, ( newZmx / zmx ) )
+					computePos( location.X, newSize.Width, ClientSize.Width, ( newZmx / zmx ) ),
+					computePos( location.Y, newSize.Height, ClientSize.Height, ( newZmy / zmy ) )
 					);
 			} else {
 				var	rH = CurrentBoard.GetRowHeight();
