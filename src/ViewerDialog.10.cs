@@ -20,23 +20,23 @@ namespace Magjector
             return (int)Math.Floor((rLT + (po - cLT) * poc) * zm + 0.5);
         }
 
-        private static void UpdateIntervalMenu(int intervalSec, ref IntOptions options, ToolStripMenuItem parentMenu, string caption, EventHandler handler)
+        private static void UpdateIntervalMenu(int intervalMs, ref IntOptions options, ToolStripMenuItem parentMenu, string caption, EventHandler handler)
         {
-            string InverseTimerIntervals(int intMs)
+            string ToSecondsText(int intMs)
             {
                 int tenths = intMs / 100;
                 return String.Format("{0}.{1} s", tenths / 10, tenths % 10);
             }
 
-            parentMenu.Text = String.Format("{0} ({1})", caption, InverseTimerIntervals(intervalSec));
+            parentMenu.Text = String.Format("{0} ({1})", caption, ToSecondsText(intervalMs));
             // The submenu items are built only once, when options is null; later calls only
             // relabel the parent and move the check.
             if (options == null)
             {
-                options = new IntOptions(Constants.SLIDESHOW_INTERVAL_VALUES, InverseTimerIntervals, handler);
+                options = new IntOptions(Constants.SLIDESHOW_INTERVAL_VALUES, ToSecondsText, handler);
                 parentMenu.DropDownItems.AddRange(options.MenuItemList.ToArray());
             }
-            options.UpdateChecks(intervalSec);
+            options.UpdateChecks(intervalMs);
         }
     }
 }
