@@ -44,9 +44,9 @@ namespace Magjector
     }
 
     private void SetupDeleteMenu() {
-      var empty = 0 < CurrentBoard.GetItemCount();
-      BackMenuItem.Enabled = empty;
-      ClearMenuItem.Enabled = empty;
+      var hasItems = 0 < CurrentBoard.GetItemCount();
+      BackMenuItem.Enabled = hasItems;
+      ClearMenuItem.Enabled = hasItems;
     }
 
     private void SetupAutoDeleteMenu() {
@@ -196,8 +196,8 @@ namespace Magjector
         SoundFileMenuItem.DropDownItems.Add(new ToolStripSeparator());
       ToolStripMenuItem menuSelectFile = new ToolStripMenuItem("Select File", null, SelectSoundFileMenuItem_Click);
       SoundFileMenuItem.DropDownItems.Add(menuSelectFile);
-      ToolStripMenuItem menuRegisterFile = new ToolStripMenuItem("Sound Manager", null, SoundManagerMenuItem_Click);
-      SoundFileMenuItem.DropDownItems.Add(menuRegisterFile);
+      ToolStripMenuItem menuManager = new ToolStripMenuItem("Sound Manager", null, SoundManagerMenuItem_Click);
+      SoundFileMenuItem.DropDownItems.Add(menuManager);
       SystemSoundMenuItem.Checked = sysSoundEnabled;
       SoundFileMenuItem.Checked = sndFileEnabled;
       bool enabled = sysSoundEnabled | sndFileEnabled;
@@ -220,10 +220,10 @@ namespace Magjector
 
     private void SetupPresentationMenu()
     {
-      var curFile = CurrentBoard.IsBackText();
-      PresentationModeMenuItem.Visible = !curFile;
-      var prevTxt = curFile && GetDestFileName(-1).Any();
-      var nextTxt = curFile && GetDestFileName(1).Any();
+      var isText = CurrentBoard.IsBackText();
+      PresentationModeMenuItem.Visible = !isText;
+      var prevTxt = isText && GetDestFileName(-1).Any();
+      var nextTxt = isText && GetDestFileName(1).Any();
       PresentationAsTextModeMenuItem.Visible = prevTxt || nextTxt;
       PreviousFileAsTextModeMenuItem.Enabled = prevTxt;
       NextFileAsTextModeMenuItem.Enabled = nextTxt;
@@ -239,7 +239,7 @@ namespace Magjector
     private void SetupWordMenu(bool itemSelectable)
     {
       var seachDlgMenu = false;
-      var makerMenu = false;
+      var markerMenu = false;
       var toFirstMenu = false;
       var skipToPrevMenu = false;
       var toNextMenu = false;
@@ -247,7 +247,7 @@ namespace Magjector
       if (CurrentBoard.IsBackText() && CurrentItem == ItemType.WORD_MARKER && !String.IsNullOrEmpty(WordMarkerText)) {
         seachDlgMenu = true;
         var textRects = SearchText(WordMarkerText, false, false, WordBlockMarkerRect);
-        makerMenu = CurrentBoard.OrderItems.SelectMany(o => o).Where(i => IsMatchTextRect(i, WordBlockMarkerRect)).Any();
+        markerMenu = CurrentBoard.OrderItems.SelectMany(o => o).Where(i => IsMatchTextRect(i, WordBlockMarkerRect)).Any();
         var markPos = WordBlockMarkerRect.Location;
         toFirstMenu = textRects.Where(rt => rt.Rect.Top < markPos.Y || rt.Rect.Top == markPos.Y && rt.Rect.Left < markPos.X).Any();
         toNextMenu = textRects.Where(rt => markPos.Y < rt.Rect.Top || rt.Rect.Top == markPos.Y && markPos.X < rt.Rect.Left).Any();
@@ -263,7 +263,7 @@ namespace Magjector
       }
       Word_OpenSearchDialogMenuItem.Enabled = seachDlgMenu;
       Word_MarkThisWordMenuItem.Enabled = seachDlgMenu;
-      Word_RemoveMarkerMenuItem.Enabled = makerMenu;
+      Word_RemoveMarkerMenuItem.Enabled = markerMenu;
       Word_ToFirstWordMenuItem.Enabled = toFirstMenu;
       Word_ToPreviousSkipWordMenuItem.Enabled = skipToPrevMenu;
       Word_ToPreviousWordMenuItem.Enabled = toFirstMenu;

@@ -107,9 +107,9 @@ namespace Magjector
             // The left and right edges are each scaled by the percentage ComputeXZoom()/100, and
             // the width is taken from the scaled edges. This keeps adjacent rectangles touching
             // after integer rounding.
-            int newWidth = CurrentBoard.ComputeXZoom();
-            int left = rect.Left * newWidth / 100;
-            int right = rect.Right * newWidth / 100;
+            int xZoom = CurrentBoard.ComputeXZoom();
+            int left = rect.Left * xZoom / 100;
+            int right = rect.Right * xZoom / 100;
             return new Rectangle(left, rect.Top, right - left, rect.Height);
         }
 

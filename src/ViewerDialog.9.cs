@@ -281,11 +281,11 @@ namespace Magjector {
             this.RouletteEnabledIndexList.Clear();
             if (!allItemDisabled) {
                 var enables = Settings.Default.RouletteDefaultEnables;
-                var isBoard = this.CurrentBoard.Name.Any();
+                var isNamed = this.CurrentBoard.Name.Any();
                 // Saved flags are reused only for a named board matching the saved path whose item
                 // count equals the flag string length. Otherwise every item is enabled. Example: 5
                 // items and saved "01101" enable indexes 1, 2 and 4.
-                var allEnable = allItemEnable || isBoard == false || this.CurrentBoard.Name != Settings.Default.RouletteDefaultPath || this.CurrentBoard.OrderItems.Count != enables.Length;
+                var allEnable = allItemEnable || isNamed == false || this.CurrentBoard.Name != Settings.Default.RouletteDefaultPath || this.CurrentBoard.OrderItems.Count != enables.Length;
                 this.RouletteEnabledIndexList.AddRange(
                     Enumerable.Range(1, this.CurrentBoard.OrderItems.Count - 1)
                     .Where(i => allEnable || (enables[i] == '1')));
