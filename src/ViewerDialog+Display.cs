@@ -89,7 +89,6 @@ namespace Magjector {
 		}
 		private void RemoveLastItem() {
 			if(CurrentBoard.GetItemCount() < 1) { return; }
-			List<DrawItem> removedAry = new List<DrawItem>();
 			// Only the last order group is examined. If that group is empty, nothing is removed
 			// and no history entry is pushed, even when earlier groups still hold items.
 			List<DrawItem> items = CurrentBoard.OrderItems.Last();
@@ -98,7 +97,6 @@ namespace Magjector {
 				// a no-op deletion.
 				PushHistory("Delete");
 				DrawItem last = items.Last();
-				removedAry.Add(last);
 				CurrentBoard.RemoveItem(last);
 				// Condensing runs after the removal, since the removal can leave the last order
 				// group empty.

@@ -532,10 +532,8 @@ namespace Magjector
 
     private void PaintForDraw(Graphics grph)
     {
-      Point autoScrollPosition = AutoScrollPosition;
-      int width = Math.Min(CurrentBoard.GetZoomedX(CurrentBoard.Width) + autoScrollPosition.X, ClientSize.Width);
-      autoScrollPosition = AutoScrollPosition;
-      int height = Math.Min(CurrentBoard.GetZoomedY(CurrentBoard.Height) + autoScrollPosition.Y, ClientSize.Height);
+      int width = Math.Min(CurrentBoard.GetZoomedX(CurrentBoard.Width) + AutoScrollPosition.X, ClientSize.Width);
+      int height = Math.Min(CurrentBoard.GetZoomedY(CurrentBoard.Height) + AutoScrollPosition.Y, ClientSize.Height);
       // Once the board has been scrolled past its zoomed extent, nothing is visible and nothing is
       // painted.
       if (width <= 0 || height <= 0)

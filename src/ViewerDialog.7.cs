@@ -319,7 +319,7 @@ namespace Magjector
                     CurrentBoard.GetPannedY(srcRect.Height));
                 grph.DrawImage(CurrentBoard.SourceBitmap, drawRect, panRect, GraphicsUnit.Pixel);
             } else if (CurrentBoard.BackGradation != null) {
-                RectangleF absRect = new RectangleF(0, 0, (float)drawSize.Width, (float)drawSize.Height);
+                RectangleF absRect = new RectangleF(0, 0, drawSize.Width, drawSize.Height);
                 // The gradient is laid out over the whole zoomed board and shifted by srcPosition,
                 // so a partial repaint continues the same gradient.
                 RectangleF logRect = new RectangleF(new PointF(-srcPosition.X, -srcPosition.Y), CurrentBoard.GetZoomedSize());
