@@ -542,7 +542,7 @@ namespace Magjector
 			selectControl(this.ModifyLinkSlideshowItemMenuItem, () => this.RunSlideshowByItem());
 			selectControl(this.ModifyLinkSlideshowFileMenuItem, () => this.RunSlideshowByFile());
 			selectControl(this.ModifyLinkStopSlideshowMenuItem, () => this.StopSlideshow());
-			selectControl(this.ModifyLinkTimerMenuItem, () => this.ShowTimerMenu());
+			selectControl(this.ModifyLinkTimerMenuItem, () => this.StartStopTimerByLink());
 			selectControl(this.ModifyLinkRouletteMenuItem, () => this.ShowRouletteMenu());
 			selectControl(this.ModifyLinkCloseMenuItem, () => this.CloseViewerByLink());
 			return invoked;

@@ -306,7 +306,7 @@ namespace Magjector
         {
             StartSlideshow(true);
         }
-        private void ShowTimerMenu()
+        private void StartStopTimerByLink()
         {
             // The link reads "Timer Start/Stop".
             StartStopTimer();
