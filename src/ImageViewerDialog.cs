@@ -6,7 +6,7 @@ namespace Magjector {
 
     public partial class ImageViewerDialog : Form {
 
-        private const int WINDOW_MARGIN = 20;          // ウインドウ端から画像までの余白领域
+        private const int WINDOW_MARGIN = 20;          // ウインドウ端から画像までの余白領域
         /// <summary>
         /// Each step multiplies or divides OffsetPower by this; two steps up from 1.0 give 2.25.
         /// </summary>
