@@ -1227,7 +1227,7 @@ namespace Magjector
 		/// <summary>
 		/// 登録済み効果音メニューのクリック
 		/// </summary>
-		private void ExpSoundMenuItem_Click(object sender, EventArgs e)
+		private void RegisteredSoundMenuItem_Click(object sender, EventArgs e)
 		{
 			var menu = sender as ToolStripMenuItem;
 			if (menu == null) {

@@ -179,7 +179,7 @@ namespace Magjector
       while (Sounds.Next())
       {
         string fileName = Sounds.GetCurrentFileName();
-        ToolStripMenuItem menu = new ToolStripMenuItem(fileName, null, ExpSoundMenuItem_Click);
+        ToolStripMenuItem menu = new ToolStripMenuItem(fileName, null, RegisteredSoundMenuItem_Click);
         menu.CheckOnClick = true;
         if (Sounds.IsSelected())
           menu.Font = new Font(menu.Font, FontStyle.Bold);
