@@ -21,7 +21,7 @@ namespace Magjector
                 // Positive FoldTiers folds the board into horizontal strips stacked downward. The
                 // source bitmap is as wide as all strips laid end to end plus one FOLD_MARGIN of
                 // overlap, e.g. a 1000px wide client with 3 tiers gives (1000-30)*3+margin.
-                int width = (ClientSize.Width - 30) * foldTier + FOLD_MARGIN;
+                int width = (ClientSize.Width - FOLD_MARGIN) * foldTier + FOLD_MARGIN;
                 // Each strip gets an equal share of the height after 30px gaps between strips,
                 // e.g. a 700px tall client with 3 tiers gives (700-60)/3 = 213px.
                 int height = (ClientSize.Height - 30 * (foldTier - 1)) / foldTier;
@@ -67,7 +67,7 @@ namespace Magjector
                 // Negative FoldTiers folds into vertical columns placed side by side. This mirrors
                 // the horizontal case with width and height swapped.
                 int width = (ClientSize.Width - 30 * (foldTier - 1)) / foldTier;
-                int height = (ClientSize.Height - 30) * foldTier + FOLD_MARGIN;
+                int height = (ClientSize.Height - FOLD_MARGIN) * foldTier + FOLD_MARGIN;
                 Bitmap bmp = new Bitmap(width, height);
                 Graphics imgGraph = Graphics.FromImage(bmp);
                 PaintImageItem(imgGraph, Point.Empty, new Size(width, height), Point.Empty);
@@ -104,12 +104,12 @@ namespace Magjector
 
         private Rectangle GetWideNarrowRect(Rectangle rect)
         {
-            // The left and right edges are each scaled by ComputeXZoom()/TIMER_TIMER_INTERVAL, and
+            // The left and right edges are each scaled by the percentage ComputeXZoom()/100, and
             // the width is taken from the scaled edges. This keeps adjacent rectangles touching
             // after integer rounding.
-            int newWidth = CurrentBoard.ComputeXZoom();
-            int left = rect.Left * newWidth / TIMER_TIMER_INTERVAL;
-            int right = rect.Right * newWidth / TIMER_TIMER_INTERVAL;
+            int xZoom = CurrentBoard.ComputeXZoom();
+            int left = rect.Left * xZoom / 100;
+            int right = rect.Right * xZoom / 100;
             return new Rectangle(left, rect.Top, right - left, rect.Height);
         }
 
@@ -229,9 +229,9 @@ namespace Magjector
             // goes negative after time runs out, e.g. 300-310 = -10 shows "-00:10".
             int timerValue = Magjector.Properties.Settings.Default.TimerCountDown ? Magjector.Properties.Settings.Default.TimerSecond - TimerSeconds : TimerSeconds;
             int timerAbsValue = Math.Abs(timerValue);
-            // Minutes wrap at TIMER_TIMER_INTERVAL, so the text never grows past the two-digit
-            // field for those values.
-            int timerMinute = (timerAbsValue / 60) % TIMER_TIMER_INTERVAL;
+            // Minutes wrap at 100, so the text never grows past the two-digit field for those
+            // values.
+            int timerMinute = (timerAbsValue / 60) % 100;
             int timerSecond = timerAbsValue % 60;
             string timerText = (timerValue < 0 ? "-" : "") + timerMinute.ToString("D2") + ":" + timerSecond.ToString("D2");
             Brush timerBrush = new SolidBrush(Tool.GetDensityColor(Magjector.Properties.Settings.Default.TimerColor, Magjector.Properties.Settings.Default.TimerDensity));
@@ -319,7 +319,7 @@ namespace Magjector
                     CurrentBoard.GetPannedY(srcRect.Height));
                 grph.DrawImage(CurrentBoard.SourceBitmap, drawRect, panRect, GraphicsUnit.Pixel);
             } else if (CurrentBoard.BackGradation != null) {
-                RectangleF absRect = new RectangleF(0, 0, (float)drawSize.Width, (float)drawSize.Height);
+                RectangleF absRect = new RectangleF(0, 0, drawSize.Width, drawSize.Height);
                 // The gradient is laid out over the whole zoomed board and shifted by srcPosition,
                 // so a partial repaint continues the same gradient.
                 RectangleF logRect = new RectangleF(new PointF(-srcPosition.X, -srcPosition.Y), CurrentBoard.GetZoomedSize());
