@@ -989,20 +989,20 @@ namespace Magjector
                 Expect2ndNoTimer.Stop();
                 Expect2ndNo = false;
 
-                // Second digit of a two-digit width: the first digit is shifted up by
-                // POLYGON_TERMINAL_ADJUST and the new key's value modulo that factor is added.
+                // Second digit of a two-digit width: the first digit is shifted up by one
+                // decimal place and the new key's value modulo 10 is added.
                 // With a factor of 10, keys giving 2 then 5 yield 2 * 10 + 5 = 25.
-                lineWidth = lineWidth * POLYGON_TERMINAL_ADJUST;
-                lineWidth = lineWidth + (drawLineWidth % POLYGON_TERMINAL_ADJUST);
+                lineWidth = lineWidth * 10;
+                lineWidth = lineWidth + (drawLineWidth % 10);
             }
             else
             {
                 lineWidth = drawLineWidth;
 
-                // A first digit below POLYGON_TERMINAL_ADJUST opens a window of
+                // A first digit below 10 opens a window of
                 // EXPECT_2ND_NO_INTERVAL for a second digit; the width is already applied as a
                 // single digit in case no second key follows.
-                if (lineWidth < POLYGON_TERMINAL_ADJUST)
+                if (lineWidth < 10)
                 {
                     Expect2ndNo = true;
                     Expect2ndNoTimer.Interval = EXPECT_2ND_NO_INTERVAL;
