@@ -596,7 +596,7 @@ namespace Magjector
 
         private void ModifyMenuStrip_Closed(object sender, ToolStripDropDownClosedEventArgs e)
         {
-            ModifyCancelTimer.Interval = TIMER_TIMER_INTERVAL;
+            ModifyCancelTimer.Interval = 100;
             ModifyCancelTimer.Start();
 
             DisableKeyUp = true;
