@@ -524,13 +524,13 @@ namespace Magjector
             {
                 x += space;
 
-                var oiutRect = itemRectDict[item];
-                var moveX = (rect.Left + itemX + (int)x - oiutRect.Left) * item.Zoom / zoom;
+                var outlineRect = itemRectDict[item];
+                var moveX = (rect.Left + itemX + (int)x - outlineRect.Left) * item.Zoom / zoom;
 
                 var points = item.Points.Select(p => new Point(p.X + moveX, p.Y)).ToList();
                 item.Points = points;
 
-                itemX += oiutRect.Width;
+                itemX += outlineRect.Width;
             }
             Refresh();
         }
@@ -570,13 +570,13 @@ namespace Magjector
             {
                 y += space;
 
-                var oiutRect = itemRectDict[item];
-                var moveY = (rect.Top + itemY + (int)y - oiutRect.Top) * item.Zoom / zoom;
+                var outlineRect = itemRectDict[item];
+                var moveY = (rect.Top + itemY + (int)y - outlineRect.Top) * item.Zoom / zoom;
 
                 var points = item.Points.Select(p => new Point(p.X, p.Y + moveY)).ToList();
                 item.Points = points;
 
-                itemY += oiutRect.Height;
+                itemY += outlineRect.Height;
             }
             Refresh();
         }
