@@ -61,15 +61,15 @@ namespace Magjector
                 return;
             }
 
-            var ignoreCase = !Tool.IsModifierKey(Keys.Shift);
-            var ignoreKana = !Tool.IsModifierKey(Keys.Alt);
-            var textRects = SearchText(targetText, ignoreCase, ignoreKana, targetRect);
+            var caseSensitive = !Tool.IsModifierKey(Keys.Shift);
+            var forProgrammer = !Tool.IsModifierKey(Keys.Alt);
+            var textRects = SearchText(targetText, caseSensitive, forProgrammer, targetRect);
             if (textRects == null || !textRects.Any())
             {
                 return;
             }
 
-            var wordMarkerInfo = new WordMarkerInfo(targetText, ignoreCase, ignoreKana, false); ;
+            var wordMarkerInfo = new WordMarkerInfo(targetText, caseSensitive, forProgrammer, false);
 
             MarkTextRects(textRects, targetText, wordMarkerInfo);
 
@@ -95,9 +95,9 @@ namespace Magjector
                 return;
             }
 
-            var ignoreCase = !Tool.IsModifierKey(Keys.Shift);
-            var ignoreKana = !Tool.IsModifierKey(Keys.Alt);
-            var textRects = SearchText(targetText, ignoreCase, ignoreKana, targetRect);
+            var caseSensitive = !Tool.IsModifierKey(Keys.Shift);
+            var forProgrammer = !Tool.IsModifierKey(Keys.Alt);
+            var textRects = SearchText(targetText, caseSensitive, forProgrammer, targetRect);
             if (textRects == null || !textRects.Any())
             {
                 return;
@@ -170,9 +170,9 @@ namespace Magjector
                 return;
             }
 
-            var ignoreCase = !Tool.IsModifierKey(Keys.Shift);
-            var ignoreKana = !Tool.IsModifierKey(Keys.Alt);
-            var pages = SearchText(WordMarkerText, ignoreCase, ignoreKana, WordBlockMarkerRect).Select(tr => tr.Rect).ToList();
+            var caseSensitive = !Tool.IsModifierKey(Keys.Shift);
+            var forProgrammer = !Tool.IsModifierKey(Keys.Alt);
+            var pages = SearchText(WordMarkerText, caseSensitive, forProgrammer, WordBlockMarkerRect).Select(tr => tr.Rect).ToList();
             if (pages == null || !pages.Any())
             {
                 return;
