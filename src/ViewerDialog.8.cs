@@ -5,8 +5,6 @@ using System.Drawing.Text;
 using System.Linq;
 using System.Media;
 using System.Windows.Forms;
-using MPos = System.Drawing.Point;
-using MRec = System.Drawing.Rectangle;
 
 namespace Magjector {
  public partial class ViewerDialog : Form {
@@ -288,7 +286,7 @@ namespace Magjector {
      }
      // The border copies the source mark's zoom and points so it lines up with that mark. Colour
      // and line settings come from the values SetAutoColor has just applied.
-     var newItem = new DrawItem(sType, clr, density, lineWidth, lineStyle, false, string.Empty, punch, i.Zoom, i.Points, (WordMarkerInfo)null, (string)null);
+     var newItem = new DrawItem(sType, clr, density, lineWidth, lineStyle, false, string.Empty, punch, i.Zoom, i.Points, null, null);
      CurrentBoard.InsertItem(i, newItem, true);
     }
    }
@@ -320,7 +318,7 @@ namespace Magjector {
       pushHist = true;
       PushHistory("Decorate Cross");
      }
-     var newItem = new DrawItem(ItemType.CROSS, clr, density, lineWidth, lineStyle, false, string.Empty, punch, i.Zoom, i.Points, (WordMarkerInfo)null, (string)null);
+     var newItem = new DrawItem(ItemType.CROSS, clr, density, lineWidth, lineStyle, false, string.Empty, punch, i.Zoom, i.Points, null, null);
      CurrentBoard.InsertItem(i, newItem, true);
     }
    }
