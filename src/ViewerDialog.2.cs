@@ -467,11 +467,11 @@ namespace Magjector {
 				var numN = CurrentBoard.ZoomPower.N * this.ClientSize.Width;
 				var numD = CurrentBoard.ZoomPower.D * rect.Width;
 				// Clamps the new zoom ratio to 10%..3000%.
-				if (numD * 3000 < numN * 100) {
-					numN = 3000;
+				if (numD * Constants.ZOOM_MAX < numN * 100) {
+					numN = Constants.ZOOM_MAX;
 					numD = 100;
-				} else if (numN * 100 < numD * 10) {
-					numN = 10;
+				} else if (numN * 100 < numD * Constants.ZOOM_MIN) {
+					numN = Constants.ZOOM_MIN;
 					numD = 100;
 				}
 				Zoom(numN, numD, rect.Location);
