@@ -917,7 +917,7 @@ namespace Magjector
 			}
 		}
 
-		private System.Drawing.Point AdjustGridPoint(System.Drawing.Point position)
+		private Point AdjustGridPoint(Point position)
 		{
 			int x = position.X;
 			int y = position.Y;
