@@ -172,7 +172,7 @@ namespace Magjector
 
             var caseSensitive = !Tool.IsModifierKey(Keys.Shift);
             var forProgrammer = !Tool.IsModifierKey(Keys.Alt);
-            var pages = SearchText(WordMarkerText, caseSensitive, forProgrammer, WordBlockMarkerRect).Select(tr => tr.Rect).ToList();
+            var pages = SearchText(WordMarkerText, caseSensitive, forProgrammer, WordBlockMarkerRect)?.Select(tr => tr.Rect).ToList();
             if (pages == null || !pages.Any())
             {
                 return;

@@ -250,6 +250,30 @@ namespace Magjector.Tests
             }
         }
 
+        // Past a thousand hits a jump from a word tells so and stays where it is, as a mark does
+        // (the word marker may be on already, and Shift+W then marks the word under the pointer).
+        [Fact]
+        public void AJumpOverTooManyHitsStays()
+        {
+            var line = string.Join(" ", Enumerable.Repeat("a", 100));
+            var path = Boards.Write("many.txt", Encoding.UTF8.GetBytes(string.Join("\r\n", Enumerable.Repeat(line, 11))));
+            var messages = new List<string>();
+            using (var main = new MainForm())
+            using (Ui.Answer("MessageBoxForm", box => { messages.Add(Ui.MessageText(box)); box.Close(); }))
+            {
+                var viewer = Ui.Open(main, false, path);
+                Boards.UseWordMarker(viewer);
+                Ui.Hover(viewer, Boards.WordPoint(viewer, "a", 0));
+                var position = Cursor.Position;
+                messages.Clear();
+
+                Ui.Key(viewer, Keys.Down);
+                Assert.Equal(new[] { "Too many texts are found." }, messages);
+                Assert.Equal(position, Cursor.Position);
+                Boards.Close(viewer);
+            }
+        }
+
         // A drag over two lines with the word marker marks the phrase wherever the lines follow
         // each other, whatever their indent, also when they hold tabs.
         [Theory]
