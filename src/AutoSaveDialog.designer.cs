@@ -215,6 +215,7 @@ namespace Magjector {
             this.ToGifRadioButton.TabStop = true;
             this.ToGifRadioButton.Text = "to Gif File";
             this.ToGifRadioButton.UseVisualStyleBackColor = true;
+            this.ToGifRadioButton.CheckedChanged += new System.EventHandler(this.AnyRadioButton_CheckedChanged);
             // 
             // AutoSaveDialog
             // 
