@@ -467,10 +467,10 @@ namespace Magjector {
 				var numN = CurrentBoard.ZoomPower.N * this.ClientSize.Width;
 				var numD = CurrentBoard.ZoomPower.D * rect.Width;
 				// Clamps the new zoom ratio to 10%..3000%.
-				if (numD * Constants.ZOOM_MAX < numN * 100) {
+				if ((long)numD * Constants.ZOOM_MAX < (long)numN * 100) {
 					numN = Constants.ZOOM_MAX;
 					numD = 100;
-				} else if (numN * 100 < numD * Constants.ZOOM_MIN) {
+				} else if ((long)numN * 100 < (long)numD * Constants.ZOOM_MIN) {
 					numN = Constants.ZOOM_MIN;
 					numD = 100;
 				}

@@ -150,6 +150,25 @@ namespace Magjector.Tests
             }
         }
 
+        // #32 at a low zoom (six Downs give 64/729) the Loupe zooms a 1000 px frame to the window too,
+        // not to the top zoom.
+        [Fact]
+        public void TheLoupeZoomsAWideFrameAtALowZoom()
+        {
+            using (var b = BoardRun.Picture(1600, 1200))
+            {
+                for (int i = 0; i < 6; i++)
+                {
+                    b.Key(Keys.Down);
+                }
+                var power = b.Board.ZoomPower.GetPowerDouble() * b.Viewer.ClientSize.Width / 1000;
+                b.Key(Keys.Z);
+                b.Drag(new Point(50, 50), new Point(550, 300), new Point(1050, 550));
+
+                Assert.InRange(b.Board.ZoomPower.GetPowerDouble(), power * 0.97, power * 1.03);
+            }
+        }
+
         // #32 the Hand (D) pans the board with the drag.
         [Fact]
         public void TheHandPansTheBoardWithTheDrag()
