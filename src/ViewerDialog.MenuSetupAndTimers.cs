@@ -246,7 +246,7 @@ namespace Magjector
       var skipToNextMenu = false;
       if (CurrentBoard.IsBackText() && CurrentItem == ItemType.WORD_MARKER && !String.IsNullOrEmpty(WordMarkerText)) {
         seachDlgMenu = true;
-        var textRects = SearchText(WordMarkerText, false, false, WordBlockMarkerRect);
+        var textRects = SearchText(WordMarkerText, false, false, WordBlockMarkerRect) ?? new List<TextRect>();
         markerMenu = CurrentBoard.OrderItems.SelectMany(o => o).Where(i => IsMatchTextRect(i, WordBlockMarkerRect)).Any();
         var markPos = WordBlockMarkerRect.Location;
         toFirstMenu = textRects.Where(rt => rt.Rect.Top < markPos.Y || rt.Rect.Top == markPos.Y && rt.Rect.Left < markPos.X).Any();

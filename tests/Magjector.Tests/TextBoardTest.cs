@@ -251,7 +251,8 @@ namespace Magjector.Tests
         }
 
         // Past a thousand hits a jump from a word tells so and stays where it is, as a mark does
-        // (the word marker may be on already, and Shift+W then marks the word under the pointer).
+        // (the word marker may be on already, and Shift+W then marks the word under the pointer);
+        // a right click tells so too and opens the word menu, with no hit to jump to.
         [Fact]
         public void AJumpOverTooManyHitsStays()
         {
@@ -270,6 +271,13 @@ namespace Magjector.Tests
                 Ui.Key(viewer, Keys.Down);
                 Assert.Equal(new[] { "Too many texts are found." }, messages);
                 Assert.Equal(position, Cursor.Position);
+
+                Ui.Drag(viewer, MouseButtons.Right, Boards.WordPoint(viewer, "a", 0));
+                var menu = Ui.Get<ContextMenuStrip>(viewer, "WordMenuStrip");
+                Assert.True(menu.Visible);
+                Assert.False(Ui.Get<ToolStripMenuItem>(viewer, "Word_ToNextWordMenuItem").Enabled);
+                Assert.Equal(2, messages.Count);
+                menu.Close();
                 Boards.Close(viewer);
             }
         }
